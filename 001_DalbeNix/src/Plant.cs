@@ -1,0 +1,271 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using SymeMex;
+
+namespace DalbeNix
+{
+   /// <summary>
+   /// Field tile that grows through its animation, waits for water halfway through, and then blooms
+   /// or withers.
+   /// </summary>
+   public class Plant:LayoutBoxListed
+    {
+        public Sprite Sprite;
+        Sprite Badge = new Sprite(Textures.Stage.Gatherer);
+        public Sprite Dirt;
+       public bool HungryState;
+       int Counter;
+       public bool Dead;
+       public bool Bloom;
+       public bool Gathered;
+       public bool Hungry;
+       public Rectangle Inner = new Rectangle(28, 79, 168, 206);
+       public PlantEntry Entry;
+       public bool full;
+
+       public Stage Stage;
+       Margin padding;
+
+        public Plant(PlantEntry entry,Stage stage)
+        {
+            Stage = stage;
+            Entry = entry;
+            Sprite = new Sprite(entry.Texture, Stage.AnimationManager, ImageOrigin.TopLeft);
+            // Growth is split into two halves of GrowTime each: animation 1 until the thirst
+            // point, then animation 3 after watering.
+            Sprite.SetCurrentAnimation(1, Entry.GrowTime/2f);
+            Dirt = new Sprite(Textures.Plants.Dirt, Stage.AnimationManager);
+            Dirt.Color = Color.TransparentWhite;
+            Inner = new Rectangle(28, 79, 168, 206);
+        }
+
+        public void Change()
+        {
+            Inner = new Rectangle(28, 79, 168, 206);
+        }
+
+        public override void Update()
+        {
+            // A withered or blooming plant no longer changes; only clicks act on it.
+            if(Dead ||Bloom)
+            {
+                return;
+            }
+            if (HungryState)
+            {
+                Counter++;
+                // A player click clears Hungry, and strong rain over 0.5 counts as watering too.
+                if (!Hungry || (Stage.Rain.Raining && Stage.Rain.Power.Value > 0.5f))
+                {
+                    Hungry = false;
+                    Counter = 0;
+                    HungryState = false;
+                    Sprite.SetCurrentAnimation(3, Entry.GrowTime/2f);
+                    Sprite.ColorTo(Color.White, 0.5f);
+                    full = true;
+                }
+                // Counter goes up once per update, so an unwatered plant withers after 600
+                // updates.
+                if (Counter == 600)
+                {
+                    Sprite.ColorTo(new Color(0.2f,0.2f,0.2f), 0.5f);
+                    Dead = true;
+                    HungryState = false;
+                    Hungry = false;
+                    return;
+                }
+            }
+            else
+            {
+                Sprite.Update();
+                Counter++;
+                // The middle pose marks halfway growth; full stops the plant asking for water
+                // twice.
+                if (Sprite.CurrentPose == Sprite.Entry.PosesRectangles.Length / 2 - 1 && !full)
+                {
+                    if (Stage.Rain.Raining)
+                    {
+                        Hungry = false;
+                        Counter = 0;
+                        HungryState = false;
+                        Sprite.SetCurrentAnimation(3, Entry.GrowTime/2f);
+                        Sprite.ColorTo(Color.White, 0.5f);
+                        full = true;
+                    }
+                    else
+                    {
+                        Counter = 0;
+                        HungryState = true;
+                        Sprite.SetCurrentAnimation(2, 10);
+                        Sprite.ColorTo(Color.Red, 10);
+                        Hungry = true;
+                    }
+                   
+                }
+                // Reaching the last pose ends growth and the plant blooms.
+                if (Sprite.CurrentPose == Sprite.Entry.PosesRectangles.Length - 1)//Animation finished. 
+                {
+                    Sprite.SetCurrentAnimation(4, 60);
+                    Sprite.ColorTo(Color.Yellow, 0.5f);
+                    Bloom = true;
+                    Hungry = false;
+                }
+            }
+
+        }
+        public override void HandleInput()
+        {
+            padding = Sprite.Entry.Paddings[Sprite.CurrentPose];
+            // Only the first hit item captures the mouse each frame, so overlapping tiles cannot
+            // take the same click.
+            if (!BaseGame.MouseCaptured && Sprite.SimpleCheckHit(BaseGame.MousePosition, new Margin(30, this.padding.Top, 30, 20)))
+            {
+                BaseGame.MouseCaptured = true;
+                if (BaseGame.LeftClick)
+                {
+                    if (Hungry)
+                    {
+                        Hungry = false;
+                        Sounds.Water.Play();
+                    }
+                    else if (Bloom)
+                    {
+                        // Products named Grass are left out of the stored total and need no free
+                        // space.
+                        int sum = 0;
+                        foreach (ProductEntry s in Data.Products)
+                        {
+                            if (s.Name != "Grass")
+                                sum += s.Count;
+                        }
+                        // There must be free room for the first product's count; other products in
+                        // the entry are not counted.
+                        if (Data.Storage.Count - sum >= Entry.Products.Items[0].Count||Entry.Name=="Grass")
+                        {
+                            foreach (ItemCount<ProductEntry> item in Entry.Products.Items)
+                            {
+                                for (int count = 0; count < item.Count; count++)
+                                {
+                                    Sprite spr = new Sprite(item.Item.Texture, Stage.AnimationManager, ImageOrigin.Bottom, true);
+                                    spr.RandomizePosition(BaseGame.MousePosition, 50);
+                                    if (Entry.Name == "Grass")
+                                    {
+                                        spr.AnimateTo(new Vector2(Stage.food.Position.X, Stage.food.Position.Y-50), Color.White, 0.4f);
+                                    }
+                                    else
+                                    {
+                                        // Each flying product aims at the first storage that still
+                                        // has space; if none has space it animates without a
+                                        // target.
+                                        foreach (Listed factory in Stage.Factories.Items)//Find storage
+                                        {
+                                            if (factory is Storage)//check storage
+                                            {
+                                                Storage strg = factory as Storage;
+
+                                                if (strg.Current.Space - strg.Stored > 0)
+                                                {
+                                                    spr.AnimateTo(strg.Rectangle.Center, Color.White, 0.4f);
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                    }
+                                    spr.AddColor(Color.TransparentWhite, 0.7f);
+
+                                    Stage.AnimationManager.AddAnimation(new EndAnimation(spr, 1.7f));
+
+                                }
+                            }
+                            Entry.Products.Receive();
+                            // Replacing the plant with an empty tile after harvest or digging up
+                            // frees the slot for planting.
+                            Stage.Plants.SetItem(Index, new EmptyPlantTile(Stage));
+                            Sounds.Dig.Play();
+                            Sounds.Product.Play();
+                        }
+                        else
+                        {
+                            // When there is no room, every storage flashes red to show why the
+                            // harvest failed.
+                            foreach (Listed factory in Stage.Factories.Items)
+                            {
+                                if (factory is Storage)
+                                {
+                                    Storage strg = factory as Storage;
+                                    strg.Sprites.Colors.Clear();
+                                    strg.Sprites.ColorTo(Color.Red, 0.3f);
+                                    strg.Sprites.AddColor(Color.White, 0.3f);
+                                }
+                            }
+                        }
+
+                    }
+                    else if (Dead)
+                    {
+                        Stage.Plants.SetItem(Index, new EmptyPlantTile(Stage));
+                        Sounds.Dig.Play();
+                    }
+                }
+            }
+        }
+
+     
+
+        public override void Draw(SpriteBatch spriteBatch)
+        {
+            if (Dirt.Color != Color.TransparentWhite)
+            {
+                Dirt.Position = Rectangle.Center;
+                Dirt.Draw(spriteBatch);
+            }
+            Sprite.Position = new Vector2(Rectangle.Center.X, Rectangle.Center.Y - 20);
+            if (BaseGame.SupportsPixelShader)
+            {
+
+                Rectangle a = Sprite.currentrect.Rectangle;
+                Rectangle b;
+                // The next frame wraps to the first one after the last, so the shader blends
+                // toward the start of the loop.
+                if (Sprite.currentcount < Sprite.CurrentAnimation.Frames.Length - 1)
+                 b = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[Sprite.currentcount + 1]].Rectangle;
+                else
+                 b = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[0]].Rectangle;
+
+                // The UV offsets between the current and next frame are divided by the texture
+                // size to get texture units.
+                float x0 = (float)(b.X-a.X) / Sprite.Entry.Texture.Width;
+                float y0 = (float)(b.Y - a.Y) / Sprite.Entry.Texture.Height;
+                float u = Easings.QuadInOut(Sprite.framepoint, 0, 1, 1);
+                Stage.FadeEffect.SetAll(u,x0,y0);
+                
+                // The batch is ended and begun again so the fade effect applies only to this
+                // sprite; it is then reopened in Immediate mode, as the stage draws in that mode.
+                spriteBatch.End();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, BaseGame.Camera.GetTransform());
+                Stage.FadeEffect.Effect.Begin();
+                Stage.FadeEffect.Effect.CurrentTechnique.Passes[0].Begin();
+
+                Sprite.Draw(spriteBatch);
+                Stage.FadeEffect.Effect.CurrentTechnique.Passes[0].End();
+                Stage.FadeEffect.Effect.End();
+                spriteBatch.End();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, BaseGame.Camera.GetTransform());
+            }
+            else
+            {
+                Sprite.Draw(spriteBatch);
+            }
+            if (Bloom)
+            {
+                Sprite.Draw(spriteBatch, Textures.Plants.Bloom, new Vector2(Rectangle.X, Rectangle.Y - 30), Color.White, ImageOrigin.TopLeft);
+                Text.Draw(spriteBatch, BaseGame.Font, Entry.Products.Items[0].Count.ToString(),new Vector2(Rectangle.X, Rectangle.Y - 30), Color.White);
+            }
+            if (Hungry)
+            {
+                Sprite.Draw(spriteBatch, Textures.Plants.Water, new Vector2(Rectangle.X, Rectangle.Y - 30), Color.White, ImageOrigin.TopLeft);
+            }
+        }
+    }
+}

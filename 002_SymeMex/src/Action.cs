@@ -1,0 +1,12 @@
+using System;
+
+namespace SymeMex
+{
+    /// <summary>
+    /// A single runnable command.
+    /// </summary>
+    public interface Action
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,10 @@
+namespace SymeMex
+{
+    /// <summary>
+    /// Anything that can be switched on or off.
+    /// </summary>
+    public interface Activated
+    {
+        bool Active { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SymeMex
+{
+    /// <summary>
+    /// Anything with a tint colour.
+    /// </summary>
+    public interface Colored
+    {
+        Microsoft.Xna.Framework.Graphics.Color Color { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SymeMex
+{
+    /// <summary>
+    /// Anything with a rotation angle.
+    /// </summary>
+    public interface Rotated
+    {
+        float Rotation { get; set; }
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace SymeMex
+{
+    public class GradientStop
+    {
+        public float Position;
+        public Color Color;
+
+        public GradientStop(float position, Color color)
+        {
+            this.Position = position;
+            this.Color = color;
+        }
+    }
+
+    public static class TextureCreator
+    {
+        public static Texture2D RandomColor(int width, int height)
+        {
+            Color color = new Color((float)BaseGame.Random.NextDouble(), (float)BaseGame.Random.NextDouble(), (float)BaseGame.Random.NextDouble(), 1.0f);
+
+            Texture2D texture = new Texture2D(BaseGame.Graphics.GraphicsDevice, width, height);
+            Color[] colors = new Color[width * height];
+
+            for (int i = 0; i < colors.Length; i++)
+            {
+                colors[i] = color;
+            }
+            texture.SetData<Color>(colors);
+            return texture;
+        }
+
+        public static Texture2D RandomColor(int width)
+        {
+            return RandomColor(width, 1);
+        }
+
+        public static Texture2D RandomColor()
+        {
+            return RandomColor(1);
+        }
+
+
+        public static Texture2D SolidColor(GraphicsDevice GraphicsDevice, Color color, int width, int height)
+        {
+
+            Texture2D texture = new Texture2D(GraphicsDevice, width, height);
+            Color[] colors = new Color[width * height];
+
+            for (int i = 0; i < colors.Length; i++)
+            {
+                colors[i] = color;
+            }
+            texture.SetData<Color>(colors);
+            return texture;
+        }
+        
+        public static Texture2D SolidColor(GraphicsDevice GraphicsDevice, Color color, int width)
+        {
+            return SolidColor(GraphicsDevice,color, width,1);
+        }
+
+        public static Texture2D SolidColor(GraphicsDevice GraphicsDevice, Color color)
+        {
+            return SolidColor(GraphicsDevice, color, 1);
+        }
+
+
+        public static Texture2D Gradient(GraphicsDevice GraphicsDevice, GradientStop[] GradientColors, int width, int height, GradientOrientation orientation, int limit, int innerlimit)
+        {
+            Texture2D texture = new Texture2D(GraphicsDevice, width, height);
+            Color[] colors = new Color[width * height];
+
+            for (int i = 0; i < colors.Length; i++)
+            {
+                float position = 0;
+                if (orientation == GradientOrientation.Vertical)
+                {
+                    position = (float)(i / (width)) / (float)height;
+                }
+                else if (orientation == GradientOrientation.Horizontal)
+                {
+                    position = (float)(i % width) / (float)width;
+                }
+                else if (orientation == GradientOrientation.Radial)
+                {
+                    int x_center = i % width;
+                    int y_center = i / width;
+                    int x = width / 2;
+                    int y = height / 2;
+                    double distance = Math.Sqrt(((x - x_center) * (x - x_center)) + ((y - y_center) * (y - y_center)));
+                    double distance_max = Math.Sqrt(((x) * (x)) + ((y - y) * (y - y)));
+                    position = (float)distance / (float)distance_max;
+                }
+                else if (orientation == GradientOrientation.Square)
+                {
+                    int x_center = i % width;
+                    int y_center = i / width;
+                    position = PercentSquare(width, height, x_center, y_center);
+                    if (limit > 0)
+                    {
+                        if (x_center < limit && y_center < limit)
+                        {
+                            int x = limit;
+                            int y = limit;
+                            float prc = PercentSquare(width, height, x, y);
+                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance_max = width / 2;
+                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                        }
+                        if (x_center > width - limit && y_center > height - limit)
+                        {
+                            int x = width - limit;
+                            int y = height - limit;
+                            float prc = PercentSquare(width, height, x + 1, y + 1);
+                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance_max = width / 2;
+                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                        }
+                        if (x_center > width - limit && y_center < limit)
+                        {
+                            int x = width - limit;
+                            int y = limit;
+                            float prc = PercentSquare(width, height, x + 1, y - 1);
+                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance_max = width / 2;
+                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                        }
+                        if (x_center < limit && y_center > height - limit)
+                        {
+                            int x = limit;
+                            int y = height - limit;
+                            float prc = PercentSquare(width, height, x - 1, y + 1);
+                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance_max = width / 2;
+                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                        }
+                    }
+                    if (innerlimit > 0 && x_center > (width / 2) - innerlimit && y_center > (height / 2) - innerlimit && x_center < (width / 2) + innerlimit && y_center < (height / 2) + innerlimit)
+                    {
+                        int x = width / 2;
+                        int y = height / 2;
+                        float prc = PercentSquare(width, height, x - 1, y + 1);
+                        float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                        float distance_max = width  / 2;
+                        position = (float)distance / (float)innerlimit * ((float)innerlimit / (float)distance_max);
+                    }
+                }
+
+                int ActualColor = (int)(position * (GradientColors.Length - 1));
+                if (ActualColor > GradientColors.Length - 1)
+                    ActualColor = GradientColors.Length - 1;
+
+                Color ColorInitial = GradientColors[ActualColor].Color;
+                if (ActualColor == GradientColors.Length - 1) ActualColor--;
+                Color ColorFinal = GradientColors[ActualColor + 1].Color;
+                float p = (float)(1.0f / ((float)(GradientColors.Length - 1)));
+                float p_initial = (float)ActualColor * p;
+
+                for (int j = 0; j < GradientColors.Length; j++)
+                {
+                    GradientStop gs = GradientColors[j];
+
+                    if (gs.Position > position)
+                    {
+                        ActualColor = (int)(j - 1);
+                        if (ActualColor < 0) ActualColor = 0;
+                        if (ActualColor > GradientColors.Length - 1) ActualColor = GradientColors.Length - 1;
+                        ColorInitial = GradientColors[ActualColor].Color;
+                        if (ActualColor == GradientColors.Length - 1) ActualColor--;
+                        ColorFinal = GradientColors[ActualColor + 1].Color;
+                        p_initial = GradientColors[ActualColor].Position;
+                        p = GradientColors[j].Position - p_initial;
+                        break;
+                    }
+                }
+
+                float o = (position - p_initial) / p;
+                Vector4 iv = ColorInitial.ToVector4();
+                Vector4 fv = ColorFinal.ToVector4();
+                float r = Easings.QuadInOut(o, iv.X, fv.X - iv.X, 1);
+                float g = Easings.QuadInOut(o, iv.Y, fv.Y - iv.Y, 1);
+                float b = Easings.QuadInOut(o, iv.Z, fv.Z - iv.Z, 1);
+                float a = Easings.QuadInOut(o, iv.W, fv.W - iv.W, 1);
+
+                colors[i] = new Color(r, g, b, a);
+            }
+            texture.SetData<Color>(colors);
+            return texture;
+        }
+
+        public static Texture2D Gradient(GraphicsDevice GraphicsDevice, GradientStop[] GradientColors, int width, int height, GradientOrientation orientation, int limit)
+        {
+            return Gradient(GraphicsDevice, GradientColors, width, height, orientation, limit, 0);
+        }
+
+        public static Texture2D Gradient(GraphicsDevice GraphicsDevice, GradientStop[] GradientColors, int width, int height, GradientOrientation orientation)
+        {
+            return Gradient(GraphicsDevice, GradientColors, width, height, orientation, 0);
+        }
+
+        public static float PercentSquare(int width, int height, int x, int y)
+        {
+            int x_center = width / 2;
+            int y_center = height / 2;
+            double distance = 0;
+            double distance_edge = Math.Sqrt(((x_center - x) * (x_center - x)) + ((-y) * (-y)));
+
+            distance = Math.Sqrt(((x - x) * (x - x)) + ((y_center - y) * (y_center - y)));
+            double distance_max = Math.Sqrt(((x_center - x_center) * (x_center - x_center)) + ((-y_center) * (-y_center)));
+
+            double d2 = Math.Sqrt(((width - x) * (width - x)) + ((y_center - y) * (y_center - y)));
+            if (d2 < distance_edge)
+            {
+                distance_edge = d2;
+                distance = Math.Sqrt(((x_center - x) * (x_center - x)) + ((y - y) * (y - y)));
+                distance_max = Math.Sqrt(((width - x_center) * (width - x_center)) + ((y_center - y_center) * (y_center - y_center)));
+            }
+
+            d2 = Math.Sqrt(((x_center - x) * (x_center - x)) + ((height - y) * (height - y)));
+            if (d2 < distance_edge)
+            {
+                distance_edge = d2;
+                distance = Math.Sqrt(((x - x) * (x - x)) + ((y_center - y) * (y_center - y)));
+                distance_max = Math.Sqrt(((x_center - x_center) * (x_center - x_center)) + ((height - y_center) * (height - y_center)));
+            }
+
+            d2 = Math.Sqrt(((-x) * (-x)) + ((y_center - y) * (y_center - y)));
+            if (d2 < distance_edge)
+            {
+                distance_edge = d2;
+                distance = Math.Sqrt(((x_center - x) * (x_center - x)) + ((y - y) * (y - y)));
+                distance_max = Math.Sqrt(((-x_center) * (-x_center)) + ((y_center - y_center) * (y_center - y_center)));
+            }
+            return (float)distance / (float)distance_max;
+        }
+    }
+}

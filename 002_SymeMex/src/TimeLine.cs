@@ -1,0 +1,61 @@
+/*
+ * Advances a clock in seconds and fires tick events whose time has come: one-shot ticks fire once,
+ * and repeating ticks fire near each multiple of their period.
+ */
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+
+namespace SymeMex
+{
+    public class TimeLine
+    {
+        public double CurrentTime;
+
+        public TimeLineStartType StartType;
+
+        public List<TickEvent> TickEvents = new List<TickEvent>();
+
+        public TimeLine()
+        {
+
+        }
+
+        public TimeLine(TimeLineStartType tlst)
+        {
+            StartType = tlst;
+        }
+
+        public void Update(GameTime gametime)
+        {
+            CurrentTime += gametime.ElapsedGameTime.TotalSeconds;
+
+            foreach (TickEvent ticki in TickEvents)
+            {
+                if (ticki.Type == TickType.Tick && ticki.Executed == false)
+                {
+                    if (ticki.Time <= CurrentTime)
+                    {
+                        ticki.Execute();
+                    }
+                }
+                else if (ticki.Type == TickType.TickRepeat)
+                {
+                    // Fires when the time since the last multiple is at most 0.016 seconds; with
+                    // period 2, times 4.01 and 0.005 fire, but 4.03 does not.
+                    if (CurrentTime % ticki.Time <= 0.016)
+                    {
+                        ticki.Execute();
+                    }
+                }
+            }
+        }
+
+        public void Restart()
+        {
+            // Only the clock resets; Executed flags stay set, so one-shot ticks that already fired
+            // do not fire again.
+            CurrentTime = 0;
+        }
+    }
+}
