@@ -2,6 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using SymeMex;
+using Action = SymeMex.Action;
 
 namespace DalbeNix
 {

@@ -1,5 +1,6 @@
 using System;
 using SymeMex;
+using Action = SymeMex.Action;
 
 namespace DalbeNix
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SymeMex;
+using Action = SymeMex.Action;
 
 namespace DalbeNix
 {

@@ -151,7 +151,7 @@ namespace DalbeNix
                                     spr.RandomizePosition(BaseGame.MousePosition, 50);
                                     if (Entry.Name == "Grass")
                                     {
-                                        spr.AnimateTo(new Vector2(Stage.food.Position.X, Stage.food.Position.Y-50), Color.White, 0.4f);
+                                        spr.AnimateTo(new Vector2(Stage.food.Position.X, Stage.food.Position.Y-50), Color.White, 0.4f, 1);
                                     }
                                     else
                                     {
@@ -166,7 +166,7 @@ namespace DalbeNix
 
                                                 if (strg.Current.Space - strg.Stored > 0)
                                                 {
-                                                    spr.AnimateTo(strg.Rectangle.Center, Color.White, 0.4f);
+                                                    spr.AnimateTo(strg.Rectangle.Center, Color.White, 0.4f, 1);
                                                     break;
                                                 }
                                             }

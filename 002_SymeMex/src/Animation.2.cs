@@ -17,7 +17,9 @@ namespace SymeMex
     /// </summary>
     public enum AnimationState
     {
-        NotStarted, Animating, Paused, Ended
+        NotStarted, Animating, Paused, Ended,
+        // Both mean finished: the manager drops the animation on its next update.
+        Dead = Ended, Stopping = Ended
     }
 
     public enum AnimationType

@@ -4,11 +4,6 @@ using Microsoft.Xna.Framework;
 
 namespace SymeMex
 {
-    public enum AnimationState
-    { 
-        NotStarted, Animating, Ended
-    }
-
     /// <summary>
     /// Groups a drawn item with the animations that drive it. The manager drops it once its list is
     /// empty.

@@ -57,7 +57,7 @@ namespace SymeMex
         }
         #endregion
 
-        public static Color By(Color color, float opacity)
+        public static Color By(this Color color, float opacity)
         {
             Vector4 vector = color.ToVector4();
             // Only alpha is scaled. For example, an opacity of 0.5 turns an alpha of 1 into 0.5.

@@ -131,7 +131,7 @@ namespace SymeMex
 
         public TextPositionRule(Button item, float xpercent, float ypercent, ImageOrigin origintype, float scale) : this(item, xpercent, ypercent, origintype, scale, false) { }
 
-        public TextPositionRule(Button item, float xpercent, float ypercent, ImageOrigin origintype) : this(item, xpercent, ypercent, origintype, 1f) { }
+        public TextPositionRule(Button item, float xpercent, float ypercent, ImageOrigin origintype = ImageOrigin.Center) : this(item, xpercent, ypercent, origintype, 1f) { }
 
         #endregion
 
@@ -193,7 +193,7 @@ namespace SymeMex
 
         public TextPositionRuleH(Text item, float xpercent, float ypercent, ImageOrigin origintype, float scale) : this(item, xpercent, ypercent, origintype, scale, false) { }
 
-        public TextPositionRuleH(Text item, float xpercent, float ypercent, ImageOrigin origintype) : this(item, xpercent, ypercent, origintype, 1f) { }
+        public TextPositionRuleH(Text item, float xpercent, float ypercent, ImageOrigin origintype = ImageOrigin.Center) : this(item, xpercent, ypercent, origintype, 1f) { }
 
         public TextPositionRuleH(Button item, float xpercent, float ypercent, ImageOrigin origintype, float scale, bool scaling)
         {

@@ -26,7 +26,7 @@ namespace SymeMex
             Scaling = scaling;
         }
         public PositionRuleH(Positioned item, float xpercent, float ypercent, ImageOrigin origintype, float scale) : this(item, xpercent, ypercent, origintype, scale, false) { }
-        public PositionRuleH(Positioned item, float xpercent, float ypercent, ImageOrigin origintype) : this(item, xpercent, ypercent, origintype, 1.0f) { }
+        public PositionRuleH(Positioned item, float xpercent, float ypercent, ImageOrigin origintype = ImageOrigin.Center) : this(item, xpercent, ypercent, origintype, 1.0f) { }
 
         public void Update()
         {

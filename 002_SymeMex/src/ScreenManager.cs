@@ -198,7 +198,7 @@ namespace SymeMex
             // Returns an array copy, so callers can iterate it while screens are added or removed.
             return screens.ToArray();
         }
-        public void AddScreen(GameScreen screen, PlayerIndex? controllingPlayer)
+        public void AddScreen(GameScreen screen, PlayerIndex? controllingPlayer = null)
         {
             screen.ControllingPlayer = controllingPlayer;
             screen.ScreenManager = this;

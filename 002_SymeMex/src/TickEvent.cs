@@ -16,6 +16,7 @@ namespace SymeMex
 
     public enum TickType
     {
-        TickOnce, TickRepeat
+        TickOnce, TickRepeat,
+        Tick = TickOnce
     }
 }
