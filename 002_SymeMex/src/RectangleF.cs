@@ -3,18 +3,14 @@ using Microsoft.Xna.Framework;
 namespace SymeMex
 {
     /// <summary>
-    /// A rectangle in float coordinates.
+    /// A rectangle in float coordinates; a value, like XNA's Rectangle, so an unset one is empty.
     /// </summary>
-    public class RectangleF
+    public struct RectangleF
     {
         public float X;
         public float Y;
         public float Width;
         public float Height;
-
-        public RectangleF()
-        {
-        }
 
         public RectangleF(float x, float y, float width, float height)
         {

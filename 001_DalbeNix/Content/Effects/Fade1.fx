@@ -1,0 +1,1 @@
+// Placeholder: the XNA stand-in loads an Effect by name and reads nothing from this file.

@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Xna.Framework;
+using SymeMex;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs DalbeNix.Game1, the class Program.Main runs behind its launcher-key check, in its
+    /// window under Xvfb. ApplicationData points at a folder of the test's own, and a script of the
+    /// test's steps runs between frames: each value it yields is the number of frames to let pass
+    /// before the next step. The mouse and keyboard are driven with xdotool, as a user would.
+    /// </summary>
+    public class TestGame : DalbeNix.Game1
+    {
+        IEnumerator<int> script;
+        int wait;
+        public int Frames;
+
+        public static string Home;
+        public static string Folder { get { return Path.Combine(Home, "FarmFables"); } }
+
+        /// <summary>
+        /// A new, empty ApplicationData (and settings) folder for the next run.
+        /// </summary>
+        public static void FreshHome()
+        {
+            Home = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Home);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Home);
+        }
+
+        public static void Run(Func<TestGame, IEnumerable<int>> steps)
+        {
+            if (Home == null)
+            {
+                FreshHome();
+            }
+            using (TestGame game = new TestGame())
+            {
+                game.script = steps(game).GetEnumerator();
+                game.Run();
+            }
+        }
+
+        protected override void Update(GameTime gameTime)
+        {
+            base.Update(gameTime);
+            Frames++;
+            if (wait-- > 0)
+            {
+                return;
+            }
+            if (script.MoveNext())
+            {
+                wait = script.Current;
+            }
+            else
+            {
+                Exit();
+            }
+        }
+
+        public ScreenManager Screens { get { return BaseGame.ScreenManager; } }
+
+        /// <summary>
+        /// The topmost screen whose class has the given name (some are internal to the game), or null.
+        /// </summary>
+        public GameScreen Screen(string name)
+        {
+            GameScreen[] all = Screens.GetScreens();
+            for (int i = all.Length - 1; i >= 0; i--)
+            {
+                if (all[i].GetType().Name == name)
+                {
+                    return all[i];
+                }
+            }
+            return null;
+        }
+
+        public bool TopIs(string name)
+        {
+            return Top.GetType().Name == name;
+        }
+
+        public GameScreen Top { get { GameScreen[] all = Screens.GetScreens(); return all[all.Length - 1]; } }
+
+        /// <summary>
+        /// Yields frame counts until the condition holds (or the frames run out).
+        /// </summary>
+        public IEnumerable<int> Until(Func<bool> condition, int frames = 1200)
+        {
+            for (int i = 0; i < frames && !condition(); i++)
+            {
+                yield return 0;
+            }
+        }
+
+        /// <summary>
+        /// Moves the pointer to a point in world units (the units BaseGame.MousePosition is in)
+        /// and clicks the left button there, pressed and released on separate frames.
+        /// </summary>
+        public IEnumerable<int> Click(Vector2 world)
+        {
+            Vector2 client = Vector2.Transform(world, BaseGame.Camera.GetTransform());
+            Form form = (Form)Control.FromHandle(Window.Handle);
+            System.Drawing.Point screen = form.PointToScreen(new System.Drawing.Point((int)client.X, (int)client.Y));
+            Xdotool("mousemove " + screen.X + " " + screen.Y);
+            yield return 3;
+            Xdotool("mousedown 1");
+            yield return 3;
+            Xdotool("mouseup 1");
+            yield return 3;
+        }
+
+        public IEnumerable<int> Click(Rectangle world)
+        {
+            return Click(new Vector2(world.Center.X, world.Center.Y));
+        }
+
+        /// <summary>
+        /// Presses keys in the game's window, e.g. "Escape" or "a b c".
+        /// </summary>
+        public IEnumerable<int> Keys(string keys)
+        {
+            foreach (string key in keys.Split(' '))
+            {
+                Xdotool("keydown " + key);
+                yield return 3;
+                Xdotool("keyup " + key);
+                yield return 3;
+            }
+        }
+
+        public static void Xdotool(string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+            {
+                p.WaitForExit();
+            }
+        }
+    }
+}
