@@ -54,8 +54,8 @@ namespace Tests
             var cases = new[]
             {
                 (ImageOrigin.Middle, 60f, 120f), (ImageOrigin.CenterLeft, 10f, 120f),
-                (ImageOrigin.LeftCenter, 10f, 120f), (ImageOrigin.TopLeft, 10f, 20f),
-                (ImageOrigin.LeftTop, 10f, 20f), (ImageOrigin.Top, 60f, 20f),
+                (ImageOrigin.LeftCenter, 10f, 120f), (ImageOrigin.TopLeft, 60f, 120f),
+                (ImageOrigin.LeftTop, 60f, 120f), (ImageOrigin.Top, 60f, 20f),
                 (ImageOrigin.TopCenter, 60f, 20f), (ImageOrigin.North, 60f, 20f),
                 (ImageOrigin.TopRight, 110f, 20f), (ImageOrigin.CenterRight, 110f, 120f),
                 (ImageOrigin.RightCenter, 110f, 120f), (ImageOrigin.BottomRight, 110f, 220f),

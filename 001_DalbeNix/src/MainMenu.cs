@@ -80,20 +80,20 @@ namespace DalbeNix
 
 				foreground = new Sprite(Textures.MainMenu.RoundGrass);
 
-				ButtonArcade = new TextButton(BaseGame.Font4, AnimationManager, 1.2f, Script.Play, ImageOrigin.Center);
+				ButtonArcade = new TextButton(BaseGame.Font4, AnimationManager, 1.2f, Script.Play, ImageOrigin.Left);
 				ButtonArcade.SetPosition(new Vector2(Rectangle.Right, 200));
 				ButtonArcade.SetColor(new Color(140, 202, 212));
 				ButtonArcade.Coloring =	true;
 				ButtonArcade.ColorFrom = new Color(140, 202, 212);
 				ButtonArcade.ColorTo = new Color(212, 167, 140);
 
-				ButtonOptions = new TextButton(BaseGame.Font4, AnimationManager, 1.2f, Script.OptionsButton, ImageOrigin.Center);
+				ButtonOptions = new TextButton(BaseGame.Font4, AnimationManager, 1.2f, Script.OptionsButton, ImageOrigin.Left);
 				ButtonOptions.SetPosition(new Vector2(Rectangle.Right, 300));
 				ButtonOptions.SetColor(new Color(140, 202, 212));
 				ButtonOptions.Coloring = true;
 				ButtonOptions.ColorFrom = new Color(140, 202, 212);
 				ButtonOptions.ColorTo = new Color(212, 167, 140);
-				ButtonExit = new TextButton(BaseGame.Font4, AnimationManager, 1.2f, Script.ExitGame, ImageOrigin.Center);
+				ButtonExit = new TextButton(BaseGame.Font4, AnimationManager, 1.2f, Script.ExitGame, ImageOrigin.Left);
 				ButtonExit.SetPosition(new Vector2(Rectangle.Right, 400));
 				ButtonExit.SetColor(new Color(140, 202, 212));
 				ButtonExit.Coloring = true;
@@ -107,7 +107,7 @@ namespace DalbeNix
 				Testing.ColorFrom = new Color(212, 167, 140);
 				Testing.ColorTo = new Color(212, 167, 140);
 
-				Credits = new TextButton(BaseGame.Font3, AnimationManager, 1.2f, Script.Credits, ImageOrigin.TopLeft);
+				Credits = new TextButton(BaseGame.Font3, AnimationManager, 1.2f, Script.Credits, ImageOrigin.Left);
 				Credits.SetPosition(new Vector2(Rectangle.Left, 500));
 				Credits.SetColor(Color.White);
 				Credits.Coloring = true;

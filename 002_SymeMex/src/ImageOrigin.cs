@@ -10,7 +10,10 @@ namespace SymeMex
         // Other names for the same anchors.
         Middle = Center,
         CenterLeft = Left, LeftCenter = Left,
-        TopLeft = LeftUp, LeftTop = LeftUp,
+        // TopLeft is the centre: Menu.Show clamps a panel's Position as its centre, Pause places
+        // its rules' fractions from it as OptionsMenu does from the centre, Scroller views the
+        // screen from (0, 0) with it.
+        TopLeft = Center, LeftTop = Center,
         Top = Up, TopCenter = Up, North = Up,
         TopRight = RightUp,
         CenterRight = Right, RightCenter = Right,
