@@ -32,6 +32,9 @@ namespace Tests
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Home);
+            // Options fixes its file's path once a process, in the first home: a fresh start has
+            // no options file.
+            File.Delete(DalbeNix.Options.Manager.Filepath);
         }
 
         public static void Run(Func<TestGame, IEnumerable<int>> steps)

@@ -26,7 +26,7 @@ namespace Tests
             Assert.True(addProfile);
             Assert.True(testingGone);
             Assert.Contains("End Load", File.ReadAllText(Path.Combine(TestGame.Folder, "gamelog.txt")));
-            Assert.True(File.Exists(Path.Combine(TestGame.Folder, "config.ini")));
+            Assert.True(File.Exists(DalbeNix.Options.Manager.Filepath));
         }
 
         static System.Collections.Generic.IEnumerable<int> Start(TestGame g, System.Action first, System.Action last)
