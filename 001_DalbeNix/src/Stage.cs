@@ -154,7 +154,7 @@ namespace DalbeNix {
         MoneyNum = new Text(BaseGame.Font, AnimationManager, Data.Money.Count.ToString(), ImageOrigin.TopRight);
         MoneyNum.Color = gold;
 
-        Plants = new LineGrid<Listed>(true, ListDirection.LeftToRight, Entry.PlantLines, ImageOrigin.BottomLeft, 112, 112, 0, 0, 10, 10);
+        Plants = new LineGrid<Listed>(true, ListDirection.LeftToRight, Entry.PlantLines, ImageOrigin.LeftUp, 112, 112, 0, 0, 10, 10);
         // StartingPlants is indexed [column, line] and items are added column by column; a
         // negative index leaves an empty tile.
         for (int j = 0; j < Entry.PlantColumns; j++) {
@@ -166,7 +166,7 @@ namespace DalbeNix {
             }
           }
         }
-        Factories = new LineGrid<Listed>(true, ListDirection.LeftToRight, 1, ImageOrigin.BottomCenter, 160, 180, 0, 0, 0, 0);
+        Factories = new LineGrid<Listed>(true, ListDirection.LeftToRight, 1, ImageOrigin.LeftDown, 160, 180, 0, 0, 0, 0);
         for (int i = 0; i < Entry.StartingFactories.Length; i++) {
           StartingFactory factory = Entry.StartingFactories[i];
           if (factory != null) {
@@ -195,7 +195,7 @@ namespace DalbeNix {
         }
         FactoryMenu.Active = false;
 
-        AnimalMenu = new Menu<AnimalButton>(AnimationManager, 0, 0, 100, 100, 1, Textures.Stage.UI, 40, 40, false, ListDirection.LeftToRight, ImageOrigin.BottomLeft);
+        AnimalMenu = new Menu<AnimalButton>(AnimationManager, 0, 0, 100, 100, 1, Textures.Stage.UI, 40, 40, false, ListDirection.LeftToRight, ImageOrigin.LeftUp);
         PlantMenu = new Menu<PlantItem>(AnimationManager, 0, 0, 450, 100, 1, Textures.Stage.UI, 36, 36, true);
         for (int i = 0; i < Entry.Plants.Length; i++) {
           if (Entry.Plants[i] == 1) {
@@ -230,7 +230,7 @@ namespace DalbeNix {
           }
         }
         #endregion
-        GoalsMenu = new Menu<Goal>(AnimationManager, 0, 0, 60, 120, 5, Textures.Stage.UI, 40, 40, false, ListDirection.BottomUp, ImageOrigin.RightCenter);
+        GoalsMenu = new Menu<Goal>(AnimationManager, 0, 0, 60, 120, 5, Textures.Stage.UI, 40, 40, false, ListDirection.BottomUp, ImageOrigin.RightUp);
         foreach (ItemCount<Counted> itemcount in Entry.Goals.Items) {
           Goal goal = new Goal(itemcount, this);
           Goals.Add(goal);
