@@ -33,7 +33,12 @@ namespace DalbeNix
         }
         public override void HandleInput()
         {
-
+            // As an empty factory slot opens the tools, a click here opens the plant menu at the
+            // mouse; the click has made this tile the grid's selection, which Stage plants on.
+            if (!BaseGame.MouseCaptured && BaseGame.LeftClick && Rectangle.Contains(BaseGame.MousePosition) && !Stage.PlantMenu.Active)
+            {
+                Stage.PlantMenu.Show(BaseGame.MousePosition, BaseGame.Resolution.Inner.Rectangle.Width, BaseGame.Resolution.Inner.Rectangle.Height);
+            }
         }
 
         public override void Draw(SpriteBatch spriteBatch)
