@@ -113,7 +113,7 @@ namespace DalbeNix
             list = new LineGrid<T>(selectable,direction,limit,ImageOrigin.TopLeft,width,height);
         }
 
-        public Menu(AnimationManager anim, int x, int y, int width, int height, int limit, TextureEntry texture, int xborder, int yborder, bool selectable, ListDirection direction) : this(anim,x,y,width,height,limit,texture,xborder,yborder,selectable,direction, ImageOrigin.Center)
+        public Menu(AnimationManager anim, int x, int y, int width, int height, int limit, TextureEntry texture, int xborder, int yborder, bool selectable, ListDirection direction) : this(anim,x,y,width,height,limit,texture,xborder,yborder,selectable,direction, ImageOrigin.TopLeft)
         {
         }
 

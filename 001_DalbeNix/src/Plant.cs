@@ -31,7 +31,7 @@ namespace DalbeNix
         {
             Stage = stage;
             Entry = entry;
-            Sprite = new Sprite(entry.Texture, Stage.AnimationManager, ImageOrigin.Center);
+            Sprite = new Sprite(entry.Texture, Stage.AnimationManager, ImageOrigin.TopLeft);
             // Growth is split into two halves of GrowTime each: animation 1 until the thirst
             // point, then animation 3 after watering.
             Sprite.SetCurrentAnimation(1, Entry.GrowTime/2f);
