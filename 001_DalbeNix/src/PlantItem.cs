@@ -47,10 +47,10 @@ namespace DalbeNix
             this.Price = new Text(BaseGame.Font, anim, entry.Current.Conditions[0].Count.ToString(), ImageOrigin.TopLeft);
             this.Price.Color =gold;
 
-            this.AddItem(new TextPositionRuleListed(Name, 0.22f, 0.2f, ImageOrigin.TopLeft));
+            this.AddItem(new TextPositionRuleListed(Name, 0.22f, 0.2f, ImageOrigin.LeftUp));
             this.AddItem(new TextPositionRuleListed(Price, 0f, 0.1f, ImageOrigin.TopLeft));
             // 0.2 × 200/900 ≈ 0.0444 of the row width.
-            this.AddItem(new PositionRuleListed(Badge, 0.2f * (200f / 900f), 0.2f, ImageOrigin.TopLeft));
+            this.AddItem(new PositionRuleListed(Badge, 0.2f * (200f / 900f), 0.2f, ImageOrigin.LeftUp));
             this.AddItem(new PositionRuleListed(productsprite, 0.17777778f, 0f, ImageOrigin.BottomCenter, 0.5f));
 
             this.highlight = new Sprite(Textures.Stage.Highlight, anim);
