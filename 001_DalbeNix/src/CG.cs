@@ -606,7 +606,7 @@ namespace DalbeNix
 
             // The star is placed by fractions of the screen size, so it keeps its place as the
             // layout changes.
-            AddItem(new PositionRule(Star, -5.0f / 16.0f, -75.0f / 512.0f, ImageOrigin.Center));
+            AddItem(new PositionRule(Star, -5.0f / 16.0f, -75.0f / 512.0f, ImageOrigin.TopLeft));
         }
 
         public override void Activate(bool instancePreserved)

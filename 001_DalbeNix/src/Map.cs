@@ -145,7 +145,7 @@ namespace DalbeNix
             area.UpdateLayout();
             #endregion
             list.Layout(Layouts.Current.Areas);
-            scroller = new Scroller(list, new Vector2(Rectangle.Left, Rectangle.Top), Rectangle.Rectangle.Width, Rectangle.Rectangle.Height, ImageOrigin.TopLeft);
+            scroller = new Scroller(list, new Vector2(0, 0), Rectangle.Rectangle.Width, Rectangle.Rectangle.Height, ImageOrigin.TopLeft);
 
             Back.Position = new Vector2(Rectangle.Left, Rectangle.Top);
             Back.UpdateOrigin();
@@ -216,7 +216,7 @@ namespace DalbeNix
             BackButton.Position = new Vector2(Rectangle.Left + 80, Rectangle.Top + 50);
             // On a resize the scroller is resized to the new screen rectangle. The chapter layout
             // itself is not rebuilt here.
-            scroller.SetSize(new Vector2(Rectangle.Left, Rectangle.Top), Rectangle.Rectangle.Width, Rectangle.Rectangle.Height, ImageOrigin.TopLeft);
+            scroller.SetSize(new Vector2(0, 0), Rectangle.Rectangle.Width, Rectangle.Rectangle.Height, ImageOrigin.TopLeft);
         }
 
         public override void Unload()
