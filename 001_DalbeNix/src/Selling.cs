@@ -30,7 +30,7 @@ namespace DalbeNix
             // Rows are added in the same order the counting loops below use: animals in stock, one
             // gatherer row, one blank separator, then products. ItemsCount has to follow that
             // order so it matches Grid.Items.
-            Grid = new LineGrid<SellEntry>(false, ListDirection.YDown, 18, ImageOrigin.TopCenter, 460, 50, Rectangle.Rectangle.Left, 50 + Rectangle.Rectangle.Bottom);
+            Grid = new LineGrid<SellEntry>(false, ListDirection.YDown, 18, ImageOrigin.TopLeft, 460, 50, Rectangle.Rectangle.Left, 50 + Rectangle.Rectangle.Bottom);
 
             Sold = new LineGrid<SoldEntry>(false, ListDirection.XLeft, 16, ImageOrigin.BottomLeft, 315, 50, Rectangle.Rectangle.Left - 300, Rectangle.Rectangle.Top - 200);
             
@@ -400,9 +400,9 @@ namespace DalbeNix
             InView = true;
 
             AddItem(new TextPositionRuleListed(NameText, (float)Selling.ItemHeight/460, 0, ImageOrigin.BottomLeft, 0.8f));
-            AddItem(new TextPositionRuleListed(PriceText, -0.34782608695f, 0, ImageOrigin.CenterLeft, 0.8f));
-            AddItem(new TextPositionRuleAbsoluteListed(ButtonOne, -130, -25, ImageOrigin.CenterLeft,1));
-            AddItem(new TextPositionRuleAbsoluteListed(ButtonAll, -50, -25, ImageOrigin.CenterLeft, 1));
+            AddItem(new TextPositionRuleListed(PriceText, -0.34782608695f, 0, ImageOrigin.CenterRight, 0.8f));
+            AddItem(new TextPositionRuleAbsoluteListed(ButtonOne, -130, -25, ImageOrigin.CenterRight,1));
+            AddItem(new TextPositionRuleAbsoluteListed(ButtonAll, -50, -25, ImageOrigin.CenterRight, 1));
 
         }
 
@@ -429,9 +429,9 @@ namespace DalbeNix
             Active = true;
             InView = true;
             AddItem(new TextPositionRuleListed(NameText, (float)Selling.ItemHeight / 460, 0, ImageOrigin.BottomLeft, 0.8f));
-            AddItem(new TextPositionRuleListed(PriceText, -0.34782608695f, 0, ImageOrigin.CenterLeft, 0.8f));
-            AddItem(new TextPositionRuleAbsoluteListed(ButtonOne, -130, -25, ImageOrigin.CenterLeft, 1));
-            AddItem(new TextPositionRuleAbsoluteListed(ButtonAll, -50, -25, ImageOrigin.CenterLeft, 1));
+            AddItem(new TextPositionRuleListed(PriceText, -0.34782608695f, 0, ImageOrigin.CenterRight, 0.8f));
+            AddItem(new TextPositionRuleAbsoluteListed(ButtonOne, -130, -25, ImageOrigin.CenterRight, 1));
+            AddItem(new TextPositionRuleAbsoluteListed(ButtonAll, -50, -25, ImageOrigin.CenterRight, 1));
             Animal = true;
         }
 
@@ -461,9 +461,9 @@ namespace DalbeNix
             Active = true;
             InView = true;
             AddItem(new TextPositionRuleListed(NameText, (float)Selling.ItemHeight / 460, 0, ImageOrigin.BottomLeft, 0.8f));
-            AddItem(new TextPositionRuleListed(PriceText, -0.34782608695f, 0, ImageOrigin.CenterLeft, 0.8f));
-            AddItem(new TextPositionRuleAbsoluteListed(ButtonOne, -130, -25, ImageOrigin.CenterLeft, 1));
-            AddItem(new TextPositionRuleAbsoluteListed(ButtonAll, -50, -25, ImageOrigin.CenterLeft, 1));
+            AddItem(new TextPositionRuleListed(PriceText, -0.34782608695f, 0, ImageOrigin.CenterRight, 0.8f));
+            AddItem(new TextPositionRuleAbsoluteListed(ButtonOne, -130, -25, ImageOrigin.CenterRight, 1));
+            AddItem(new TextPositionRuleAbsoluteListed(ButtonAll, -50, -25, ImageOrigin.CenterRight, 1));
         }
 
         public override void Update()
@@ -667,7 +667,7 @@ namespace DalbeNix
             Active = true;
             InView = true;
 
-            ButtonCancel = new TextButton(BaseGame.Font2, animationmanager, 1.2f, "X", ImageOrigin.CenterLeft);
+            ButtonCancel = new TextButton(BaseGame.Font2, animationmanager, 1.2f, "X", ImageOrigin.CenterRight);
             ButtonCancel.SetColor(new Color(0.1f, 0.1f, 0.1f, 0.8f));
         }
 
@@ -681,7 +681,7 @@ namespace DalbeNix
             Active = true;
             InView = true;
 
-            ButtonCancel = new TextButton(BaseGame.Font2, animationmanager, 1.2f, "X", ImageOrigin.CenterLeft);
+            ButtonCancel = new TextButton(BaseGame.Font2, animationmanager, 1.2f, "X", ImageOrigin.CenterRight);
             ButtonCancel.SetColor(new Color(0.1f, 0.1f, 0.1f, 0.8f));
             Animal = true;
         }
@@ -696,7 +696,7 @@ namespace DalbeNix
             Active = true;
             InView = true;
 
-            ButtonCancel = new TextButton(BaseGame.Font2, animationmanager, 1.2f, "X", ImageOrigin.CenterLeft);
+            ButtonCancel = new TextButton(BaseGame.Font2, animationmanager, 1.2f, "X", ImageOrigin.CenterRight);
             ButtonCancel.SetColor(new Color(0.1f, 0.1f, 0.1f, 0.8f));
         }
 
