@@ -125,14 +125,14 @@ namespace DalbeNix
                
                 // The rule offsets are fractions of the screen size, for example -0.1708984375 is
                 // -175/1024, so the layout scales with resolution.
-                base.AddItem(new TextPositionRule(ButtonContinue.Content,0.0f,-0.1708984375f,ImageOrigin.Center));
-                base.AddItem(new TextPositionRule(ButtonRestart.Content,0.0f,-0.1220703125f,ImageOrigin.Center));
-                base.AddItem(new TextPositionRule(ButtonExit.Content,0.0f,-0.0732421875f,ImageOrigin.Center));
-                base.AddItem(new PositionRuleH(HighQuality,-0.1269531250f,0.1757812500f,ImageOrigin.Center));
-                base.AddItem(new TextPositionRuleH(Hq,-0.09765625f,0.17578125f,ImageOrigin.Center));
+                base.AddItem(new TextPositionRule(ButtonContinue.Content,0.0f,-0.1708984375f,ImageOrigin.TopLeft));
+                base.AddItem(new TextPositionRule(ButtonRestart.Content,0.0f,-0.1220703125f,ImageOrigin.TopLeft));
+                base.AddItem(new TextPositionRule(ButtonExit.Content,0.0f,-0.0732421875f,ImageOrigin.TopLeft));
+                base.AddItem(new PositionRuleH(HighQuality,-0.1269531250f,0.1757812500f,ImageOrigin.TopLeft));
+                base.AddItem(new TextPositionRuleH(Hq,-0.09765625f,0.17578125f,ImageOrigin.TopLeft));
 
-                base.AddItem(new PositionRuleH(FullScreen,-0.01953125f,0.17578125f,ImageOrigin.Center));
-                base.AddItem(new TextPositionRuleH(Full, 0.009765625f, 0.17578125f, ImageOrigin.Center));
+                base.AddItem(new PositionRuleH(FullScreen,-0.01953125f,0.17578125f,ImageOrigin.TopLeft));
+                base.AddItem(new TextPositionRuleH(Full, 0.009765625f, 0.17578125f, ImageOrigin.TopLeft));
                
 
                 

@@ -30,7 +30,7 @@ namespace DalbeNix
             // Rows are added in the same order the counting loops below use: animals in stock, one
             // gatherer row, one blank separator, then products. ItemsCount has to follow that
             // order so it matches Grid.Items.
-            Grid = new LineGrid<SellEntry>(false, ListDirection.YDown, 18, ImageOrigin.TopLeft, 460, 50, Rectangle.Rectangle.Left, 50 + Rectangle.Rectangle.Bottom);
+            Grid = new LineGrid<SellEntry>(false, ListDirection.YDown, 18, ImageOrigin.LeftUp, 460, 50, Rectangle.Rectangle.Left, 50 + Rectangle.Rectangle.Bottom);
 
             Sold = new LineGrid<SoldEntry>(false, ListDirection.XLeft, 16, ImageOrigin.BottomLeft, 315, 50, Rectangle.Rectangle.Left - 300, Rectangle.Rectangle.Top - 200);
             
