@@ -119,7 +119,9 @@ namespace Tests
             foreach (int w in g.Keys("a b")) yield return w;
             foreach (int w in g.Click(Field<SpriteButton>(g.Top, "yesbutton").Position)) yield return w;
             foreach (int w in Settle(g, "MainMenu")) yield return w;
-            foreach (int w in g.Click(Field<TextButton>(g.Top, "ButtonArcade").Position)) yield return w;
+            // Play hangs from the left edge by its origin; the click goes to the middle of its text.
+            Text play = Field<TextButton>(g.Top, "ButtonArcade").Content;
+            foreach (int w in g.Click(new Vector2(play.Position.X + (play.Width / 2f - play.Origin.X) * play.Scale, play.Position.Y + (play.Height / 2f - play.Origin.Y) * play.Scale))) yield return w;
             foreach (int w in Settle(g, "Map")) yield return w;
             Stage stage = new Stage(Data.Stages[0]);
             BaseGame.ScreenManager.GoTo(stage, (GameScreen)Activator.CreateInstance(typeof(Stage).Assembly.GetType("DalbeNix.Begin"), stage));
