@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using SymeMex;
@@ -21,7 +22,14 @@ namespace Tests
         public int Frames;
 
         public static string Home;
-        public static string Folder { get { return Path.Combine(Home, "FarmFables"); } }
+
+        /// <summary>
+        /// The game's own folder under ApplicationData: the one it writes gamelog.txt in when it starts.
+        /// </summary>
+        public static string Folder
+        {
+            get { return Path.GetDirectoryName(Directory.GetFiles(Home, "gamelog.txt", SearchOption.AllDirectories)[0]); }
+        }
 
         /// <summary>
         /// A new, empty ApplicationData (and settings) folder for the next run.
@@ -48,6 +56,9 @@ namespace Tests
                 game.script = steps(game).GetEnumerator();
                 game.Run();
             }
+            // A click that ends the game (Exit) is pressed on its last frame and never released;
+            // the next run would start with the button down and lose its first click.
+            Xdotool("mouseup 1");
         }
 
         protected override void Update(GameTime gameTime)
@@ -124,6 +135,30 @@ namespace Tests
         public IEnumerable<int> Click(Rectangle world)
         {
             return Click(new Vector2(world.Center.X, world.Center.Y));
+        }
+
+        /// <summary>
+        /// Clicks the middle of a text, wherever its origin hangs it from.
+        /// </summary>
+        public IEnumerable<int> Click(Text text)
+        {
+            return Click(new Vector2(text.Position.X + (text.Width / 2f - text.Origin.X) * text.Scale, text.Position.Y + (text.Height / 2f - text.Origin.Y) * text.Scale));
+        }
+
+        /// <summary>
+        /// A field of a screen or item that the game keeps private (the buttons a user clicks).
+        /// </summary>
+        public static object Field(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null)
+                {
+                    return f.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DalbeNix;
 using Microsoft.Xna.Framework;
@@ -37,7 +36,7 @@ namespace Tests
             Assert.True(map.list.Items[0].Stages[0].Button.Active);
             Assert.False(map.list.Items[0].Stages[1].Button.Active);
 
-            foreach (int w in g.Click(((SpriteButton)Field(map, "BackButton")).Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(map, "BackButton")).Position)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("MainMenu"))) yield return w;
             Assert.Null(g.Screen("Map"));
 
@@ -51,7 +50,7 @@ namespace Tests
             Assert.True(g.TopIs("SplashScreen"));
             foreach (int w in ClickWhenStill(g)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Begin"))) yield return w;
-            IList<Goal> goals = ((LineGrid<Goal>)Field(g.Top, "Goals")).Items;
+            IList<Goal> goals = ((LineGrid<Goal>)TestGame.Field(g.Top, "Goals")).Items;
             Assert.Same(Data.Egg, Assert.Single(goals).Condition.Item);
             foreach (int w in ClickWhenStill(g)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Stage") || g.TopIs("TutorialScreen"))) yield return w;
@@ -89,8 +88,8 @@ namespace Tests
             float time = stage.AnimationManager.Current;
             Assert.True(time < stage.Entry.TimeGold);
             GameScreen completed = g.Screen("Completed");
-            Assert.True((bool)Field(completed, "Gold"));
-            Assert.True(completed.Rectangle.Contains(((Sprite)Field(completed, "Star")).Position));
+            Assert.True((bool)TestGame.Field(completed, "Gold"));
+            Assert.True(completed.Rectangle.Contains(((Sprite)TestGame.Field(completed, "Star")).Position));
             Assert.True(Data.Stages[0].Completed && Data.Stages[0].Gold);
             Assert.Equal((int)time, Data.Stages[0].Time);
             Assert.Contains("1 - Stage 1\nGold\n" + (int)time, Saved());
@@ -116,7 +115,7 @@ namespace Tests
             Assert.Null(g.Screen("Completed"));
             Data.Flour.Count = 15;
             foreach (int w in g.Until(() => g.Screen("Completed") != null)) yield return w;
-            Assert.False((bool)Field(g.Screen("Completed"), "Gold"));
+            Assert.False((bool)TestGame.Field(g.Screen("Completed"), "Gold"));
             Assert.True(two.Entry.Completed);
             Assert.False(two.Entry.Gold);
             Assert.Contains("4 - Stage 6\nCompleted\n", Saved());
@@ -194,16 +193,16 @@ namespace Tests
             foreach (int w in g.Until(() => g.TopIs("AddProfile"))) yield return w;
             yield return 30;
             foreach (int w in g.Keys("B o b")) yield return w;
-            foreach (int w in g.Click(((SpriteButton)Field(g.Top, "yesbutton")).Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(g.Top, "yesbutton")).Position)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("MainMenu"))) yield return w;
             foreach (int w in Play(g)) yield return w;
         }
 
         static IEnumerable<int> Play(TestGame g)
         {
-            foreach (int w in g.Until(() => !g.Top.TransitionInOut.Moving)) yield return w;
-            Text play = ((TextButton)Field(g.Top, "ButtonArcade")).Content;
-            foreach (int w in g.Click(new Vector2(play.Position.X + (play.Width / 2f - play.Origin.X) * play.Scale, play.Position.Y + (play.Height / 2f - play.Origin.Y) * play.Scale))) yield return w;
+            foreach (int w in g.Until(() => g.TopIs("MainMenu") && !g.Top.TransitionInOut.Moving)) yield return w;
+            Text play = ((TextButton)TestGame.Field(g.Top, "ButtonArcade")).Content;
+            foreach (int w in g.Click(play)) yield return w;
             foreach (int w in g.Until(() => g.Screen("Map") != null)) yield return w;
             // Off the map's left edge, where the pointer would scroll it.
             MoveTo(g, Vector2.Zero);
@@ -243,11 +242,6 @@ namespace Tests
             Vector2 client = Vector2.Transform(world, BaseGame.Camera.GetTransform());
             System.Drawing.Point screen = Control.FromHandle(g.Window.Handle).PointToScreen(new System.Drawing.Point((int)client.X, (int)client.Y));
             TestGame.Xdotool("mousemove " + screen.X + " " + screen.Y);
-        }
-
-        static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
     }
 }

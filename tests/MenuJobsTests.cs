@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DalbeNix;
 using Microsoft.Xna.Framework;
 using SymeMex;
@@ -46,13 +45,13 @@ namespace Tests
             yield return 30;
             Note(seen, g.TopIs("AddProfile") && Saves().Length == 0, "cancel ignored");
             foreach (int w in Create(g, "f a r m e r")) yield return w;
-            TextButton label = (TextButton)Field(g.Screen("MainMenu"), "ProfileButton");
+            TextButton label = (TextButton)TestGame.Field(g.Screen("MainMenu"), "ProfileButton");
             Note(seen, g.TopIs("MainMenu") && Saves().SequenceEqual(new[] { "farmer.save" }) && label.Content.GetText() == "farmer", "farmer current, shown");
 
             foreach (int w in OpenList(g)) yield return w;
-            MapSprite panel = ((Menu<ProfileButton>)Field(g.Top, "profiles")).Sprites;
+            MapSprite panel = ((Menu<ProfileButton>)TestGame.Field(g.Top, "profiles")).Sprites;
             Note(seen, Math.Abs(panel.Rectangle.Center.X) < 1, "panel centred");
-            foreach (int w in g.Click(((SpriteButton)Field(g.Top, "button")).Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(g.Top, "button")).Position)) yield return w;
             yield return 40;
             foreach (int w in Create(g, "f a r m e r")) yield return w;
             Note(seen, g.TopIs("AddProfile") && Saves().Length == 1, "farmer refused");
@@ -69,7 +68,7 @@ namespace Tests
             BaseGame.Profiles.Save();
 
             foreach (int w in OpenList(g)) yield return w;
-            foreach (int w in g.Click(((SpriteButton)Field(Row(g, "second"), "button")).Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(Row(g, "second"), "button")).Position)) yield return w;
             yield return 40;
             Note(seen, g.TopIs("ConfirmScreen") && Saves().Length == 2, "confirm asked");
             foreach (int w in g.Click(new Vector2(-80, 50))) yield return w;
@@ -89,14 +88,14 @@ namespace Tests
 
         static IEnumerable<int> OpenList(TestGame g)
         {
-            Text label = ((TextButton)Field(g.Screen("MainMenu"), "ProfileButton")).Content;
+            Text label = ((TextButton)TestGame.Field(g.Screen("MainMenu"), "ProfileButton")).Content;
             foreach (int w in g.Click(new Vector2(label.Position.X - label.Width / 2, label.Position.Y))) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Profiles") && !g.Top.TransitioningIn)) yield return w;
         }
 
         static ProfileButton Row(TestGame g, string name)
         {
-            return ((Menu<ProfileButton>)Field(g.Top, "profiles")).list.Items.First(r => r.Profile.Name == name);
+            return ((Menu<ProfileButton>)TestGame.Field(g.Top, "profiles")).list.Items.First(r => r.Profile.Name == name);
         }
 
         [Fact]
@@ -130,7 +129,7 @@ namespace Tests
             foreach (int w in g.Until(() => g.TopIs("AddProfile"))) yield return w;
             yield return 30;
             foreach (int w in Create(g, null)) yield return w;
-            Text options = ((TextButton)Field(g.Screen("MainMenu"), "ButtonOptions")).Content;
+            Text options = ((TextButton)TestGame.Field(g.Screen("MainMenu"), "ButtonOptions")).Content;
             foreach (int w in g.Click(new Vector2(options.Position.X + 20, options.Position.Y))) yield return w;
             foreach (int w in g.Until(() => g.TopIs("OptionsMenu") && !g.Top.TransitioningIn)) yield return w;
             // Music, nature and effects bars are 300 wide, centred at y -5, 55 and 115.
@@ -182,12 +181,12 @@ namespace Tests
             foreach (int w in g.Until(() => g.TopIs("AddProfile"))) yield return w;
             yield return 30;
             foreach (int w in Create(g, null)) yield return w;
-            Text credits = ((TextButton)Field(g.Screen("MainMenu"), "Credits")).Content;
+            Text credits = ((TextButton)TestGame.Field(g.Screen("MainMenu"), "Credits")).Content;
             foreach (int w in g.Click(new Vector2(credits.Position.X + 20, credits.Position.Y))) yield return w;
             for (int i = 0; i < 2; i++)
             {
                 foreach (int w in g.Until(() => g.TopIs("SplashScreen") && !g.Top.TransitioningIn && !g.Top.Exiting)) yield return w;
-                seen.Add(((Sprite)Field(g.Top, "Background")).Entry.Textures[0].Name);
+                seen.Add(((Sprite)TestGame.Field(g.Top, "Background")).Entry.Textures[0].Name);
                 foreach (int w in g.Click(Vector2.Zero)) yield return w;
                 foreach (int w in g.Until(() => g.Top.Exiting)) yield return w;
             }
@@ -227,10 +226,10 @@ namespace Tests
             TestGame.Xdotool("search --name ^Game$ windowsize 1400 600");
             yield return 30;
             GameScreen menu = g.Screen("MainMenu");
-            Text play = ((TextButton)Field(menu, "ButtonArcade")).Content;
+            Text play = ((TextButton)TestGame.Field(menu, "ButtonArcade")).Content;
             seen.Add(BaseGame.Resolution.Inner.Width + "x" + BaseGame.Resolution.Inner.Height + " bars " + BaseGame.Resolution.LetterBoxes.Count
                 + " screen " + menu.Rectangle.Width + (play.Position.X - play.Origin.X * play.Scale >= menu.Rectangle.Left ? " play inside" : " play cut"));
-            Text exit = ((TextButton)Field(menu, "ButtonExit")).Content;
+            Text exit = ((TextButton)TestGame.Field(menu, "ButtonExit")).Content;
             foreach (int w in g.Click(new Vector2(exit.Position.X + 20, exit.Position.Y))) yield return w;
             yield return 60;
             seen.Add("still running after Exit");
@@ -302,22 +301,6 @@ namespace Tests
         static string[] Saves()
         {
             return Directory.GetFiles(TestGame.Folder, "*.save").Select(Path.GetFileName).OrderBy(n => n).ToArray();
-        }
-
-        /// <summary>
-        /// A field of a screen or item that the game keeps private (the buttons a user clicks).
-        /// </summary>
-        static object Field(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null)
-                {
-                    return f.GetValue(owner);
-                }
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
         }
     }
 }

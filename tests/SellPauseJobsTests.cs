@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DalbeNix;
 using Microsoft.Xna.Framework;
 using SymeMex;
@@ -82,19 +81,19 @@ namespace Tests
             Stage stage = (Stage)g.Screen("Stage");
 
             foreach (int w in Open(g, () => g.Keys("Escape"), "Pause")) yield return w;
-            foreach (int w in g.Click(Field<TextButton>(g.Top, "ButtonContinue").Position)) yield return w;
+            foreach (int w in g.Click(((TextButton)TestGame.Field(g.Top, "ButtonContinue")).Position)) yield return w;
             foreach (int w in Settle(g, "Stage")) yield return w;
             Assert.Null(g.Screen("Pause"));
 
-            foreach (int w in Open(g, () => g.Click(Field<TextButton>(stage, "MenuButton").Position), "Pause")) yield return w;
-            foreach (int w in g.Click(Field<TextButton>(g.Top, "ButtonRestart").Position)) yield return w;
+            foreach (int w in Open(g, () => g.Click(((TextButton)TestGame.Field(stage, "MenuButton")).Position), "Pause")) yield return w;
+            foreach (int w in g.Click(((TextButton)TestGame.Field(g.Top, "ButtonRestart")).Position)) yield return w;
             foreach (int w in Settle(g, "ConfirmScreen")) yield return w;
-            foreach (int w in g.Click(Field<SpriteButton>(g.Top, "nobutton").Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(g.Top, "nobutton")).Position)) yield return w;
             foreach (int w in Settle(g, "Pause")) yield return w;
             Assert.Same(stage, g.Screen("Stage"));
-            foreach (int w in g.Click(Field<TextButton>(g.Top, "ButtonRestart").Position)) yield return w;
+            foreach (int w in g.Click(((TextButton)TestGame.Field(g.Top, "ButtonRestart")).Position)) yield return w;
             foreach (int w in Settle(g, "ConfirmScreen")) yield return w;
-            foreach (int w in g.Click(Field<SpriteButton>(g.Top, "yesbutton").Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(g.Top, "yesbutton")).Position)) yield return w;
             foreach (int w in Settle(g, "Begin")) yield return w;
             Assert.Equal(new[] { "MainMenu", "Map", "Stage", "Begin" }, g.Screens.GetScreens().Select(s => s.GetType().Name));
             Assert.NotSame(stage, g.Screen("Stage"));
@@ -102,9 +101,9 @@ namespace Tests
             foreach (int w in g.Click(Vector2.Zero)) yield return w;
             foreach (int w in Settle(g, "Stage")) yield return w;
             foreach (int w in Open(g, () => g.Keys("Escape"), "Pause")) yield return w;
-            foreach (int w in g.Click(Field<TextButton>(g.Top, "ButtonExit").Position)) yield return w;
+            foreach (int w in g.Click(((TextButton)TestGame.Field(g.Top, "ButtonExit")).Position)) yield return w;
             foreach (int w in Settle(g, "ConfirmScreen")) yield return w;
-            foreach (int w in g.Click(Field<SpriteButton>(g.Top, "yesbutton").Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(g.Top, "yesbutton")).Position)) yield return w;
             foreach (int w in Settle(g, "Map")) yield return w;
             Assert.Equal(new[] { "MainMenu", "Map" }, g.Screens.GetScreens().Select(s => s.GetType().Name));
         }
@@ -117,11 +116,10 @@ namespace Tests
         {
             foreach (int w in Settle(g, "AddProfile")) yield return w;
             foreach (int w in g.Keys("a b")) yield return w;
-            foreach (int w in g.Click(Field<SpriteButton>(g.Top, "yesbutton").Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(g.Top, "yesbutton")).Position)) yield return w;
             foreach (int w in Settle(g, "MainMenu")) yield return w;
-            // Play hangs from the left edge by its origin; the click goes to the middle of its text.
-            Text play = Field<TextButton>(g.Top, "ButtonArcade").Content;
-            foreach (int w in g.Click(new Vector2(play.Position.X + (play.Width / 2f - play.Origin.X) * play.Scale, play.Position.Y + (play.Height / 2f - play.Origin.Y) * play.Scale))) yield return w;
+            Text play = ((TextButton)TestGame.Field(g.Top, "ButtonArcade")).Content;
+            foreach (int w in g.Click(play)) yield return w;
             foreach (int w in Settle(g, "Map")) yield return w;
             Stage stage = new Stage(Data.Stages[0]);
             BaseGame.ScreenManager.GoTo(stage, (GameScreen)Activator.CreateInstance(typeof(Stage).Assembly.GetType("DalbeNix.Begin"), stage));
@@ -183,11 +181,6 @@ namespace Tests
         static bool Inside(RectangleF outer, Vector2 point)
         {
             return point.X >= outer.Left && point.X <= outer.Right && point.Y >= outer.Top && point.Y <= outer.Bottom;
-        }
-
-        static T Field<T>(object screen, string name)
-        {
-            return (T)screen.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
         }
     }
 }

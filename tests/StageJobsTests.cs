@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DalbeNix;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -192,7 +191,7 @@ namespace Tests
             Note(seen, mill.Working && Data.Wheat.Count == 2, "runs on 1 wheat");
             foreach (int w in g.Until(() => !mill.Working, 200)) yield return w;
             Note(seen, stage.Products.Count(p => p.Entry == Data.Flour) == 1, "gives 1 flour");
-            SpriteButton upgrade = (SpriteButton)Field(mill, "upgradebutton");
+            SpriteButton upgrade = (SpriteButton)TestGame.Field(mill, "upgradebutton");
             foreach (int w in g.Click(upgrade.Position)) yield return w;
             Note(seen, mill.CurrentLevel == 2 && Data.Money.Count == 830, "level 2 for 90");
             foreach (int w in g.Click(upgrade.Position)) yield return w;
@@ -200,7 +199,7 @@ namespace Tests
             foreach (int w in g.Click(mill.Rectangle.Center)) yield return w;
             foreach (int w in g.Until(() => !mill.Working, 200)) yield return w;
             Note(seen, Data.Wheat.Count == 0 && stage.Products.Count(p => p.Entry == Data.Flour) == 3, "runs 2 wheat into 2 flour");
-            foreach (int w in g.Click(((SpriteButton)Field(mill, "deletebutton")).Position)) yield return w;
+            foreach (int w in g.Click(((SpriteButton)TestGame.Field(mill, "deletebutton")).Position)) yield return w;
             yield return 40;
             Note(seen, g.TopIs("ConfirmScreen") && stage.Factories.Items[1] == mill, "asks to delete");
             foreach (int w in g.Click(new Vector2(-80, 50))) yield return w;
@@ -329,10 +328,6 @@ namespace Tests
             return sound.State == SoundState.Playing;
         }
 
-        static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
 
         static void Note(List<string> seen, bool ok, string what)
         {
