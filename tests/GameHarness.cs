@@ -116,15 +116,23 @@ namespace Tests
         }
 
         /// <summary>
-        /// Moves the pointer to a point in world units (the units BaseGame.MousePosition is in)
-        /// and clicks the left button there, pressed and released on separate frames.
+        /// Moves the pointer to a point in world units (the units BaseGame.MousePosition is in).
         /// </summary>
-        public IEnumerable<int> Click(Vector2 world)
+        public void MoveTo(Vector2 world)
         {
             Vector2 client = Vector2.Transform(world, BaseGame.Camera.GetTransform());
             Form form = (Form)Control.FromHandle(Window.Handle);
             System.Drawing.Point screen = form.PointToScreen(new System.Drawing.Point((int)client.X, (int)client.Y));
             Xdotool("mousemove " + screen.X + " " + screen.Y);
+        }
+
+        /// <summary>
+        /// Moves the pointer to a point in world units and clicks the left button there, pressed
+        /// and released on separate frames.
+        /// </summary>
+        public IEnumerable<int> Click(Vector2 world)
+        {
+            MoveTo(world);
             yield return 3;
             Xdotool("mousedown 1");
             yield return 3;

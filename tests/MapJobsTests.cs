@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Windows.Forms;
 using DalbeNix;
 using Microsoft.Xna.Framework;
 using SymeMex;
@@ -205,7 +204,7 @@ namespace Tests
             foreach (int w in g.Click(play)) yield return w;
             foreach (int w in g.Until(() => g.Screen("Map") != null)) yield return w;
             // Off the map's left edge, where the pointer would scroll it.
-            MoveTo(g, Vector2.Zero);
+            g.MoveTo(Vector2.Zero);
             foreach (int w in g.Until(() => !g.Screen("Map").TransitionInOut.Moving)) yield return w;
             yield return 10;
         }
@@ -235,13 +234,6 @@ namespace Tests
         {
             foreach (int w in g.Until(() => !g.Top.TransitionInOut.Moving)) yield return w;
             foreach (int w in g.Click(Vector2.Zero)) yield return w;
-        }
-
-        static void MoveTo(TestGame g, Vector2 world)
-        {
-            Vector2 client = Vector2.Transform(world, BaseGame.Camera.GetTransform());
-            System.Drawing.Point screen = Control.FromHandle(g.Window.Handle).PointToScreen(new System.Drawing.Point((int)client.X, (int)client.Y));
-            TestGame.Xdotool("mousemove " + screen.X + " " + screen.Y);
         }
     }
 }
