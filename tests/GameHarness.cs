@@ -56,9 +56,26 @@ namespace Tests
                 game.script = steps(game).GetEnumerator();
                 game.Run();
             }
-            // A click that ends the game (Exit) is pressed on its last frame and never released;
-            // the next run would start with the button down and lose its first click.
-            Xdotool("mouseup 1");
+        }
+
+        /// <summary>
+        /// A click that ends the game (Exit) is pressed on its last frame and never released. The
+        /// button is let go here, while the window still takes the release: Windows Forms keeps the
+        /// buttons it last saw for the whole process, and the next run would start with the
+        /// button down and lose its first click.
+        /// </summary>
+        protected override void UnloadContent()
+        {
+            base.UnloadContent();
+            if ((Control.MouseButtons & MouseButtons.Left) != 0)
+            {
+                Xdotool("mouseup 1");
+                for (int i = 0; i < 100 && (Control.MouseButtons & MouseButtons.Left) != 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
         }
 
         protected override void Update(GameTime gameTime)
