@@ -89,7 +89,7 @@ namespace Tests
         static IEnumerable<int> OpenList(TestGame g)
         {
             Text label = ((TextButton)TestGame.Field(g.Screen("MainMenu"), "ProfileButton")).Content;
-            foreach (int w in g.Click(new Vector2(label.Position.X - label.Width / 2, label.Position.Y))) yield return w;
+            foreach (int w in g.Click(label)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Profiles") && !g.Top.TransitioningIn)) yield return w;
         }
 
@@ -130,7 +130,7 @@ namespace Tests
             yield return 30;
             foreach (int w in Create(g, null)) yield return w;
             Text options = ((TextButton)TestGame.Field(g.Screen("MainMenu"), "ButtonOptions")).Content;
-            foreach (int w in g.Click(new Vector2(options.Position.X + 20, options.Position.Y))) yield return w;
+            foreach (int w in g.Click(options)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("OptionsMenu") && !g.Top.TransitioningIn)) yield return w;
             // Music, nature and effects bars are 300 wide, centred at y -5, 55 and 115.
             foreach (int w in g.Click(new Vector2(-75, -5))) yield return w;
@@ -182,7 +182,7 @@ namespace Tests
             yield return 30;
             foreach (int w in Create(g, null)) yield return w;
             Text credits = ((TextButton)TestGame.Field(g.Screen("MainMenu"), "Credits")).Content;
-            foreach (int w in g.Click(new Vector2(credits.Position.X + 20, credits.Position.Y))) yield return w;
+            foreach (int w in g.Click(credits)) yield return w;
             for (int i = 0; i < 2; i++)
             {
                 foreach (int w in g.Until(() => g.TopIs("SplashScreen") && !g.Top.TransitioningIn && !g.Top.Exiting)) yield return w;
@@ -230,7 +230,7 @@ namespace Tests
             seen.Add(BaseGame.Resolution.Inner.Width + "x" + BaseGame.Resolution.Inner.Height + " bars " + BaseGame.Resolution.LetterBoxes.Count
                 + " screen " + menu.Rectangle.Width + (play.Position.X - play.Origin.X * play.Scale >= menu.Rectangle.Left ? " play inside" : " play cut"));
             Text exit = ((TextButton)TestGame.Field(menu, "ButtonExit")).Content;
-            foreach (int w in g.Click(new Vector2(exit.Position.X + 20, exit.Position.Y))) yield return w;
+            foreach (int w in g.Click(exit)) yield return w;
             yield return 60;
             seen.Add("still running after Exit");
         }

@@ -62,8 +62,7 @@ namespace Tests
             wheat = Row(sell, Data.Wheat.Name);
             foreach (int w in g.Click(wheat.ButtonAll.Position)) yield return w;
             Assert.Equal(2, wheat.Sold);
-            TextButton x = wheat.SoldItem.ButtonCancel;
-            foreach (int w in g.Click(new Vector2(x.Position.X - x.Content.Width / 2, x.Position.Y))) yield return w;
+            foreach (int w in g.Click(wheat.SoldItem.ButtonCancel.Content)) yield return w;
             Assert.Equal(0, wheat.Sold);
             foreach (int w in g.Click(wheat.ButtonOne.Position)) yield return w;
             foreach (int w in g.Click(sell.cancelbutton.Position)) yield return w;

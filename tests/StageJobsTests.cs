@@ -328,7 +328,6 @@ namespace Tests
             return sound.State == SoundState.Playing;
         }
 
-
         static void Note(List<string> seen, bool ok, string what)
         {
             seen.Add(ok ? what : "NOT " + what);
