@@ -49,11 +49,15 @@ namespace Tests
             Assert.True(g.TopIs("SplashScreen"));
             foreach (int w in ClickWhenStill(g)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Begin"))) yield return w;
-            IList<Goal> goals = ((LineGrid<Goal>)TestGame.Field(g.Top, "Goals")).Items;
+            GameScreen begin = g.Top;
+            IList<Goal> goals = ((LineGrid<Goal>)TestGame.Field(begin, "Goals")).Items;
             Assert.Same(Data.Egg, Assert.Single(goals).Condition.Item);
             foreach (int w in ClickWhenStill(g)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Stage") || g.TopIs("TutorialScreen"))) yield return w;
             Assert.Same(Data.Stages[0], ((Stage)g.Screen("Stage")).Entry);
+            // Begin, once gone, has let go of the flower textures it loaded.
+            foreach (int w in g.Until(() => g.Screen("Begin") == null)) yield return w;
+            Assert.Empty((System.Collections.ICollection)TestGame.Field(TestGame.Field(begin, "content"), "loaded"));
         }
 
         [Fact]

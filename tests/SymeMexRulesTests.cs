@@ -1,4 +1,10 @@
+using System;
+using System.IO;
+using System.Linq;
+using DalbeNix;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
 using SymeMex;
 using Xunit;
 
@@ -97,6 +103,99 @@ namespace Tests
             timeline.Update(new GameTime());
             timeline.Update(new GameTime());
             Assert.Equal(1, fired);
+        }
+
+        /// <summary>
+        /// A frame of the game's fixed 60 Hz step (XNA's 166,667 ticks).
+        /// </summary>
+        static GameTime Frame()
+        {
+            GameTime time = new GameTime();
+            typeof(GameTime).GetProperty("ElapsedGameTime").SetValue(time, TimeSpan.FromTicks(166667));
+            return time;
+        }
+
+        static Font LoadFont()
+        {
+            return new Font(new ContentManager(null, "Content").Load<SpriteFont>("Fonts/font2"));
+        }
+
+        [Fact]
+        public void ARepeatingTickFiresOnceEveryPeriodAtSixtyFramesASecond()
+        {
+            // A period just over a second: the frame after each multiple comes up to one step late.
+            TimeLine timeline = new TimeLine();
+            ThrowEventTickEvent tick = new ThrowEventTickEvent(null, TickType.TickRepeat, 1.0003);
+            int fired = 0;
+            tick.OnTickExecuted += (o, e) => fired++;
+            timeline.TickEvents.Add(tick);
+            for (int i = 0; i < 600; i++)
+            {
+                timeline.Update(Frame());
+            }
+            Assert.Equal(9, fired);
+        }
+
+        [Fact]
+        public void AButtonWithoutColourHoverTurnsGreyWhenDeactivatedAndBackWhenActivated()
+        {
+            AnimationManager manager = new AnimationManager();
+            ColorButton button = new ColorButton(new TextureEntry(TextureCreator.SolidColor(null, Color.White, 8, 8)), manager, "", LoadFont());
+            button.DeActivate(0.2f);
+            for (int i = 0; i < 30; i++) manager.Update(Frame());
+            Assert.Equal(Color.Gray, button.Color);
+            button.Activate(0.2f);
+            for (int i = 0; i < 30; i++) manager.Update(Frame());
+            Assert.Equal(Color.White, button.Color);
+        }
+
+        [Fact]
+        public void ATextButtonStartsAtTheScaleItGrowsFrom()
+        {
+            TextButton button = new TextButton(LoadFont(), new AnimationManager(), 0.5f, 1.2f, "Play");
+            Assert.Equal(0.5f, button.Scale);
+        }
+
+        [Fact]
+        public void MapSpriteTilesStayJoinedWhenTurnedEitherWayAndSampleTheSamePixelsAtAnotherScale()
+        {
+            TextureEntry entry = new TextureEntry(TextureCreator.SolidColor(null, Color.White, 64, 32));
+            MapSprite map = new MapSprite(entry, 100, 100, 200, 32, null);
+            map.Setup3Horizontal(8, 8);
+            // Turned by a negative angle, the middle tile starts where the left one ends.
+            map.Rotation = -0.5f;
+            map.Update();
+            RectangleF left = map.Rectangles[0, 0].DestinationRectangle;
+            RectangleF middle = map.Rectangles[0, 1].DestinationRectangle;
+            Assert.InRange(middle.X - left.X - left.Width * (float)Math.Cos(-0.5), -1f, 1f);
+            Assert.InRange(middle.Y - left.Y - left.Width * (float)Math.Sin(-0.5), -1f, 1f);
+
+            // The same texture shown at twice the scale still cuts the same tiles out of it.
+            Rectangle[] pixels = map.Rectangles.Cast<MapRectangle>().Select(r => r.SourceRectangle).ToArray();
+            entry.CurrentScale = 2;
+            map.Update();
+            Assert.Equal(pixels, map.Rectangles.Cast<MapRectangle>().Select(r => r.SourceRectangle).ToArray());
+        }
+
+        [Fact]
+        public void AGradientHoldsItsFirstColourBeforeItsFirstStop()
+        {
+            Texture2D texture = TextureCreator.Gradient(null, new[] { new GradientStop(0.5f, Color.Red), new GradientStop(1f, Color.Yellow) }, 4, 1, GradientOrientation.Horizontal);
+            Color[] colors = new Color[4];
+            texture.GetData(colors);
+            Assert.Equal(Color.Red, colors[0]);
+            Assert.Equal(Color.Red, colors[1]);
+        }
+
+        [Fact]
+        public void TheGamesProfileManagerLoadsEverySavedProfileWithoutAFilter()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "profiles-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllLines(Path.Combine(folder, "Ann.save"), new[] { "Ann", DateTime.Now.ToString() });
+            ProfileManager<FarmProfile> manager = new ProfileManager<FarmProfile>(folder, false);
+            manager.Load();
+            Assert.Equal("Ann", ((FarmProfile)manager.CurrentProfile).Name);
         }
     }
 }

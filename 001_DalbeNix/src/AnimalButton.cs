@@ -214,9 +214,9 @@ namespace DalbeNix
                         if (Hedgehog)
                         {
                             int price = 500 + Stage.Gatherers.Count * 500;
-                            // Strict comparison: having exactly the price is not enough. E.g. with
-                            // 1000 money and a price of 1000 the purchase fails.
-                            if (Data.Money.Count > price)
+                            // Having exactly the price is enough: with 1000 money a price of 1000
+                            // is paid.
+                            if (Data.Money.Count >= price)
                             {
                                 Data.Money.Count -= price;
                                 Stage.Gatherers.Add(new Gatherer(Stage));

@@ -13,7 +13,7 @@ namespace DalbeNix
 		{
 			Product = product;
 			Add = add;
-			StartingFrame = 0;
+			StartingFrame = first;
 		}
 
 		public AnimationProductAdd(ProductEntry product, int add) : this(product, add, 0) { }

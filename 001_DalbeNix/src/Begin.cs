@@ -28,6 +28,8 @@ namespace DalbeNix
 
         FloatManager pos = new FloatManager(0);
 
+        ContentManager content;
+
         public Begin(Stage stage)
 			: base()
 		{
@@ -86,9 +88,10 @@ namespace DalbeNix
                 background.Setup3Horizontal(100, 100);
                 background.Update();
                 background.ColorFromTo(Color.TransparentWhite, Color.White, 1);
-                // A separate content manager is created here for the flower textures.
-                ContentManager c = new ContentManager(ScreenManager.Game.Services, "Content");
-                flowers.LoadContent(c);
+                // A separate content manager is created here for the flower textures; Unload
+                // releases them.
+                content = new ContentManager(ScreenManager.Game.Services, "Content");
+                flowers.LoadContent(content);
 
                 AnimationManager.AddAnimation(pos);
                 // Moves pos from 0 to 1; the duration scales with screen width, so a width of 1000
@@ -103,6 +106,7 @@ namespace DalbeNix
 
 		public override void Unload()
 		{
+			content.Unload();
 		}
 
 		public override void Update()

@@ -218,6 +218,7 @@ namespace DalbeNix
 
         public override void Unload()
         {
+            Stage.Unload();
         }
 
         public override void Update()
@@ -324,6 +325,8 @@ namespace DalbeNix
         FloatManager rad = new FloatManager(0);
         FloatManager rot = new FloatManager(0);
 
+        ContentManager Content;
+
         public GoldStar()
         {
             flowers = new Flowers(BaseGame.Graphics, AnimationManager);
@@ -348,7 +351,7 @@ namespace DalbeNix
         {
             if (!instancePreserved)
             {
-                ContentManager Content = new ContentManager(ScreenManager.Game.Services, "Content");
+                Content = new ContentManager(ScreenManager.Game.Services, "Content");
 
                 flowers.LoadContent(Content);
                 stars.LoadContent(Content);
@@ -381,6 +384,7 @@ namespace DalbeNix
 
         public override void Unload()
         {
+            Content.Unload();
         }
 
         public override void Update()
@@ -557,6 +561,8 @@ namespace DalbeNix
 
         FloatManager pos = new FloatManager(0);
 
+        ContentManager Content;
+
         public Completed(Stage stage, bool newstar)
         {
             NewStar = newstar;
@@ -617,7 +623,7 @@ namespace DalbeNix
                 background.Setup3Vertical(100, 100);
                 background.Update();
 
-                ContentManager Content = new ContentManager(ScreenManager.Game.Services, "Content");
+                Content = new ContentManager(ScreenManager.Game.Services, "Content");
 
                 flowers.LoadContent(Content);
 
@@ -639,6 +645,7 @@ namespace DalbeNix
 
         public override void Unload()
         {
+            Content.Unload();
         }
 
         public override void Update()

@@ -39,14 +39,19 @@ namespace DalbeNix
 
             string fullFileName = path;
             TextReader txtReader = new StreamReader(fullFileName);
-            Name = txtReader.ReadLine();
+            try
+            {
+                Name = txtReader.ReadLine();
 
-            // DateTime.Parse uses the current culture, as does the WriteLine in Save, so a file
-            // may not load under a different culture.
-            Date = DateTime.Parse(txtReader.ReadLine());
-
-
-            txtReader.Close();
+                // DateTime.Parse uses the current culture, as does the WriteLine in Save, so a file
+                // may not load under a different culture.
+                Date = DateTime.Parse(txtReader.ReadLine());
+            }
+            finally
+            {
+                // The file is closed even when a line fails to parse.
+                txtReader.Close();
+            }
 
             return true;
         }
@@ -127,53 +132,57 @@ namespace DalbeNix
         {
             TextReader txtReader;
             txtReader = new StreamReader(Path);
-
-            txtReader.ReadLine();
-            txtReader.ReadLine();
-            // Apply reads lines in the exact order Save and Create write them: name, date, four
-            // tutorial flags, then three lines per stage.
-            SellingTutorial.Checks[0] = bool.Parse(txtReader.ReadLine());
-            SellingTutorial.Checks[1] = bool.Parse(txtReader.ReadLine());
-            MapTutorial.Checks[0] = bool.Parse(txtReader.ReadLine());
-            WindowTutorial.Checks[0] = bool.Parse(txtReader.ReadLine());
-
-            string input;
-            // Stages are matched by position in Data.Stages, not by the header line, so the file
-            // must list them in the same order as when it was written.
-            foreach (StageEntry entry in Data.Stages)
+            try
             {
                 txtReader.ReadLine();
-                input = txtReader.ReadLine();
-                // A file shorter than Data.Stages gives null here, which leaves the remaining
-                // stages as they are.
-                if (input != null)
-                {
-                    if (input.Equals("Gold"))
-                    {
-                        entry.Gold = true;
-                        entry.Completed = true;
-                    }
-                    else if (input.Equals("Completed"))
-                    {
-                        entry.Gold = false;
-                        entry.Completed = true;
-                    }
-                    else if (input.Equals("Not Completed"))
-                    {
-                        entry.Gold = false;
-                        entry.Completed = false;
-                    }
-                }
+                txtReader.ReadLine();
+                // Apply reads lines in the exact order Save and Create write them: name, date, four
+                // tutorial flags, then three lines per stage.
+                SellingTutorial.Checks[0] = bool.Parse(txtReader.ReadLine());
+                SellingTutorial.Checks[1] = bool.Parse(txtReader.ReadLine());
+                MapTutorial.Checks[0] = bool.Parse(txtReader.ReadLine());
+                WindowTutorial.Checks[0] = bool.Parse(txtReader.ReadLine());
 
-                input = txtReader.ReadLine();
-                if (input != null)
+                string input;
+                // Stages are matched by position in Data.Stages, not by the header line, so the file
+                // must list them in the same order as when it was written.
+                foreach (StageEntry entry in Data.Stages)
                 {
-                    // This throws if the time line is not an integer.
-                    entry.Time = int.Parse(input);
+                    txtReader.ReadLine();
+                    input = txtReader.ReadLine();
+                    // A file shorter than Data.Stages gives null here, which leaves the remaining
+                    // stages as they are.
+                    if (input != null)
+                    {
+                        if (input.Equals("Gold"))
+                        {
+                            entry.Gold = true;
+                            entry.Completed = true;
+                        }
+                        else if (input.Equals("Completed"))
+                        {
+                            entry.Gold = false;
+                            entry.Completed = true;
+                        }
+                        else if (input.Equals("Not Completed"))
+                        {
+                            entry.Gold = false;
+                            entry.Completed = false;
+                        }
+                    }
+
+                    input = txtReader.ReadLine();
+                    if (input != null)
+                    {
+                        // This throws if the time line is not an integer.
+                        entry.Time = int.Parse(input);
+                    }
                 }
             }
-
-            txtReader.Close();
+            finally
+            {
+                txtReader.Close();
+            }
         }
     }
 }

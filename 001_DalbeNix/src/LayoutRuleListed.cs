@@ -50,7 +50,7 @@ namespace DalbeNix
             CurrentLevel = leveled.CurrentLevel;
             Current = leveled.Current;
             Upgradeable = leveled.Upgradeable;
-            if (level >= 0)
+            if (level > 0)
             {
                 SetLevel(level);
             }
@@ -258,6 +258,10 @@ namespace DalbeNix
                 {
                     NextLevel().Conditions.Pay();
                     Upgrade();
+                    // The new level's pictures replace the old ones; a working factory keeps
+                    // showing its working picture.
+                    Load(Current);
+                    if (Working) Sprites.SetSprite(1);
                     Sprites.Colors.Clear();
                     Sprites.ColorTo(Color.LightBlue, 0.3f);
                     Sprites.AddColor(Color.White, 0.3f);

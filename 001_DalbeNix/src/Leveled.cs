@@ -77,7 +77,7 @@ namespace DalbeNix
             CurrentLevel = leveled.CurrentLevel;
             Current = leveled.Current;
             Upgradeable = leveled.Upgradeable;
-            if (level >= 0)
+            if (level > 0)
             {
                 SetLevel(level);
             }

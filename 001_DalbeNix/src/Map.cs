@@ -558,8 +558,8 @@ namespace DalbeNix
                 StageButton stage2 = Stages[Stages.Count - 1];
                 // The last stage is placed alone in the right part of the page, which matches the
                 // 400-wide section that Draw shades from X + 800.
-                AddItem(new PositionRuleListed(stage2.Button, 800 / 960f, -220 / 1024f, ImageOrigin.BottomLeft));
-                AddItem(new TextPositionRuleListed(stage2.Button.Content, 800 / 960f, -220 / 1024f, ImageOrigin.BottomLeft));
+                AddItem(new PositionRuleListed(stage2.Button, 800 / 1200f, -220 / 1024f, ImageOrigin.BottomLeft));
+                AddItem(new TextPositionRuleListed(stage2.Button.Content, 800 / 1200f, -220 / 1024f, ImageOrigin.BottomLeft));
             }
             else
             {

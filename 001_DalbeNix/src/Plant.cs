@@ -240,10 +240,11 @@ namespace DalbeNix
                 float u = Easings.QuadInOut(Sprite.framepoint, 0, 1, 1);
                 Stage.FadeEffect.SetAll(u,x0,y0);
                 
-                // The batch is ended and begun again so the fade effect applies only to this
-                // sprite; it is then reopened in Immediate mode, as the stage draws in that mode.
+                // The batch is ended and begun again in Immediate mode, so the sprite is drawn
+                // while the fade effect's pass is active and the effect applies only to it; it is
+                // then reopened in Immediate mode, as the stage draws in that mode.
                 spriteBatch.End();
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, BaseGame.Camera.GetTransform());
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None, BaseGame.Camera.GetTransform());
                 Stage.FadeEffect.Effect.Begin();
                 Stage.FadeEffect.Effect.CurrentTechnique.Passes[0].Begin();
 

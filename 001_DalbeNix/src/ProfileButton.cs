@@ -16,9 +16,9 @@ namespace DalbeNix
         public FarmProfile Profile;
         public Sprite highlight;
         /// <summary>
-        /// A 1x1 white texture built per instance.
+        /// A 1x1 white texture built once and shared by every row.
         /// </summary>
-        public Texture2D tex = TextureCreator.SolidColor(BaseGame.Graphics.GraphicsDevice, Color.White, 1, 1);
+        public static Texture2D tex = TextureCreator.SolidColor(BaseGame.Graphics.GraphicsDevice, Color.White, 1, 1);
         private SpriteButton button;
         private Color blue = new Color(167, 240, 255, 255);
         private Color red = new Color(255, 111, 114, 255);

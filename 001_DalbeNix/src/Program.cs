@@ -89,6 +89,7 @@ namespace DalbeNix
                 if (prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_1 ||
                     prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_2 ||
                     prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_3 ||
+                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_4 ||
                     prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.Unknown)
                 {
                     SymeMex.BaseGame.SupportsPixelShader = false;
@@ -295,6 +296,7 @@ namespace DalbeNix
                 if (prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_1 ||
                     prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_2 ||
                     prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_3 ||
+                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_4 ||
                     prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.Unknown)
                 {
                     SymeMex.BaseGame.SupportsPixelShader = false;

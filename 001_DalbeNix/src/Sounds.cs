@@ -246,12 +246,14 @@ namespace DalbeNix
 
         /// <summary>
         /// Begins playback at once and fades in over the given time; a negative time leaves the
-        /// transition where it was.
+        /// transition where it was. A pending fade-out pause or stop is called off.
         /// </summary>
         public void Play(float time)
         {
             if (Animated)
             {
+                Pausing = false;
+                Stopping = false;
                 if (time > 0f)
                 {
                     Transition.MoveTo(1f, time);
@@ -439,6 +441,8 @@ namespace DalbeNix
         {
             if (Animated)
             {
+                Pausing = false;
+                Stopping = false;
                 if (time > 0f)
                 {
                     Transition.MoveTo(1f, time);

@@ -52,6 +52,7 @@ namespace DalbeNix {
                             Bushes;
     public StageEntry Entry;
     public static FadeEffect FadeEffect;
+    ContentManager content;
     public Tooltip Tooltip;
 
     public bool Gold = true,
@@ -143,7 +144,7 @@ namespace DalbeNix {
     }
     public override void Activate(bool instancePreserved) {
       if (!instancePreserved) {
-        ContentManager content = new ContentManager(ScreenManager.Game.Services, "Content");
+        content = new ContentManager(ScreenManager.Game.Services, "Content");
         Tooltip = new Tooltip(Textures.Stage.UI, 40, 40, AnimationManager);
         Tooltip.Color = CyraRen.ToColor("d9e9f3");
         if (BaseGame.SupportsPixelShader) {
@@ -524,6 +525,7 @@ namespace DalbeNix {
       Rain.SetSize(Width, Height);
     }
     public override void Unload() {
+      content.Unload();
     }
     public void Save() {
 
@@ -746,7 +748,7 @@ namespace DalbeNix {
       // small.
       int number2 = BaseGame.Random.Next(0, 2000);
       if (number2 == 1111 && Butterflies.Count < 4) {
-        if (!Rain.Raining || !Snow.Raining) {
+        if (!Rain.Raining && !Snow.Raining) {
           number2 = BaseGame.Random.Next(0, 100);
           if (number2 <= 10 && Butterflies.Count < 2) {
             Butterflies.Add(new Butterfly(this));

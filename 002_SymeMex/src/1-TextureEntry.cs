@@ -467,6 +467,8 @@ namespace SymeMex
         public TextureEntry(Texture2D texture)
         {
             Texture = texture;
+            Width = texture.Width;
+            Height = texture.Height;
             Origins.Set(texture.Width, texture.Height);
 
             Animations.Add(new SpriteAnimation(new int[] { 0 }, 1f));
@@ -555,11 +557,11 @@ namespace SymeMex
                         int index = (y * Texture.Width) + x;
                         if (index < data.Length && data[index].A >= 250)
                         {
-                            // Bottom and Right count from the outer edge and include the first
-                            // opaque row or column. Example: in a 10-tall pose whose lowest opaque
-                            // row is 7, Bottom is 3. A fully transparent pose leaves every margin
-                            // at 0.
-                            margin.Bottom = rect.Bottom - y;
+                            // Bottom and Right count the empty rows or columns from the outer
+                            // edge, as Top and Left do. Example: in a 10-tall pose whose lowest
+                            // opaque row is 7, Bottom is 2. A fully transparent pose leaves every
+                            // margin at 0.
+                            margin.Bottom = rect.Bottom - 1 - y;
                             done = true;
                             break;
                         }
@@ -599,7 +601,7 @@ namespace SymeMex
                         int index = (y * Texture.Width) + x;
                         if (index < data.Length && data[index].A >= 250)
                         {
-                            margin.Right = rect.Right - x;
+                            margin.Right = rect.Right - 1 - x;
                             done = true;
                             break;
                         }

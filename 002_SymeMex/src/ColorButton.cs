@@ -169,8 +169,9 @@ namespace SymeMex
         }
 
         /// <summary>
-        /// Turns input back on. Over time seconds it fades the label to white and, when those
-        /// effects are enabled, the sprite back to its resting scale and colour.
+        /// Turns input back on. Over time seconds it fades the label to white, the sprite back to
+        /// its resting colour whatever Coloring says, as DeActivate greys it, and, when scaling is
+        /// enabled, the sprite back to its resting scale.
         /// </summary>
         public void Activate(float time)
         {
@@ -179,10 +180,7 @@ namespace SymeMex
             {
                 sprite.ScaleTo(ScaleFrom, time);
             }
-            if (Coloring)
-            {
-                sprite.ColorTo(ColorFrom, time);
-            }
+            sprite.ColorTo(ColorFrom, time);
             Content.ColorTo(Color.White, time);
         }
         public void Activate()

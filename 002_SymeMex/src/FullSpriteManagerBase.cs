@@ -327,14 +327,12 @@ namespace SymeMex
                     if (IsMultiplePoses)
                     {
                         // Once the pose run has passed Last, show the final frame and restart the
-                        // run, so pose animations loop; returning here skips scale, colour and
-                        // movement for this tick.
+                        // run, so pose animations loop; scale, colour and movement go on this tick.
                         if (Current > SpriteChange.Last)
                         {
                             CurrentPose = CurrentAnimation.Frames[SpriteChange.End];
                             currentrect = Entry.PosesRectangles[CurrentPose];
                             SpriteChange.Set(0, CurrentAnimation.Frames.Length-1, CurrentAnimationLength, Count);
-                            return;
                         }
                         else
                         {
@@ -361,9 +359,6 @@ namespace SymeMex
                                 Move<float> dec = Scales.Dequeue();
                                 ScaleTo(dec.Value, dec.Length, true);
                             }
-                            // Returning when a scale step ends also skips colour and movement
-                            // until the next Update.
-                            return;
                         }
                         else
                         {
@@ -389,8 +384,6 @@ namespace SymeMex
                                 Move<Color> dec = Colors.Dequeue();
                                 ColorTo(dec.Value, dec.Length, true);
                             }
-                            // Ending a colour step likewise skips movement for this tick.
-                            return;
                         }
                         else
                         {

@@ -46,9 +46,9 @@ namespace SymeMex
         }
 
         /// <summary>
-        /// pos is a Vector2 passed by value, so the values assigned here never reach the caller.
+        /// pos is passed by reference, so the caller's Vector2 receives the cell's position.
         /// </summary>
-        public void SetPosition(int i, Vector2 pos)
+        public void SetPosition(int i, ref Vector2 pos)
         {
             pos.X = Position.X + (i % Width) * Dimensions.X;
             pos.Y = Position.Y + (i / Width) * Dimensions.Y;

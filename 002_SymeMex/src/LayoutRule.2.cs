@@ -208,11 +208,7 @@ namespace SymeMex
 
         public TextPositionRuleH(Button item, float xpercent, float ypercent, ImageOrigin origintype, float scale) : this(item, xpercent, ypercent, origintype, scale, false) { }
 
-        /// <summary>
-        /// This overload passes a scale of 0, unlike its siblings which pass 1; with scaling off it
-        /// has no effect.
-        /// </summary>
-        public TextPositionRuleH(Button item, float xpercent, float ypercent, ImageOrigin origintype) : this(item, xpercent, ypercent, origintype, 0f) { }
+        public TextPositionRuleH(Button item, float xpercent, float ypercent, ImageOrigin origintype) : this(item, xpercent, ypercent, origintype, 1f) { }
 
         #endregion
 

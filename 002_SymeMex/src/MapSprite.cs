@@ -188,6 +188,8 @@ namespace SymeMex
         /// </summary>
         public void UpdateScales()
         {
+            // The layout now stands at the entry's scale.
+            CurrentScale = Sprite.Entry.CurrentScale;
             float oldscale = 1f / Sprite.Entry.CurrentScale;
 
             MapRectangle rect;
@@ -208,11 +210,18 @@ namespace SymeMex
         {
 
             // Source rectangles depend on the entry's scale, so they are rebuilt only when that
-            // scale has changed since the last Update.
+            // scale has changed since the last Update. The layout was made at the previous scale,
+            // so it is first brought to the new one.
             if (Sprite.Entry.CurrentScale != CurrentScale)
             {
                 PreviousScale = CurrentScale;
                 CurrentScale = Sprite.Entry.CurrentScale;
+                float ratio = CurrentScale / PreviousScale;
+                foreach (MapRectangle rect in Rectangles)
+                {
+                    Rectangle r = rect.OriginalRectangle;
+                    rect.OriginalRectangle = new Rectangle((int)(r.X * ratio), (int)(r.Y * ratio), (int)(r.Width * ratio), (int)(r.Height * ratio));
+                }
                 UpdateScales();
             }
             float[] linetotalsizes = new float[Lines];
@@ -334,9 +343,9 @@ namespace SymeMex
                     MapRectangle rect = Rectangles[ilin, jcol];
 
                     RectangleF dest = rect.DestinationRectangle;
-                    // With a positive rotation, each tile's corner is rotated about Position. A
-                    // zero or negative Rotation only shifts the tile by the anchor.
-                    if (Rotation > 0)
+                    // With a rotation either way, each tile's corner is rotated about Position. A
+                    // zero Rotation only shifts the tile by the anchor.
+                    if (Rotation != 0)
                     {
                         Vector2 rotatedpoint = Vector2.Transform(new Vector2(dest.X - Position.X - spritewidth,
                             dest.Y - Position.Y - spriteheight), transform);

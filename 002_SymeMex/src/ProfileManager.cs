@@ -27,7 +27,7 @@ namespace SymeMex
             Filter = filter;
         }
         public ProfileManager(string folder, bool profilefolders)
-            : this(folder, profilefolders, "")
+            : this(folder, profilefolders, "*")
         {
             
         }

@@ -505,7 +505,8 @@ namespace SymeMex
         /// <summary>
         /// Tiles the current frame across rect, row by row, from its top-left. A tile's scaled size
         /// must be at least 1 pixel, or the integer division throws. The last column and row are
-        /// partial and show only the frame's top-left part. Example: rect width 100 with a 30-pixel
+        /// partial and show only the frame's top-left part, the remainder divided by Scale in
+        /// frame pixels. Example: rect width 100 with a 30-pixel
         /// tile gives 3 full columns plus one of 10 pixels. Each tile is rotated about its own
         /// corner, because the origin is zero.
         /// </summary>
@@ -532,14 +533,14 @@ namespace SymeMex
                         if (i == rep_x - 1 && rest_x != 0)
                         {
                             // Corner tile, cropped in both directions.
-                            Rectangle srcrect = new Rectangle(currentrect.X, currentrect.Y, rest_x, rest_y);
+                            Rectangle srcrect = new Rectangle(currentrect.X, currentrect.Y, (int)(rest_x / Scale), (int)(rest_y / Scale));
                             Rectangle dstrect = new Rectangle(rect.X + i * rep_width, rect.Y + j * rep_height, rest_x, rest_y);
                             sb.Draw(Entry.Texture, dstrect, srcrect, this.Color, this.Rotation, Vector2.Zero, this.currenteffects, this.Depth);
                         }
                         else
                         {
                             // Bottom row, cropped only in height.
-                            Rectangle srcrect = new Rectangle(currentrect.X, currentrect.Y, currentrect.Width, rest_y);
+                            Rectangle srcrect = new Rectangle(currentrect.X, currentrect.Y, currentrect.Width, (int)(rest_y / Scale));
                             Rectangle dstrect = new Rectangle(rect.X + i * rep_width, rect.Y + j * rep_height, rep_width, rest_y);
                             sb.Draw(Entry.Texture, dstrect, srcrect, this.Color, this.Rotation, Vector2.Zero, this.currenteffects, this.Depth);
 
@@ -553,7 +554,7 @@ namespace SymeMex
                         if (i == rep_x - 1 && rest_x != 0)
                         {
                             // Right column, cropped only in width.
-                            Rectangle srcrect = new Rectangle(currentrect.X, currentrect.Y, rest_x, currentrect.Height);
+                            Rectangle srcrect = new Rectangle(currentrect.X, currentrect.Y, (int)(rest_x / Scale), currentrect.Height);
                             Rectangle dstrect = new Rectangle(rect.X + i * rep_width, rect.Y + j * rep_height, rest_x, rep_height);
                             sb.Draw(Entry.Texture, dstrect, srcrect, this.Color, this.Rotation, Vector2.Zero, this.currenteffects, this.Depth);
                         }

@@ -241,9 +241,6 @@ namespace SymeMex
                                 Move<float> dec = Scales.Dequeue();
                                 ScaleTo(dec.Value, dec.Length, true);
                             }
-                            // Ending a scale step returns early, so colour and movement wait for
-                            // the next Update.
-                            return;
                         }
                         else
                         {
@@ -269,8 +266,6 @@ namespace SymeMex
                                 Move<Color> dec = Colors.Dequeue();
                                 ColorTo(dec.Value, dec.Length, true);
                             }
-                            // Ending a colour step skips movement for this tick.
-                            return;
                         }
                         else
                         {

@@ -57,6 +57,7 @@ namespace SymeMex
         public TextButton(Font font, AnimationManager animationmanager, float scalefrom, float scaleto, string content, ImageOrigin origin)
         {
             Content = new Text(font, animationmanager, content, origin);
+            Content.Scale = scalefrom;
             ScaleFrom = scalefrom;
             ScaleTo = scaleto;
             Scaling = true;
@@ -69,6 +70,7 @@ namespace SymeMex
         public TextButton(AnimationManager animationmanager, float scalefrom, float scaleto,string content, ImageOrigin origin)
         {
             Content = new Text(BaseGame.Font, animationmanager, content, origin); 
+            Content.Scale = scalefrom;
             ScaleFrom = scalefrom;
             ScaleTo = scaleto;
             Scaling = true;

@@ -58,10 +58,14 @@ namespace SymeMex
             // At the limit, any state with longer text is dropped whole, caret included.
             if (Line.Length == Limit && Limit >= 0 && state.Text.Length > Line.Length)
                 return;
-            // SetText also deselects, so any change of text clears the selection.
+            // SetText also deselects, so any change of text clears the selection. The caret is
+            // placed again on the new text, even at the same index.
             if (Line != state.Text)
+            {
                 SetText(state.Text);
-            if (Caret != state.Caret)
+                SetCaret(state.Caret);
+            }
+            else if (Caret != state.Caret)
                 SetCaret(state.Caret);
         }
 

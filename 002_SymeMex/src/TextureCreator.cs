@@ -178,7 +178,8 @@ namespace SymeMex
                     }
                 }
 
-                float o = (position - p_initial) / p;
+                // Below the first stop the first colour holds.
+                float o = position < p_initial ? 0 : (position - p_initial) / p;
                 Vector4 iv = ColorInitial.ToVector4();
                 Vector4 fv = ColorFinal.ToVector4();
                 float r = Easings.QuadInOut(o, iv.X, fv.X - iv.X, 1);

@@ -41,9 +41,10 @@ namespace SymeMex
                 }
                 else if (ticki.Type == TickType.TickRepeat)
                 {
-                    // Fires when the time since the last multiple is at most 0.016 seconds; with
-                    // period 2, times 4.01 and 0.005 fire, but 4.03 does not.
-                    if (CurrentTime % ticki.Time <= 0.016)
+                    // Fires when the time since the last multiple is under this frame's step, so
+                    // one frame a period fires; with period 2 and 1/60 s frames, 4.01 fires but
+                    // 4.03 does not.
+                    if (CurrentTime % ticki.Time < gametime.ElapsedGameTime.TotalSeconds)
                     {
                         ticki.Execute();
                     }

@@ -14,9 +14,9 @@ namespace SymeMex
             string Time = "";
             int Minutes = (int)(seconds / 60);
             int Seconds = (int)(seconds % 60);
-            // Any value under one minute with no whole positive seconds, including negatives such
-            // as -5, shows as "0:00".
-            if (Minutes == 0 && Seconds <= 0)
+            // Any value with no whole positive time, including negatives such as -5 or -75, shows
+            // as "0:00".
+            if (Minutes <= 0 && Seconds <= 0)
             {
                 Time = "0:00";
             }

@@ -16,7 +16,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum ShaderProfile
     {
-        PS_1_1, PS_1_2, PS_1_3, PS_2_0, Unknown
+        PS_1_1, PS_1_2, PS_1_3, PS_1_4, PS_2_0, Unknown
     }
 
     public struct Viewport
