@@ -1,142 +1,29 @@
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
 namespace SymeMex
 {
     /// <summary>
-    /// Groups a drawn item with the animations that drive it. The manager drops it once its list is
-    /// empty.
+    /// An animation driven by an external frame or time value passed into Begin and Update.
     /// </summary>
-    public interface DrawableAnimation
+    public interface Animation
     {
-        List<Animation> Animations { get; set; }
-        void Update();
-        void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch);
-    }
+        float StartingFrame { get; set; }
+        AnimationState State { get; set; }
 
-    public class SingleDrawableAnimation : DrawableAnimation
-    {
-        public FullComponent Item;
-        public List<Animation> Animations { get; set; }
-        public SingleDrawableAnimation(FullComponent item)
-        {
-            Item = item;
-            Animations = new List<Animation>();
-        }
-        public SingleDrawableAnimation(FullComponent item, Animation animation)
-        {
-            Item = item;
-            Animations = new List<Animation>();
-            Animations.Add(animation);
-        }
-
-        public void Update()
-        {
-            Item.Update();
-        }
-
-        public void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch)
-        {
-            Item.Draw(spriteBatch);
-        }
+        void Begin(float Current);
+        void Update(float Current);
     }
 
     /// <summary>
-    /// Fires once: it forces the wrapped animation and itself to Ended, and its Update does
-    /// nothing.
+    /// Lifecycle of an animation from before start to finish.
     /// </summary>
-    public class EndAnimation : Animation
+    public enum AnimationState
     {
-        public Animation Animation;
-
-        public float StartingFrame { get; set; }
-        public AnimationState State { get; set; }
-
-        public EndAnimation(Animation animation, float first)
-        {
-            Animation = animation;
-            StartingFrame = first;
-        }
-
-        public void Begin(float Current)
-        {
-            Animation.State = AnimationState.Ended;
-            State = AnimationState.Ended;
-        }
-
-        public void Update(float Current)
-        {
-            
-        }
+        NotStarted, Animating, Paused, Ended,
+        // Both mean finished: the manager drops the animation on its next update.
+        Dead = Ended, Stopping = Ended
     }
 
-    /// <summary>
-    /// A one-shot action. The default start of -1 is relative to the manager clock, so it begins as
-    /// soon as it is added.
-    /// </summary>
-    public class DeactivateAnimation : Animation
+    public enum AnimationType
     {
-        Activated Item;
-
-        public float StartingFrame { get; set; }
-        public AnimationState State { get; set; }
-
-        public DeactivateAnimation(Activated item, float start)
-        {
-            Item = item;
-            StartingFrame = start;
-        }
-
-        public DeactivateAnimation(Activated item) : this(item, -1)
-        {
-
-        }
-
-        public void Begin(float Current)
-        {
-            Item.Active = false;
-            State = AnimationState.Ended;
-        }
-
-        public void Update(float Current)
-        {
-
-        }
-    }
-
-    /// <summary>
-    /// Switches the sprite index once, then ends at once.
-    /// </summary>
-    public class ChangeSpriteAnimation : Animation
-    {
-        MultipleSprite Item;
-        int Index;
-
-        public float StartingFrame { get; set; }
-        public AnimationState State { get; set; }
-
-        public ChangeSpriteAnimation(MultipleSprite item, int index, float start)
-        {
-            Item = item;
-            Index = index;
-            StartingFrame = start;
-        }
-
-        public ChangeSpriteAnimation(MultipleSprite item, int index) : this(item, index, -1)
-        {
-
-        }
-
-        public void Begin(float Current)
-        {
-            Item.SetSprite(Index);
-            State = AnimationState.Ended;
-        }
-
-        public void Update(float Current)
-        {
-
-        }
+        Forwards, ForwardsBackwards
     }
 }

@@ -9,7 +9,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace SymeMex
 {
-    public class MaTile : Tile
+    public class SpriteTile : Tile
     {
         public Sprite Sprite;
         public int X { get; set; }
@@ -19,7 +19,7 @@ namespace SymeMex
 
         public bool OnScreen { get; set; }
 
-        public MaTile(Sprite sprite)
+        public SpriteTile(Sprite sprite)
         {
             this.Sprite = sprite;
         }
