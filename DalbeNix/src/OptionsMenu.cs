@@ -122,12 +122,12 @@ namespace DalbeNix
                 else if (HighQuality.OnUnCheck) Options.SetHighQuality(false);
             }
             else
-                if (HighQuality.sprite1.SimpleCheckHit(BaseGame.MousePosition) && !Tooltip.Active)
+                if (HighQuality.BoxSprite.SimpleCheckHit(BaseGame.MousePosition) && !Tooltip.Active)
                 {
                     // The tooltip width follows the measured notice text, with a 40-unit margin on
                     // each side.
                     int w = (int)BaseGame.Font.SpriteFont.MeasureString(Script.TexturesNotice).X;
-                    Tooltip.ShowTooltip(this, HighQuality.sprite1.GetRectangle(), new Rectangle(-w / 2 - 20, 300, w + 80, 200), false, 0);
+                    Tooltip.ShowTooltip(this, HighQuality.BoxSprite.GetRectangle(), new Rectangle(-w / 2 - 20, 300, w + 80, 200), false, 0);
                 }
             if (FullScreen.OnCheck)
                 Options.SetFullScreen(true);

@@ -260,12 +260,12 @@ namespace DalbeNix
                         Stage.PlantMenu.Update();
                     }
             }
-            else if (HighQuality.sprite1.SimpleCheckHit(BaseGame.MousePosition) && !Tooltip.Active)
+            else if (HighQuality.BoxSprite.SimpleCheckHit(BaseGame.MousePosition) && !Tooltip.Active)
             {
                 // The tooltip width follows the measured notice text, with 80 units of margin
                 // around it.
                 int w = (int)BaseGame.Font.SpriteFont.MeasureString(Script.TexturesNotice).X;
-                Tooltip.ShowTooltip(this, HighQuality.sprite1.GetRectangle(), new Rectangle(-w/2-20, 300, w + 80, 200));
+                Tooltip.ShowTooltip(this, HighQuality.BoxSprite.GetRectangle(), new Rectangle(-w/2-20, 300, w + 80, 200));
             }
             if (FullScreen.OnCheck)
             {

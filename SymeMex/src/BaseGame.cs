@@ -42,7 +42,7 @@ namespace SymeMex
         public static int ScrollTick = 0;
         public static int ScrollChange = 0;
         public static int ScrollChangeTick = 0;
-        public static int prescroll = 0;
+        public static int PreviousScroll = 0;
         public static Texture2D Blank;
 
 		public static ResolutionManager Resolution;
@@ -173,9 +173,9 @@ namespace SymeMex
             ScrollTick = Scroll / 120;
             // The per-frame change is measured against last frame's Scroll. The first frame
             // compares against 0.
-            ScrollChange = Scroll - prescroll;
+            ScrollChange = Scroll - PreviousScroll;
             ScrollChangeTick = ScrollChange / 120;
-            prescroll = Scroll;
+            PreviousScroll = Scroll;
 
             TotalFrames++;
             ElapsedTime += (float)gameTime.ElapsedGameTime.TotalMilliseconds;

@@ -90,7 +90,7 @@ namespace SymeMex
             // Zoom is rebuilt from the wheel total every call, not added to. A wheel total of 1200
             // gives 0.6 extra scale. It is not clamped, so a negative sum can flip or collapse the
             // view.
-            Zoom = (float)(BaseGame.MouseState.ScrollWheelValue) * 0.0005f;
+            Zoom = BaseGame.MouseState.ScrollWheelValue * 0.0005f;
 
             // The button must be held in both this frame and the last one. That way the first
             // press does not jump by a stale delta.

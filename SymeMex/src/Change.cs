@@ -24,7 +24,7 @@ namespace SymeMex
             this.End = end;
             this.First = 0;
             this.Length = length;
-            this.Last = 0 + length;
+            this.Last = length;
         }
         public void Set(T start, T end, float length, float first)
         {
@@ -40,7 +40,7 @@ namespace SymeMex
             this.End = end;
             this.First = 0;
             this.Length = length;
-            this.Last = 0 + length;
+            this.Last = length;
         }
     }
 

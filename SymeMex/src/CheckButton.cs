@@ -1,6 +1,6 @@
 /*
- * A toggle button: sprite1 is the box and sprite2 the mark drawn over it while Checked. While
- * Active, HandleInput hit-tests sprite1 and flips Checked on a left click. It also grows or
+ * A toggle button: BoxSprite is the box and MarkSprite the mark drawn over it while Checked. While
+ * Active, HandleInput hit-tests BoxSprite and flips Checked on a left click. It also grows or
  * shrinks both sprites at enter and leave edges. Check and UnCheck fade the mark and raise OnCheck
  * or OnUnCheck, and Update advances the sprite tweens and clears Click.
  */
@@ -17,8 +17,8 @@ namespace SymeMex
 {
     public class CheckButton : Button, Positioned, Scaled, Colored
     {
-        public Sprite sprite1;
-        public Sprite sprite2;
+        public Sprite BoxSprite;
+        public Sprite MarkSprite;
         /// <summary>
         /// Hover state from the last active HandleInput, used to find enter and leave edges.
         /// </summary>
@@ -41,24 +41,24 @@ namespace SymeMex
         public bool OnCheck = false;
         public bool OnUnCheck = false;
 
-        public Vector2 Position { get { return sprite1.Position; } set { sprite1.Position = value; sprite2.Position = value; } }
-        public float Scale { get { return sprite1.Scale; } set { sprite1.Scale = value; sprite2.Scale = value; } }
+        public Vector2 Position { get { return BoxSprite.Position; } set { BoxSprite.Position = value; MarkSprite.Position = value; } }
+        public float Scale { get { return BoxSprite.Scale; } set { BoxSprite.Scale = value; MarkSprite.Scale = value; } }
         /// <summary>
         /// Setting Color also recolours the mark, so a visible colour makes it drawable again while
         /// Checked.
         /// </summary>
-        public Color Color { get { return sprite1.Color; } set { sprite1.Color = value; sprite2.Color = value; } }
+        public Color Color { get { return BoxSprite.Color; } set { BoxSprite.Color = value; MarkSprite.Color = value; } }
         public Text Content { get; set; }
 
         /// <summary>
         /// With check false the mark starts transparent white and is hidden; with check true its
         /// colour is left as the sprite was built.
         /// </summary>
-        public CheckButton(TextureEntry entry1, TextureEntry entry2, AnimationManager animationmanager, float scaleto, bool check)
+        public CheckButton(TextureEntry boxEntry, TextureEntry markEntry, AnimationManager animationmanager, float scaleto, bool check)
         {
             ScaleTo = scaleto;
-            sprite1 = new Sprite(entry1, animationmanager);
-            sprite2 = new Sprite(entry2, animationmanager);
+            BoxSprite = new Sprite(boxEntry, animationmanager);
+            MarkSprite = new Sprite(markEntry, animationmanager);
             if (check)
             {
                 Checked = true;
@@ -66,34 +66,34 @@ namespace SymeMex
             else
             {
                 Checked = false;
-                sprite2.Color = Color.TransparentWhite;
+                MarkSprite.Color = Color.TransparentWhite;
             }
         }
 
-        public CheckButton(TextureEntry entry1, TextureEntry entry2, AnimationManager animationmanager, float scaleto) : this(entry1, entry2, animationmanager, scaleto, false) { }
+        public CheckButton(TextureEntry boxEntry, TextureEntry markEntry, AnimationManager animationmanager, float scaleto) : this(boxEntry, markEntry, animationmanager, scaleto, false) { }
 
-        public CheckButton(TextureEntry entry1, TextureEntry entry2, AnimationManager animationmanager) : this(entry1, entry2, animationmanager, 1f) { }
+        public CheckButton(TextureEntry boxEntry, TextureEntry markEntry, AnimationManager animationmanager) : this(boxEntry, markEntry, animationmanager, 1f) { }
 
         public void SetPosition(Vector2 position)
         {
-            sprite1.Position = position;
-            sprite2.Position = position;
+            BoxSprite.Position = position;
+            MarkSprite.Position = position;
         }
         public void SetScale(float scale)
         {
-            sprite1.Scale = scale;
-            sprite2.Scale = scale;
+            BoxSprite.Scale = scale;
+            MarkSprite.Scale = scale;
         }
         public void SetColor(Color color)
         {
-            sprite1.Color = color;
-            sprite2.Color = color;
+            BoxSprite.Color = color;
+            MarkSprite.Color = color;
         }
 
         public void Update()
         {
-            sprite1.Update();
-            sprite2.Update();
+            BoxSprite.Update();
+            MarkSprite.Update();
             Click = false;
         }
 
@@ -103,11 +103,11 @@ namespace SymeMex
             {
                 OnCheck = false;
                 OnUnCheck = false;
-                bool isktop = sprite1.SimpleCheckHit(BaseGame.MousePosition, Padding);
+                bool isOnTop = BoxSprite.SimpleCheckHit(BaseGame.MousePosition, Padding);
 
-                // Any left click over sprite1 claims BaseGame.MouseCaptured and toggles the state
+                // Any left click over BoxSprite claims BaseGame.MouseCaptured and toggles the state
                 // through Check or UnCheck.
-                if (isktop && BaseGame.LeftClick)
+                if (isOnTop && BaseGame.LeftClick)
                 {
                     BaseGame.MouseCaptured = true;
                     Click = true;
@@ -123,20 +123,20 @@ namespace SymeMex
 
                 // Enter and leave edges scale both sprites together over 0.5 s; ScaleTo 1.1 with
                 // ScaleFrom 1 gives 1.1 while hovered.
-                if (isktop && (!ontop))
+                if (isOnTop && (!ontop))
                 {
-                    sprite1.ScaleTo(ScaleFrom * ScaleTo, 0.5f);
-                    sprite2.ScaleTo(ScaleFrom * ScaleTo, 0.5f);
+                    BoxSprite.ScaleTo(ScaleFrom * ScaleTo, 0.5f);
+                    MarkSprite.ScaleTo(ScaleFrom * ScaleTo, 0.5f);
                 }
                 else
                 {
-                    if ((!isktop) && (ontop))
+                    if ((!isOnTop) && (ontop))
                     {
-                        sprite1.ScaleTo(ScaleFrom, 0.5f);
-                        sprite2.ScaleTo(ScaleFrom, 0.5f);
+                        BoxSprite.ScaleTo(ScaleFrom, 0.5f);
+                        MarkSprite.ScaleTo(ScaleFrom, 0.5f);
                     }
                 }
-                ontop = isktop;
+                ontop = isOnTop;
             }
         }
         /// <summary>
@@ -146,7 +146,7 @@ namespace SymeMex
         public void Check()
         {
             Checked = true;
-            sprite2.ColorTo(Color.White, 0.35f);
+            MarkSprite.ColorTo(Color.White, 0.35f);
             OnCheck = true;
         }
         /// <summary>
@@ -157,7 +157,7 @@ namespace SymeMex
         public void UnCheck()
         {
             Checked = false;
-            sprite2.ColorTo(Color.TransparentWhite, 0.35f);
+            MarkSprite.ColorTo(Color.TransparentWhite, 0.35f);
             OnUnCheck = true;
         }
         /// <summary>
@@ -166,15 +166,15 @@ namespace SymeMex
         /// </summary>
         public virtual void Draw(SpriteBatch spriteBatch)
         {
-            if (sprite1.Color != Color.TransparentWhite)
+            if (BoxSprite.Color != Color.TransparentWhite)
             {
-                sprite1.Draw(spriteBatch);
+                BoxSprite.Draw(spriteBatch);
             }
             if (Checked)
             {
-                if (sprite2.Color != Color.TransparentWhite)
+                if (MarkSprite.Color != Color.TransparentWhite)
                 {
-                    sprite2.Draw(spriteBatch);
+                    MarkSprite.Draw(spriteBatch);
                 }
             }
         }
@@ -184,29 +184,29 @@ namespace SymeMex
         /// </summary>
         public virtual void DrawOpacity(SpriteBatch spriteBatch, float opacity)
         {
-            if (sprite1.Color != Color.TransparentWhite)
+            if (BoxSprite.Color != Color.TransparentWhite)
             {
-                sprite1.DrawColored(spriteBatch, CyraRen.By(sprite1.Color, opacity));
+                BoxSprite.DrawColored(spriteBatch, CyraRen.By(BoxSprite.Color, opacity));
             }
             if (Checked)
             {
-                if (sprite2.Color != Color.TransparentWhite)
+                if (MarkSprite.Color != Color.TransparentWhite)
                 {
-                    sprite2.DrawColored(spriteBatch, CyraRen.By(sprite2.Color, opacity));
+                    MarkSprite.DrawColored(spriteBatch, CyraRen.By(MarkSprite.Color, opacity));
                 }
             }
         }
         public void DrawInRectangle(SpriteBatch spriteBatch, Rectangle rectangle)
         {
-            if (sprite1.Color != Color.TransparentWhite)
+            if (BoxSprite.Color != Color.TransparentWhite)
             {
-                sprite1.DrawInRectangle(spriteBatch, rectangle);
+                BoxSprite.DrawInRectangle(spriteBatch, rectangle);
             }
             if (Checked)
             {
-                if (sprite2.Color != Color.TransparentWhite)
+                if (MarkSprite.Color != Color.TransparentWhite)
                 {
-                    sprite2.DrawInRectangle(spriteBatch, rectangle);
+                    MarkSprite.DrawInRectangle(spriteBatch, rectangle);
                 }
             }
         }

@@ -211,11 +211,11 @@ namespace SymeMex
             if (active)
             {
                 // Hit test against the sprite, using Padding as the margin.
-                bool isktop = sprite.SimpleCheckHit(BaseGame.MousePosition, Padding);
+                bool isOnTop = sprite.SimpleCheckHit(BaseGame.MousePosition, Padding);
 
                 // The MouseCaptured test lets only the first button that sees a click claim it;
                 // the winner sets the flag, so later buttons see it taken and stay quiet.
-                if ((isktop && BaseGame.LeftClick) && (!BaseGame.MouseCaptured))
+                if ((isOnTop && BaseGame.LeftClick) && (!BaseGame.MouseCaptured))
                 {
                     BaseGame.MouseCaptured = true;
                     Click = true;
@@ -223,7 +223,7 @@ namespace SymeMex
 
                 // Enter edge: hovered now but not last time. Starting the tweens only here avoids
                 // restarting them on every frame the pointer stays put.
-                if (isktop && (!ontop))
+                if (isOnTop && (!ontop))
                 {
                     if (Scaling)
                     {
@@ -237,7 +237,7 @@ namespace SymeMex
                 else
                 {
                     // Leave edge: return to ScaleFrom and ColorFrom.
-                    if ((!isktop) && (ontop))
+                    if ((!isOnTop) && (ontop))
                     {
                         if (Scaling)
                         {
@@ -249,7 +249,7 @@ namespace SymeMex
                         }
                     }
                 }
-                ontop = isktop;
+                ontop = isOnTop;
             }
         }
 

@@ -24,7 +24,7 @@ namespace SymeMex
         /// <returns>A float between values Begin and Total representing the easing position</returns>
         public static float Linear(float t, float b, float c, float d)
         {
-            return (float)(c * t / d + b);
+            return c * t / d + b;
         }
         /// <summary>
         /// Computes in float and then casts, which truncates toward zero: t 1, b 0, c 10 and d 3
@@ -121,7 +121,7 @@ namespace SymeMex
             }
             else
             {
-                s = (float)(p / (2 * Math.PI) * Math.Asin((double)(c / a)));
+                s = (float)(p / (2 * Math.PI) * Math.Asin(c / a));
             }
             if (t < 1) return (float)(-.5f * (a * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p)) + b);
             return (float)(a * Math.Pow(2, -10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p) * .5f + c + b);

@@ -2,7 +2,7 @@
  * Tweens one float over time. A move stores start, end and a time window in ValueChange. Each
  * Update call takes the current time and eases Value between start and end with a quadratic in-out
  * curve. Further targets wait in the Values queue and start one after another, each beginning at
- * the time of the Update that finished the one before. Count keeps the last time passed to Begin
+ * the time of the Update that finished the one before. CurrentTime keeps the last time passed to Begin
  * or Update, and that is the start time used when a move is set.
  */
 using System.Collections.Generic;
@@ -24,7 +24,7 @@ namespace SymeMex
         /// MoveFromTo without keepothers set to true discard them.
         /// </summary>
         public Queue<Move<float>> Values = new Queue<Move<float>>();
-        public float Count = 0;
+        public float CurrentTime = 0;
         public Change<float> ValueChange;
         public bool Moving = false;
         //constructors
@@ -40,19 +40,19 @@ namespace SymeMex
         public void MoveTo(float value, float length, bool keepothers)
         {
             // With keepothers false the queue is dropped, so only this move remains. The move
-            // starts from the current Value and at Count, so call Begin or Update with the current
+            // starts from the current Value and at CurrentTime, so call Begin or Update with the current
             // time first.
             if (!keepothers)
             {
                 Values.Clear();
             }
-            ValueChange.Set(Value, value, length, Count);
+            ValueChange.Set(Value, value, length, CurrentTime);
             Moving = true;
         }
         public void MoveTo(float value, float length)
         {
             Values.Clear();
-            ValueChange.Set(Value, value, length, Count);
+            ValueChange.Set(Value, value, length, CurrentTime);
             Moving = true;
 
         }
@@ -65,7 +65,7 @@ namespace SymeMex
             {
                 Values.Clear();
             }
-            ValueChange.Set(Value, tovalue, length, Count);
+            ValueChange.Set(Value, tovalue, length, CurrentTime);
             Moving = true;
 
         }
@@ -80,16 +80,16 @@ namespace SymeMex
 
         public void Begin(float Current)
         {
-            Count = Current;
+            CurrentTime = Current;
             State = AnimationState.Animating;
         }
         public void Update(float Current)
         {
-            Count = Current;
+            CurrentTime = Current;
             if (Moving)
             {
                 // Once time passes Last, the value snaps to End, so a late frame never overshoots.
-                // The next queued move then starts from that End at this Count.
+                // The next queued move then starts from that End at this CurrentTime.
                 if (Current > ValueChange.Last)
                 {
                     Value = ValueChange.End;
@@ -105,7 +105,7 @@ namespace SymeMex
                     // Turns elapsed time into a 0..1 fraction and eases with duration 1. For
                     // example, First 2, Last 4 and Current 3 give Time 0.5, and QuadInOut returns
                     // Start plus half the change.
-                    float Time = (float)(Current - ValueChange.First) / (float)(ValueChange.Last - ValueChange.First);
+                    float Time = (Current - ValueChange.First) / (ValueChange.Last - ValueChange.First);
                     Value = Easings.QuadInOut(Time, ValueChange.Start, ValueChange.End - ValueChange.Start, 1);
                 }
             }

@@ -8,7 +8,7 @@ namespace SymeMex
 {
         public class FullSpriteManagerBase : Animation, FullSprite, Positioned, Rotated, Scaled, Colored
         {
-                public float Count = 0f;
+                public float CurrentTime = 0f;
 
                 #region Animation Manager
 
@@ -64,7 +64,7 @@ namespace SymeMex
                 public TextureEntry Entry;
 
                 /// <summary>
-                /// Restarts the pose sequence at frame 0 from the current Count, using the
+                /// Restarts the pose sequence at frame 0 from the current CurrentTime, using the
                 /// animation's own Length; the index must be valid in Entry.Animations and Entry
                 /// must already be set.
                 /// </summary>
@@ -72,7 +72,7 @@ namespace SymeMex
                 {
                     currentanimation = Entry.Animations[index];
                     SpriteChange.Set(0, CurrentAnimation.Frames.Length-1, 
-                        CurrentAnimation.Length, Count);
+                        CurrentAnimation.Length, CurrentTime);
                     CurrentPose = CurrentAnimation.Frames[SpriteChange.Start];
                     currentrect = Entry.PosesRectangles[CurrentPose];
 
@@ -83,7 +83,7 @@ namespace SymeMex
                 {
                     currentanimation = animation;
                     SpriteChange.Set(0, CurrentAnimation.Frames.Length-1,
-                        CurrentAnimation.Length, Count);
+                        CurrentAnimation.Length, CurrentTime);
                     CurrentPose = CurrentAnimation.Frames[SpriteChange.Start];
                     currentrect = Entry.PosesRectangles[CurrentPose];
 
@@ -100,7 +100,7 @@ namespace SymeMex
                     currentanimation = Entry.Animations[index];
                     CurrentAnimationLength = time;
                     SpriteChange.Set(0, CurrentAnimation.Frames.Length - 1,
-                        CurrentAnimationLength, Count);
+                        CurrentAnimationLength, CurrentTime);
 
                     CurrentPose = CurrentAnimation.Frames[SpriteChange.Start];
                     currentrect = Entry.PosesRectangles[CurrentPose];
@@ -111,7 +111,7 @@ namespace SymeMex
                     currentanimation = animation;
                     CurrentAnimationLength = time;
                     SpriteChange.Set(0, CurrentAnimation.Frames.Length - 1,
-                        CurrentAnimationLength, Count);
+                        CurrentAnimationLength, CurrentTime);
                     CurrentPose = CurrentAnimation.Frames[SpriteChange.Start];
                     currentrect = Entry.PosesRectangles[CurrentPose];
 
@@ -119,13 +119,13 @@ namespace SymeMex
 
                 public void FinishSpriteAnimation(float time)
                 {
-                        // Rescales the remaining frame run so it ends time units from Count; the
+                        // Rescales the remaining frame run so it ends time units from CurrentTime; the
                         // new length keeps the ratio of the old length to the time that was left
                         // before SpriteChange.Last.
-                        float Length = (CurrentAnimationLength * time) / ((SpriteChange.Last)-Count);
+                        float Length = (CurrentAnimationLength * time) / ((SpriteChange.Last)-CurrentTime);
                     CurrentAnimationLength =  Length;
                     // Last is moved before First because First is derived from the new Last.
-                    SpriteChange.Last = Count + time;
+                    SpriteChange.Last = CurrentTime + time;
                     SpriteChange.First = SpriteChange.Last - Length;
                 }
 
@@ -196,7 +196,7 @@ namespace SymeMex
                 public void ScaleTo(float scale, float length, bool keepothers)
                 {
                     if (!keepothers) Scales.Clear();
-                    ScaleChange.Set(Scale, scale, length, Count);
+                    ScaleChange.Set(Scale, scale, length, CurrentTime);
                     Scaling = true;
                 }
 
@@ -209,7 +209,7 @@ namespace SymeMex
                 {
                     Scale = fromscale;
                     if (!keepothers) Scales.Clear();
-                    ScaleChange.Set(Scale, toscale, length, Count);
+                    ScaleChange.Set(Scale, toscale, length, CurrentTime);
                     Scaling = true;
                 }
 
@@ -226,7 +226,7 @@ namespace SymeMex
                 public void MoveTo(Vector2 position, float length, bool keepothers)
                 {
                     if (!keepothers) Positions.Clear();
-                    PositionChange.Set(Position, position, length, Count);
+                    PositionChange.Set(Position, position, length, CurrentTime);
                     Moving = true;
                 }
 
@@ -237,7 +237,7 @@ namespace SymeMex
                 public void MoveTo(Vector2 position, float length)
                 {
                     Positions.Clear();
-                    PositionChange.Set(Position, position, length, Count);
+                    PositionChange.Set(Position, position, length, CurrentTime);
                     Moving = true;
                 }
 
@@ -245,7 +245,7 @@ namespace SymeMex
                 {
                     Position = fromposition;
                     if (!keepothers) Positions.Clear();
-                    PositionChange.Set(Position, toposition, length, Count);
+                    PositionChange.Set(Position, toposition, length, CurrentTime);
                     Moving = true;
                 }
 
@@ -262,7 +262,7 @@ namespace SymeMex
                 public void ColorTo(Color color, float length, bool keepothers)
                 {
                     if (!keepothers) Colors.Clear();
-                    ColorChange.Set(Color, color, length, Count);
+                    ColorChange.Set(Color, color, length, CurrentTime);
                     Coloring = true;
                 }
 
@@ -272,7 +272,7 @@ namespace SymeMex
                 public void ColorTo(Color color, float length)
                 {
                     Colors.Clear();
-                    ColorChange.Set(Color, color, length, Count);
+                    ColorChange.Set(Color, color, length, CurrentTime);
                     Coloring = true;
                 }
 
@@ -280,7 +280,7 @@ namespace SymeMex
                 {
                     Color = fromcolor;
                     if (!keepothers) Colors.Clear();
-                    ColorChange.Set(Color, tocolor, length, Count);
+                    ColorChange.Set(Color, tocolor, length, CurrentTime);
                     Coloring = true;
                 }
 
@@ -299,12 +299,12 @@ namespace SymeMex
                 #region Begin Animation
 
                 /// <summary>
-                /// Only records the clock and state; the changes are timed from Count, so Begin
+                /// Only records the clock and state; the changes are timed from CurrentTime, so Begin
                 /// should run before any To call to anchor them at the right time.
                 /// </summary>
                 public void Begin(float Current)
                 {
-                    Count = Current;
+                    CurrentTime = Current;
                     State = AnimationState.Animating;
                 }
 
@@ -318,7 +318,7 @@ namespace SymeMex
                 /// </summary>
                 public void Update(float Current)
                 {
-                    Count = Current;
+                    CurrentTime = Current;
 
                     // Reset each tick so fade drawing sees no blend unless the pose branch below
                     // sets it.
@@ -332,7 +332,7 @@ namespace SymeMex
                         {
                             CurrentPose = CurrentAnimation.Frames[SpriteChange.End];
                             currentrect = Entry.PosesRectangles[CurrentPose];
-                            SpriteChange.Set(0, CurrentAnimation.Frames.Length-1, CurrentAnimationLength, Count);
+                            SpriteChange.Set(0, CurrentAnimation.Frames.Length-1, CurrentAnimationLength, CurrentTime);
                         }
                         else
                         {

@@ -165,12 +165,12 @@ namespace SymeMex
 			AnimationManager.Update(BaseGame.GameTime);
 		}
 
-		public void GoTo(GameScreen screen1, GameScreen screen2, GameScreen screen3, bool exitscreen,  int ExitMore)
+		public void GoTo(GameScreen screen1, GameScreen screen2, GameScreen screen3, bool exitscreen,  int removeMore)
 		{
 			// A value of zero leaves the manager's earlier RemoveMore untouched. Setting it before
 			// any removal means it is already in place when RemoveScreen runs.
-			if (ExitMore > 0)
-				ScreenManager.RemoveMore = ExitMore;
+			if (removeMore > 0)
+				ScreenManager.RemoveMore = removeMore;
 			// Either condition means no fade is needed, so the switch happens this call. For
 			// example, TransitionOutTime 0.5 with Value 1 takes the deferred branch instead.
 			if (TransitionOutTime == 0 || TransitionInOut.Value <= 0)
@@ -203,10 +203,10 @@ namespace SymeMex
 			GoTo(screen1, screen2, screen3, false);
 		}
 
-		public void GoTo(GameScreen screen1, GameScreen screen2, bool exitscreen, int ExitMore)
+		public void GoTo(GameScreen screen1, GameScreen screen2, bool exitscreen, int removeMore)
 		{
-			if (ExitMore > 0)
-				ScreenManager.RemoveMore = ExitMore;
+			if (removeMore > 0)
+				ScreenManager.RemoveMore = removeMore;
 			if (TransitionOutTime == 0 || TransitionInOut.Value <= 0)
 			{
 				if (exitscreen) ScreenManager.RemoveScreen(this);
@@ -231,10 +231,10 @@ namespace SymeMex
 			GoTo(screen1, screen2, false);
 		}
 
-		public void GoTo(GameScreen screen, bool exitscreen, int ExitMore)
+		public void GoTo(GameScreen screen, bool exitscreen, int removeMore)
 		{
-			if (ExitMore > 0)
-				ScreenManager.RemoveMore = ExitMore;
+			if (removeMore > 0)
+				ScreenManager.RemoveMore = removeMore;
 			if (TransitionOutTime == 0 || TransitionInOut.Value <= 0)
 			{
 				if (exitscreen) ScreenManager.RemoveScreen(this);

@@ -32,7 +32,7 @@ namespace SymeMex
 
         public int Scroll, ScrollTick;
         public int ScrollChange, ScrollChangeTick;
-        public int prescroll;
+        public int PreviousScroll;
 
         public InputManager()
         {
@@ -139,9 +139,9 @@ namespace SymeMex
             ScrollTick = Scroll / 120;
 
 
-            ScrollChange = Scroll - prescroll;
+            ScrollChange = Scroll - PreviousScroll;
             ScrollChangeTick = ScrollChange / 120;
-            prescroll = Scroll;
+            PreviousScroll = Scroll;
         }
     }
 }

@@ -85,7 +85,7 @@ namespace SymeMex
             {
                 // Instance scale is multiplied by the texture entry's scale; the frame, origin and
                 // effects are shared by all instances.
-                sb.Draw(Sprite.Entry.Texture, instance.Position, Sprite.currentrect.Rectangle, instance.Color, instance.Rotation, (Vector2)Sprite.Origin, instance.Scale * Sprite.Entry.CurrentScale, Sprite.currenteffects, instance.Depth);
+                sb.Draw(Sprite.Entry.Texture, instance.Position, Sprite.currentrect.Rectangle, instance.Color, instance.Rotation, Sprite.Origin, instance.Scale * Sprite.Entry.CurrentScale, Sprite.currenteffects, instance.Depth);
             }
         }
     }

@@ -213,8 +213,8 @@ namespace SymeMex
             return Keys.None;
         }
 
-        private static int counter = 0;
-        private static Keys prekey = Keys.None;
+        private static int repeatCounter = 0;
+        private static Keys previousKey = Keys.None;
         /// <summary>
         /// Key repeat: a new key is returned at once, a held key is silent for 30 calls and then
         /// returns every 5th call, e.g. on calls 35, 40, 45.
@@ -231,22 +231,22 @@ namespace SymeMex
             }
             if (ret != Keys.None)
             {
-                if (ret == prekey)
+                if (ret == previousKey)
                 {
-                    counter++;
-                    if (counter <= 30 || counter % 5 != 0)
+                    repeatCounter++;
+                    if (repeatCounter <= 30 || repeatCounter % 5 != 0)
                         return Keys.None;
                 }
                 else
                 {
-                    counter = 0;
-                    prekey = ret;
+                    repeatCounter = 0;
+                    previousKey = ret;
                     return ret;
                 }
             }
-            // Reached with None or on a repeat tick; None resets prekey so pressing the same key
+            // Reached with None or on a repeat tick; None resets previousKey so pressing the same key
             // again counts as new.
-            prekey = ret;
+            previousKey = ret;
             return ret;
         }
     }

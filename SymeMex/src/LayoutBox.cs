@@ -15,33 +15,33 @@ namespace SymeMex
 {
   public class LayoutBox
   {
-    Vector2 pos;
+    Vector2 position;
     public Vector2 Position
     {
-      get { return pos; }
+      get { return position; }
       set
       {
-        pos = value;
+        position = value;
         UpdateAll();
       }
     }
-    float sca;
+    float scale;
     public float Scale
     {
-      get { return sca; }
+      get { return scale; }
       set
       {
-        sca = value;
+        scale = value;
         UpdateAll();
       }
     }
-    float rot;
+    float rotation;
     public float Rotation
     {
-      get { return rot; }
+      get { return rotation; }
       set
       {
-        rot = value;
+        rotation = value;
         UpdateAll();
       }
     }

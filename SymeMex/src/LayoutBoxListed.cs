@@ -17,16 +17,16 @@ namespace SymeMex
         {
             get
             {
-                return sca;
+                return scale;
             }
             set
             {
                 // Setting Scale does not re-run the rules; scaled items pick up the new value on
                 // the next Rectangle assignment or UpdateAll.
-                sca = value;
+                scale = value;
             }
         }
-        private float sca;
+        private float scale;
         public bool InView { get; set; }
         public int Index{ get; set; }
 

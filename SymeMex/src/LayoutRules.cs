@@ -273,9 +273,8 @@ namespace SymeMex
             float PosX = origin.X + X;
             float PosY = origin.Y + Y;
             Item.Position = new Microsoft.Xna.Framework.Vector2(PosX, PosY);
-            // Text must implement Scaled when scaling is on, or the cast throws.
             if (Scaling)
-                ((Scaled)Item).Scale = LayoutBox.Scale * Scale;
+                Item.Scale = LayoutBox.Scale * Scale;
             // Called last so the origin reflects both the new position and any new scale.
             Item.UpdateOrigin();
         }

@@ -11,7 +11,7 @@ namespace SymeMex
     public class LinearFloatManager : Animation
     {
         public Queue<Move<float>> Values = new Queue<Move<float>>();
-        public float Count;
+        public float CurrentTime;
         public Change<float> ValueChange;
         public bool Moving;
 
@@ -33,9 +33,9 @@ namespace SymeMex
         {
             if (!keepothers)
                 Values.Clear();
-            // Count is the time last seen from the clock, so a new move starts at the current
+            // CurrentTime is the time last seen from the clock, so a new move starts at the current
             // time.
-            ValueChange.Set(Value, value, length, Count);
+            ValueChange.Set(Value, value, length, CurrentTime);
 
             Moving = true;
         }
@@ -43,7 +43,7 @@ namespace SymeMex
         public void MoveTo(float value, float length)
         {
             Values.Clear();
-            ValueChange.Set(Value, value, length, Count);
+            ValueChange.Set(Value, value, length, CurrentTime);
 
             Moving = true;
         }
@@ -53,7 +53,7 @@ namespace SymeMex
             this.Value = fromvalue;
             if (!keepothers)
                 Values.Clear();
-            ValueChange.Set(Value, tovalue, length, Count);
+            ValueChange.Set(Value, tovalue, length, CurrentTime);
 
             Moving = true;
         }
@@ -70,13 +70,13 @@ namespace SymeMex
 
         public void Begin(float Current)
         {
-            Count = Current;
+            CurrentTime = Current;
             State = AnimationState.Animating;
         }
 
         public void Update(float Current)
         {
-            Count = Current;
+            CurrentTime = Current;
             if (Moving)
             {
                 // Only passing Last completes a move. At exactly Last, interpolation gives End.
@@ -94,7 +94,7 @@ namespace SymeMex
                 {
                     // Fraction of the move done. From First 1 to Last 3, a Current of 2 gives 0.5.
                     // A Length of 0 makes this 0/0 only when Current equals First.
-                    float Percentage = (float)(Current - ValueChange.First) / (float)(ValueChange.Last - ValueChange.First);
+                    float Percentage = (Current - ValueChange.First) / (ValueChange.Last - ValueChange.First);
                     Value = Easings.Linear(Percentage, ValueChange.Start, ValueChange.End - ValueChange.Start, 1);
 
                 }

@@ -193,9 +193,9 @@ namespace SymeMex
             float oldscale = 1f / Sprite.Entry.CurrentScale;
 
             MapRectangle rect;
-            for (int i = Rectangles.GetLowerBound(0), ret1 = Rectangles.GetUpperBound(0); i <= ret1; ++i)
+            for (int i = Rectangles.GetLowerBound(0), lastLine = Rectangles.GetUpperBound(0); i <= lastLine; ++i)
             {
-                for (int j = Rectangles.GetLowerBound(1), ret2 = Rectangles.GetUpperBound(1); j <= ret2; ++j)
+                for (int j = Rectangles.GetLowerBound(1), lastColumn = Rectangles.GetUpperBound(1); j <= lastColumn; ++j)
                 {
                     rect = Rectangles[i, j];
                     rect.SourceRectangle = new Rectangle((int)((float)rect.OriginalRectangle.X * oldscale),
@@ -336,9 +336,9 @@ namespace SymeMex
 
             transform = Matrix.CreateRotationZ(Rotation) * Matrix.CreateTranslation(new Vector3(Position, 0.0f));
 
-            for (int ilin = Rectangles.GetLowerBound(0), ret1 = Rectangles.GetUpperBound(0); ilin <= ret1; ++ilin)
+            for (int ilin = Rectangles.GetLowerBound(0), lastLine = Rectangles.GetUpperBound(0); ilin <= lastLine; ++ilin)
             {
-                for (int jcol = Rectangles.GetLowerBound(1), ret2 = Rectangles.GetUpperBound(1); jcol <= ret2; ++jcol)
+                for (int jcol = Rectangles.GetLowerBound(1), lastColumn = Rectangles.GetUpperBound(1); jcol <= lastColumn; ++jcol)
                 {
                     MapRectangle rect = Rectangles[ilin, jcol];
 

@@ -92,12 +92,12 @@ namespace SymeMex
 
         public void Draw(SpriteBatch sb)
         {
-            sb.Draw(CurrentSprite.Entry.Texture, Position, currentrect.Rectangle, Color, Rotation, (Vector2)CurrentSprite.Origin, Scale * Entry.CurrentScale, CurrentSprite.currenteffects, Depth);
+            sb.Draw(CurrentSprite.Entry.Texture, Position, currentrect.Rectangle, Color, Rotation, CurrentSprite.Origin, Scale * Entry.CurrentScale, CurrentSprite.currenteffects, Depth);
         }
 
         public void DrawInPosition(SpriteBatch sb, Vector2 position)
         {
-            sb.Draw(CurrentSprite.Entry.Texture, position, currentrect.Rectangle, Color, Rotation, (Vector2)CurrentSprite.Origin, Scale * Entry.CurrentScale, CurrentSprite.currenteffects, Depth);
+            sb.Draw(CurrentSprite.Entry.Texture, position, currentrect.Rectangle, Color, Rotation, CurrentSprite.Origin, Scale * Entry.CurrentScale, CurrentSprite.currenteffects, Depth);
         }
 
         public void DrawFaded(SpriteBatch sb)
@@ -105,10 +105,10 @@ namespace SymeMex
             // Current pose drawn at 1.5 minus framepoint, above full strength for most of the
             // step, while the next pose fades in with framepoint; Scale here is not multiplied by
             // Entry.CurrentScale.
-            sb.Draw(CurrentSprite.Entry.Texture, Position, currentrect.Rectangle, new Color(1.5f-framepoint,1.5f-framepoint,1.5f-framepoint,1.5f-framepoint), Rotation, (Vector2)CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
+            sb.Draw(CurrentSprite.Entry.Texture, Position, currentrect.Rectangle, new Color(1.5f-framepoint,1.5f-framepoint,1.5f-framepoint,1.5f-framepoint), Rotation, CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
             // The last frame has no next frame to blend toward.
             if (currentcount < CurrentAnimation.Frames.Length - 1)
-                sb.Draw(CurrentSprite.Entry.Texture, Position, Entry.PosesRectangles[CurrentAnimation.Frames[currentcount+1]].Rectangle, new Color(framepoint,framepoint,framepoint,framepoint), Rotation, (Vector2)CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
+                sb.Draw(CurrentSprite.Entry.Texture, Position, Entry.PosesRectangles[CurrentAnimation.Frames[currentcount+1]].Rectangle, new Color(framepoint,framepoint,framepoint,framepoint), Rotation, CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
         }
 
         public void DrawFadedInRectangle(SpriteBatch sb, Rectangle rect)

@@ -75,8 +75,7 @@ namespace SymeMex
                 foreach (String dir in Directory.GetDirectories(Folder, Filter))
                 {
                     T profile = new T();
-                    bool success = profile.Load(dir);
-                    if (success)
+                    if (profile.Load(dir))
                     {
                         Profiles.Add(profile);
                     }
@@ -87,8 +86,7 @@ namespace SymeMex
                 foreach (String file in Directory.GetFiles(Folder, Filter))
                 {
                     T profile = new T();
-                    bool success = profile.Load(file);
-                    if (success)
+                    if (profile.Load(file))
                     {
                         Profiles.Add(profile);
                     }

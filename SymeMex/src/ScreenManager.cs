@@ -51,7 +51,6 @@ namespace SymeMex
 
         protected override void LoadContent()
         {
-            ContentManager content = Game.Content;
             foreach (GameScreen screen in screens)
             {
                 screen.Activate(false);
@@ -125,7 +124,7 @@ namespace SymeMex
             }
 
             // True when the game window is active; this gates input.
-            bool otherScreenHasFocus = Game.IsActive;
+            bool gameIsActive = Game.IsActive;
 
             while (screensToUpdate.Count > 0)
             {
@@ -146,7 +145,7 @@ namespace SymeMex
                     // UpdatesUnfocused is set.
                     if (screensToUpdate.Count == 0)
                     {
-                        if (otherScreenHasFocus == true)
+                        if (gameIsActive == true)
                         {
                             screen.BaseUpdate();
                             screen.Update();
@@ -158,7 +157,7 @@ namespace SymeMex
                             screen.Update();
                         }
                     }
-                    else if ((screen.ActiveWhenCovered) && ((otherScreenHasFocus) || (UpdatesUnfocused)))
+                    else if ((screen.ActiveWhenCovered) && ((gameIsActive) || (UpdatesUnfocused)))
                     {
                         // Covered screens update only when ActiveWhenCovered is set and the game
                         // is focused or UpdatesUnfocused allows it; they never get input.
@@ -170,7 +169,7 @@ namespace SymeMex
                 {
                     // Exiting screens update only when AlwaysUpdating is set. An exiting top
                     // screen gets no input, so no screen handles input that frame.
-                    if ((otherScreenHasFocus) || (UpdatesUnfocused))
+                    if ((gameIsActive) || (UpdatesUnfocused))
                     {
                         screen.BaseUpdate();
                         screen.Update();
@@ -275,18 +274,15 @@ namespace SymeMex
         {
             // Delegates to the top screen; with no screens the index is -1 and the list throws
             // ArgumentOutOfRangeException.
-            GameScreen last = screens[screens.Count - 1];
-            last.GoTo(screen);
+            screens[screens.Count - 1].GoTo(screen);
         }
         public void GoTo(GameScreen screen1, GameScreen screen2)
         {
-            GameScreen last = screens[screens.Count - 1];
-            last.GoTo(screen1, screen2);
+            screens[screens.Count - 1].GoTo(screen1, screen2);
         }
         public void GoTo(GameScreen screen1, GameScreen screen2, GameScreen screen3)
         {
-            GameScreen last = screens[screens.Count - 1];
-            last.GoTo(screen1, screen2, screen3);
+            screens[screens.Count - 1].GoTo(screen1, screen2, screen3);
         }
         public void Deactivate()
         {

@@ -20,8 +20,6 @@ namespace SymeMex
         {
             // entry.Sound must already be loaded, because an instance is created from it here.
             SoundInstance = entry.Sound.CreateInstance();
-            AudioEmitter emitter = new AudioEmitter();
-            AudioListener listener = new AudioListener();
         }
 
     }

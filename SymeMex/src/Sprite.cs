@@ -100,15 +100,15 @@ namespace SymeMex
         }
 
         /// <summary>
-        /// When anim is given, temp true registers a SingleDrawableAnimation wrapper; temp false
+        /// When anim is given, drawnByManager true registers a SingleDrawableAnimation wrapper; drawnByManager false
         /// registers the sprite itself. A null anim leaves the sprite unregistered.
         /// </summary>
-        public Sprite(TextureEntry entry, AnimationManager anim, ImageOrigin origin, bool temp)
+        public Sprite(TextureEntry entry, AnimationManager anim, ImageOrigin origin, bool drawnByManager)
         {
             this.Setup(entry, origin);
             if (anim != null)
             {
-                if (temp)
+                if (drawnByManager)
                 {
                     anim.AddDrawableAnimation(new SingleDrawableAnimation(this, this));
                 }
@@ -178,24 +178,24 @@ namespace SymeMex
         /// </summary>
         public Rectangle GetBoundingBox()
         {
-            Matrix xfrm = Matrix.CreateTranslation(new Vector3(0, 0, 0))
+            Matrix transform = Matrix.CreateTranslation(new Vector3(0, 0, 0))
                     * Matrix.CreateScale(this.Scale)
                     * Matrix.CreateRotationZ(this.Rotation)
                     * Matrix.CreateTranslation(new Vector3(this.Position, 0));
 
             // Frame placed in local space so that Origin sits at (0,0), which makes the rotation
             // pivot on the origin.
-            var myRectRotated = new Rectangle(-(int)(this.Origin.X), -(int)(this.Origin.Y), currentrect.Width, currentrect.Height);
+            var localFrame = new Rectangle(-(int)(this.Origin.X), -(int)(this.Origin.Y), currentrect.Width, currentrect.Height);
 
-            Vector2 v1 = new Vector2(myRectRotated.Left, myRectRotated.Top);
-            Vector2 v2 = new Vector2(myRectRotated.Right, myRectRotated.Top);
-            Vector2 v3 = new Vector2(myRectRotated.Left, myRectRotated.Bottom);
-            Vector2 v4 = new Vector2(myRectRotated.Right, myRectRotated.Bottom);
+            Vector2 v1 = new Vector2(localFrame.Left, localFrame.Top);
+            Vector2 v2 = new Vector2(localFrame.Right, localFrame.Top);
+            Vector2 v3 = new Vector2(localFrame.Left, localFrame.Bottom);
+            Vector2 v4 = new Vector2(localFrame.Right, localFrame.Bottom);
 
-            Vector2.Transform(ref v1, ref xfrm, out v1);
-            Vector2.Transform(ref v2, ref xfrm, out v2);
-            Vector2.Transform(ref v3, ref xfrm, out v3);
-            Vector2.Transform(ref v4, ref xfrm, out v4);
+            Vector2.Transform(ref v1, ref transform, out v1);
+            Vector2.Transform(ref v2, ref transform, out v2);
+            Vector2.Transform(ref v3, ref transform, out v3);
+            Vector2.Transform(ref v4, ref transform, out v4);
 
             // Componentwise min and max of the four corners give the enclosing box; the int casts
             // truncate.
@@ -269,13 +269,13 @@ namespace SymeMex
         /// </summary>
         public bool CheckHit(Vector2 point)
         {
-            Matrix xfrm = Matrix.CreateTranslation(new Vector3(0, 0, 0))
+            Matrix transform = Matrix.CreateTranslation(new Vector3(0, 0, 0))
                 * Matrix.CreateScale(Scale * Entry.CurrentScale)
                 * Matrix.CreateRotationZ(Rotation)
                 * Matrix.CreateTranslation(new Vector3(this.Position, 0));
 
             var myRect = new Rectangle(-(int)Origin.X, -(int)Origin.Y, currentrect.Width, currentrect.Height);
-            var point2 = Vector2.Transform(point, Matrix.Invert(xfrm));
+            var point2 = Vector2.Transform(point, Matrix.Invert(transform));
 
             if (myRect.Contains((int)point2.X, (int)point2.Y))
             {
@@ -290,13 +290,13 @@ namespace SymeMex
         /// </summary>
         public bool CheckHit(Vector2 point, Margin padding)
         {
-            Matrix xfrm = Matrix.CreateTranslation(new Vector3(0, 0, 0))
+            Matrix transform = Matrix.CreateTranslation(new Vector3(0, 0, 0))
                 * Matrix.CreateScale(Scale * Entry.CurrentScale)
                 * Matrix.CreateRotationZ(Rotation)
                 * Matrix.CreateTranslation(new Vector3(this.Position, 0));
 
             var myRect = new Rectangle(-(int)(Origin.X) + padding.Left, -(int)Origin.Y + padding.Top, currentrect.Width - padding.Left - padding.Right, currentrect.Height - padding.Top - padding.Bottom);
-            var point2 = Vector2.Transform(point, Matrix.Invert(xfrm));
+            var point2 = Vector2.Transform(point, Matrix.Invert(transform));
 
             if (myRect.Contains((int)point2.X, (int)point2.Y))
             {
@@ -512,8 +512,8 @@ namespace SymeMex
         /// </summary>
         public void DrawRepeated(SpriteBatch sb, Rectangle rect)
         {
-            int rep_width = (int)(Scale * (float)currentrect.Width);
-            int rep_height = (int)(Scale * (float)currentrect.Height);
+            int rep_width = (int)(Scale * currentrect.Width);
+            int rep_height = (int)(Scale * currentrect.Height);
             int rep_x = rect.Width / rep_width;
             int rep_y = rect.Height / rep_height;
             int rest_x = rect.Width % rep_width;

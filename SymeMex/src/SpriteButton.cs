@@ -156,11 +156,11 @@ namespace SymeMex
         public void HandleInput()
         {
             // Only sprite1 is hit-tested, with Padding as the margin.
-            bool isktop = sprite1.SimpleCheckHit(BaseGame.MousePosition, Padding);
+            bool isOnTop = sprite1.SimpleCheckHit(BaseGame.MousePosition, Padding);
 
             // The MouseCaptured test lets one button claim a given click; the winner sets the flag
             // so other buttons see it taken.
-            if ((isktop && BaseGame.LeftClick) && (!BaseGame.MouseCaptured))
+            if ((isOnTop && BaseGame.LeftClick) && (!BaseGame.MouseCaptured))
             {
                 BaseGame.MouseCaptured = true;
                 Click = true;
@@ -168,7 +168,7 @@ namespace SymeMex
             
             // Enter edge: the overlay fades in and, when Scaling is on, both images grow together
             // so they stay the same size.
-            if (isktop && (!ontop))
+            if (isOnTop && (!ontop))
             {
                 sprite2.ColorTo(Color.White, Time);
                 if (Scaling)
@@ -180,7 +180,7 @@ namespace SymeMex
             else
             {
                 // Leave edge: the overlay fades out and both images shrink back to ScaleFrom.
-                if ((!isktop) && (ontop))
+                if ((!isOnTop) && (ontop))
                 {
                     sprite2.ColorTo(Color.TransparentWhite, Time);
                     if (Scaling)
@@ -190,7 +190,7 @@ namespace SymeMex
                     }
                 }
             }
-            ontop = isktop;
+            ontop = isOnTop;
         }
 
         /// <summary>

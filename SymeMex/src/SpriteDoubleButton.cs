@@ -100,10 +100,10 @@ namespace SymeMex
         public void HandleInput()
         {
             // The hit test always uses sprite1, whichever pair is drawn, with no margin.
-            bool isktop = sprite1.SimpleCheckHit(BaseGame.MousePosition);
+            bool isOnTop = sprite1.SimpleCheckHit(BaseGame.MousePosition);
 
             // Any left click over sprite1 sets Click and claims BaseGame.MouseCaptured.
-            if (isktop && BaseGame.LeftClick)
+            if (isOnTop && BaseGame.LeftClick)
             {
                 BaseGame.MouseCaptured = true;
                 Click = true;
@@ -111,7 +111,7 @@ namespace SymeMex
 
             // Enter edge: both overlays fade in over 0.5 s and all four sprites grow together. The
             // hidden pair therefore already has the right size when Checked flips.
-            if (isktop && (!ontop))
+            if (isOnTop && (!ontop))
             {
                 sprite2.ColorTo(Color.White, 0.5f);
                 sprite4.ColorTo(Color.White, 0.5f);
@@ -125,7 +125,7 @@ namespace SymeMex
             else
             {
                 // Leave edge: the overlays fade out and all four sprites shrink back to ScaleFrom.
-                if ((!isktop) && (ontop))
+                if ((!isOnTop) && (ontop))
                 {
                     sprite2.ColorTo(Color.TransparentWhite, 0.5f);
                     sprite4.ColorTo(Color.TransparentWhite, 0.5f);
@@ -137,7 +137,7 @@ namespace SymeMex
                     sprite4.ScaleTo(ScaleFrom, 0.5f);
                 }
             }
-            ontop = isktop;
+            ontop = isOnTop;
         }
         /// <summary>
         /// Fades both checked sprites to white over 0.35 s. Checked switches at once, so the

@@ -13,7 +13,7 @@ namespace SymeMex
         {
                 #region Fields
 
-                public float Count;
+                public float CurrentTime;
 
                 #region Animation Manager
 
@@ -110,7 +110,7 @@ namespace SymeMex
                 public void ScaleTo(float scale, float length, bool keepothers)
                 {
                     if (!keepothers) Scales.Clear();
-                    ScaleChange.Set(Scale, scale, length, Count);
+                    ScaleChange.Set(Scale, scale, length, CurrentTime);
                     Scaling = true;
                 }
 
@@ -123,7 +123,7 @@ namespace SymeMex
                 {
                     Scale = fromscale;
                     if (!keepothers) Scales.Clear();
-                    ScaleChange.Set(Scale, toscale, length, Count);
+                    ScaleChange.Set(Scale, toscale, length, CurrentTime);
                     Scaling = true;
                 }
 
@@ -140,7 +140,7 @@ namespace SymeMex
                 public void MoveTo(Vector2 position, float length, bool keepothers)
                 {
                     if(!keepothers)Positions.Clear();
-                    PositionChange.Set(Position, position, length, Count);
+                    PositionChange.Set(Position, position, length, CurrentTime);
                     Moving = true;
                 }
 
@@ -151,7 +151,7 @@ namespace SymeMex
                 public void MoveTo(Vector2 position, float length)
                 {
                     Positions.Clear();
-                    PositionChange.Set(Position, position, length, Count);
+                    PositionChange.Set(Position, position, length, CurrentTime);
                     Moving = true;
                 }
 
@@ -159,7 +159,7 @@ namespace SymeMex
                 {
                     Position = fromposition;
                     if (!keepothers) Positions.Clear();
-                    PositionChange.Set(Position, toposition, length, Count);
+                    PositionChange.Set(Position, toposition, length, CurrentTime);
                     Moving = true;
                 }
 
@@ -176,14 +176,14 @@ namespace SymeMex
                 public void ColorTo(Color color, float length, bool keepothers)
                 {
                     if (!keepothers) Colors.Clear();
-                    ColorChange.Set(Color, color, length, Count);
+                    ColorChange.Set(Color, color, length, CurrentTime);
                     Coloring = true;
                 }
 
                 public void ColorTo(Color color, float length)
                 {
                     Colors.Clear();
-                    ColorChange.Set(Color, color, length, Count);
+                    ColorChange.Set(Color, color, length, CurrentTime);
                     Coloring = true;
                 }
 
@@ -191,7 +191,7 @@ namespace SymeMex
                 {
                     Color = fromcolor;
                     if (!keepothers) Colors.Clear();
-                    ColorChange.Set(Color, tocolor, length, Count);
+                    ColorChange.Set(Color, tocolor, length, CurrentTime);
                     Coloring = true;
                 }
 
@@ -210,11 +210,11 @@ namespace SymeMex
                 #region Begin Animation
 
                 /// <summary>
-                /// Sets Count so following To calls start their timing from Current.
+                /// Sets CurrentTime so following To calls start their timing from Current.
                 /// </summary>
                 public void Begin(float Current)
                 {
-                    Count = Current;
+                    CurrentTime = Current;
                     State = AnimationState.Animating;
                 }
 
@@ -228,7 +228,7 @@ namespace SymeMex
                 /// </summary>
                 public void Update(float Current)
                 {
-                    Count = Current;
+                    CurrentTime = Current;
 
                     if (Scaling)
                     {

@@ -70,7 +70,7 @@ namespace SymeMex
             emit.ParticleTextureAssetName = "Particles/FlowerBurst";
             emit.ReleaseOpacity.Value = 1f;
             emit.ReleaseQuantity = 10;
-            emit.ReleaseSpeed.Value = 50f;
+            emit.ReleaseSpeed.Value = Speed;
             emit.ReleaseSpeed.Variation = 50f;
             emit.ReleaseScale.Value = 32f;
             emit.ReleaseScale.Variation = 16f;

@@ -130,11 +130,11 @@ namespace SymeMex
             // Scale times Font.Scale, shifted left and up by the scaled origin. For example,
             // Position (100, 50), Origin (40, 10), Width 80, Height 20 and scaling 1 give x
             // 60..140 and y 40..60, edges included.
-            float Scaling = Scale * Font.Scale;
-            float CurrentLeftBorder = Position.X - Origin.X * Scaling;
-            float CurrentRightBorder = CurrentLeftBorder + (Width * Scaling);
-            float CurrentTopBorder = Position.Y - Origin.Y * Scaling;
-            float CurrentBottomBorder = CurrentTopBorder + (Height * Scaling);
+            float scale = Scale * Font.Scale;
+            float CurrentLeftBorder = Position.X - Origin.X * scale;
+            float CurrentRightBorder = CurrentLeftBorder + (Width * scale);
+            float CurrentTopBorder = Position.Y - Origin.Y * scale;
+            float CurrentBottomBorder = CurrentTopBorder + (Height * scale);
 
             if ((point.X >= CurrentLeftBorder && point.X <= CurrentRightBorder)
             && (point.Y >= CurrentTopBorder && point.Y <= CurrentBottomBorder))
@@ -145,14 +145,14 @@ namespace SymeMex
         }
         public bool SimpleCheckHit(Vector2 point, Margin padding)
         {
-            float Scaling = Scale * Font.Scale;
+            float scale = Scale * Font.Scale;
             // Padding is in screen pixels and is not scaled. Each side moves inward by its own
             // amount, because the right border is the unpadded left plus the scaled width minus
             // padding.Right.
-            float CurrentLeftBorder = Position.X - Origin.X * Scaling + padding.Left;
-            float CurrentRightBorder = CurrentLeftBorder + (Width * Scaling) - padding.Left - padding.Right;
-            float CurrentTopBorder = Position.Y - Origin.Y * Scaling + padding.Top;
-            float CurrentBottomBorder = CurrentTopBorder + (Height * Scaling) - padding.Top - padding.Bottom;
+            float CurrentLeftBorder = Position.X - Origin.X * scale + padding.Left;
+            float CurrentRightBorder = CurrentLeftBorder + (Width * scale) - padding.Left - padding.Right;
+            float CurrentTopBorder = Position.Y - Origin.Y * scale + padding.Top;
+            float CurrentBottomBorder = CurrentTopBorder + (Height * scale) - padding.Top - padding.Bottom;
 
             if ((point.X >= CurrentLeftBorder && point.X <= CurrentRightBorder)
             && (point.Y >= CurrentTopBorder && point.Y <= CurrentBottomBorder))

@@ -206,12 +206,12 @@ namespace SymeMex
             {
                 // With a selection the key replaces it; the new text from SetState then clears the
                 // selection.
-                TextState neostate;
+                TextState newState;
                 if (Selected)
-                    neostate = KeyboardText.AddKeyToText(key, Line, SelectStart, SelectEnd);
+                    newState = KeyboardText.AddKeyToText(key, Line, SelectStart, SelectEnd);
                 else
-                    neostate = KeyboardText.AddKeyToText(key, Line, Caret);
-                SetState(neostate);
+                    newState = KeyboardText.AddKeyToText(key, Line, Caret);
+                SetState(newState);
             }
         }
 

@@ -87,64 +87,59 @@ namespace SymeMex
                 }
                 else if (orientation == GradientOrientation.Radial)
                 {
-                    int x_center = i % width;
-                    int y_center = i / width;
+                    int pixelX = i % width;
+                    int pixelY = i / width;
                     int x = width / 2;
                     int y = height / 2;
-                    double distance = Math.Sqrt(((x - x_center) * (x - x_center)) + ((y - y_center) * (y - y_center)));
+                    double distance = Math.Sqrt(((x - pixelX) * (x - pixelX)) + ((y - pixelY) * (y - pixelY)));
                     double distance_max = Math.Sqrt(((x) * (x)) + ((y - y) * (y - y)));
                     position = (float)distance / (float)distance_max;
                 }
                 else if (orientation == GradientOrientation.Square)
                 {
-                    int x_center = i % width;
-                    int y_center = i / width;
-                    position = PercentSquare(width, height, x_center, y_center);
+                    int pixelX = i % width;
+                    int pixelY = i / width;
+                    position = PercentSquare(width, height, pixelX, pixelY);
                     if (limit > 0)
                     {
-                        if (x_center < limit && y_center < limit)
+                        if (pixelX < limit && pixelY < limit)
                         {
                             int x = limit;
                             int y = limit;
-                            float prc = PercentSquare(width, height, x, y);
-                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
                             float distance_max = width / 2;
                             position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
                         }
-                        if (x_center > width - limit && y_center > height - limit)
+                        if (pixelX > width - limit && pixelY > height - limit)
                         {
                             int x = width - limit;
                             int y = height - limit;
-                            float prc = PercentSquare(width, height, x + 1, y + 1);
-                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
                             float distance_max = width / 2;
                             position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
                         }
-                        if (x_center > width - limit && y_center < limit)
+                        if (pixelX > width - limit && pixelY < limit)
                         {
                             int x = width - limit;
                             int y = limit;
-                            float prc = PercentSquare(width, height, x + 1, y - 1);
-                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
                             float distance_max = width / 2;
                             position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
                         }
-                        if (x_center < limit && y_center > height - limit)
+                        if (pixelX < limit && pixelY > height - limit)
                         {
                             int x = limit;
                             int y = height - limit;
-                            float prc = PercentSquare(width, height, x - 1, y + 1);
-                            float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
                             float distance_max = width / 2;
                             position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
                         }
                     }
-                    if (innerlimit > 0 && x_center > (width / 2) - innerlimit && y_center > (height / 2) - innerlimit && x_center < (width / 2) + innerlimit && y_center < (height / 2) + innerlimit)
+                    if (innerlimit > 0 && pixelX > (width / 2) - innerlimit && pixelY > (height / 2) - innerlimit && pixelX < (width / 2) + innerlimit && pixelY < (height / 2) + innerlimit)
                     {
                         int x = width / 2;
                         int y = height / 2;
-                        float prc = PercentSquare(width, height, x - 1, y + 1);
-                        float distance = (float)Math.Sqrt((double)(((x_center - x) * (x_center - x)) + ((y_center - y) * (y_center - y))));
+                        float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
                         float distance_max = width  / 2;
                         position = (float)distance / (float)innerlimit * ((float)innerlimit / (float)distance_max);
                     }

@@ -16,7 +16,7 @@ namespace SymeMex
         }
 
         public delegate void OnTickExecutedHandler(object o, OnTickExecutedEventArgs e);
-        OnTickExecutedHandler m;
+        OnTickExecutedHandler onTickExecuted;
 
         public event OnTickExecutedHandler OnTickExecuted
         {
@@ -25,13 +25,13 @@ namespace SymeMex
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                m += value;
+                onTickExecuted += value;
             }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                m -= value;
+                onTickExecuted -= value;
             }
         }
 
@@ -81,7 +81,7 @@ namespace SymeMex
         {
             // Copying to a local first keeps a concurrent removal from turning the delegate null
             // between the check and the call. If a handler throws, Executed stays false.
-            OnTickExecutedHandler handler = m;
+            OnTickExecutedHandler handler = onTickExecuted;
             if (handler != null)
                 handler(this, new OnTickExecutedEventArgs());
             Executed = true;

@@ -56,13 +56,13 @@ namespace SymeMex
 
         public TileGrid Clone()
         {
-            TileGrid cl = new TileGrid(this.Number.X, this.Number.Y, this.Size.X, this.Size.Y, this.Position.X, this.Position.Y, this.Distance.X, this.Distance.Y);
+            TileGrid clone = new TileGrid(this.Number.X, this.Number.Y, this.Size.X, this.Size.Y, this.Position.X, this.Position.Y, this.Distance.X, this.Distance.Y);
             for (int y = 0; y < this.Number.Y; y++)
                 for (int x = 0; x < this.Number.X; x++)
                 {
-                    cl.Tiles[x, y] = Tiles[x, y];
+                    clone.Tiles[x, y] = Tiles[x, y];
                 }
-            return cl;
+            return clone;
         }
 
         public Point TileAt(Point point)

@@ -21,32 +21,32 @@ namespace SymeMex
 
         }
 
-        public TimeLine(TimeLineStartType tlst)
+        public TimeLine(TimeLineStartType startType)
         {
-            StartType = tlst;
+            StartType = startType;
         }
 
         public void Update(GameTime gametime)
         {
             CurrentTime += gametime.ElapsedGameTime.TotalSeconds;
 
-            foreach (TickEvent ticki in TickEvents)
+            foreach (TickEvent tick in TickEvents)
             {
-                if (ticki.Type == TickType.Tick && ticki.Executed == false)
+                if (tick.Type == TickType.Tick && tick.Executed == false)
                 {
-                    if (ticki.Time <= CurrentTime)
+                    if (tick.Time <= CurrentTime)
                     {
-                        ticki.Execute();
+                        tick.Execute();
                     }
                 }
-                else if (ticki.Type == TickType.TickRepeat)
+                else if (tick.Type == TickType.TickRepeat)
                 {
                     // Fires when the time since the last multiple is under this frame's step, so
                     // one frame a period fires; with period 2 and 1/60 s frames, 4.01 fires but
                     // 4.03 does not.
-                    if (CurrentTime % ticki.Time < gametime.ElapsedGameTime.TotalSeconds)
+                    if (CurrentTime % tick.Time < gametime.ElapsedGameTime.TotalSeconds)
                     {
-                        ticki.Execute();
+                        tick.Execute();
                     }
                 }
             }
