@@ -38,13 +38,13 @@ namespace DalbeNix
             sprite.DrawInPosition(spriteBatch, new Vector2(Rectangle.Center.X, Rectangle.Bottom));
         }
     }
-    public class LeveledExternalLayoutBoxlisted<T> : LayoutBoxListed
+    public class LeveledExternalLayoutBoxListed<T> : LayoutBoxListed
     {
         public T Current;
         public int CurrentLevel;
         public bool Upgradeable;
         public Leveled<T> Leveled;
-        public LeveledExternalLayoutBoxlisted(Leveled<T> leveled, int level)
+        public LeveledExternalLayoutBoxListed(Leveled<T> leveled, int level)
         {
             Leveled = leveled;
             CurrentLevel = leveled.CurrentLevel;
@@ -56,10 +56,10 @@ namespace DalbeNix
             }
             CheckUpgradeable();
         }
-        public LeveledExternalLayoutBoxlisted(Leveled<T> leveled) : this(leveled, -1)
+        public LeveledExternalLayoutBoxListed(Leveled<T> leveled) : this(leveled, -1)
         {
         }
-        public LeveledExternalLayoutBoxlisted()
+        public LeveledExternalLayoutBoxListed()
         {
         }
         public void Upgrade()
@@ -91,7 +91,7 @@ namespace DalbeNix
             }
         }
     }
-    public class Factory : LeveledExternalLayoutBoxlisted<FactoryEntry>, Tooltiped
+    public class Factory : LeveledExternalLayoutBoxListed<FactoryEntry>, Tooltiped
     {
         public Stage Stage;
         public bool Working;
@@ -344,7 +344,7 @@ namespace DalbeNix
             Current.Producer.Draw(spritebatch, new Vector2(rect.Center.X, rect.Top), opacity);
         }
     }
-    public class Storage : LeveledExternalLayoutBoxlisted<StorageEntry>, Tooltiped
+    public class Storage : LeveledExternalLayoutBoxListed<StorageEntry>, Tooltiped
     {
         SpriteButton upgradebutton;
         SpriteButton deletebutton;
