@@ -124,10 +124,10 @@ namespace Tests
             Plant plant = stage.Plants.Items[0] as Plant;
             Note(seen, plant != null && Data.Money.Count == 440 && stage.Plants.Items.Skip(1).All(i => i is EmptyPlantTile), "planted for 10");
             Vector2 near = new Vector2(plant.Rectangle.Center.X - 50, plant.Rectangle.Center.Y - 50);
-            foreach (int w in Tutorial(g, 2, t => Note(seen, plant.Hungry && t.Text.GetText().StartsWith("This plant needs watering") && At(t, near),
+            foreach (int w in Tutorial(g, 2, t => Note(seen, plant.Thirsty && t.Text.GetText().StartsWith("This plant needs watering") && At(t, near),
                 "water tutorial at the plant"))) yield return w;
             foreach (int w in g.Click(plant.Rectangle.Rectangle)) yield return w;
-            Note(seen, !plant.Hungry && !plant.Dead, "watered");
+            Note(seen, !plant.Thirsty && !plant.Dead, "watered");
             foreach (int w in Tutorial(g, 1, t => Note(seen, plant.Bloom && t.Text.GetText().StartsWith("This plant has grown") && At(t, near),
                 "bloom tutorial at the plant"))) yield return w;
             foreach (int w in g.Click(plant.Rectangle.Rectangle)) yield return w;

@@ -243,25 +243,25 @@ namespace DalbeNix
                             // Limit+1…. With Limit 4 the order is 0,4,1,5,2,6…
                             if (PlantType.Current.Conditions.Check())
                             {
-                                int do2 = -1;
-                                int do1 = -1;
-                                int hj=0;
+                                int secondHalfIndex = -1;
+                                int firstHalfIndex = -1;
+                                int tileIndex=0;
                                 for (int i = 0; i < Stage.Plants.Items.Count ; i++)
 								{
 
                                     if (i % 2 == 0)
                                     {
-                                        do1 += 1;
-                                       hj =  do1;
+                                        firstHalfIndex += 1;
+                                       tileIndex =  firstHalfIndex;
                                     }
                                     else
                                     {
-                                        do2 += 1;
-                                        hj=(Stage.Plants.Limit+do2);
+                                        secondHalfIndex += 1;
+                                        tileIndex=(Stage.Plants.Limit+secondHalfIndex);
                                     }
 									// If no tile is empty the loop ends without paying or any
 									// feedback.
-									if (Stage.Plants.Items[hj] is EmptyPlantTile)
+									if (Stage.Plants.Items[tileIndex] is EmptyPlantTile)
 									{
 										// Payment happens only once an empty tile is found, and
 										// the return below stops a second plant from being placed.
@@ -271,7 +271,7 @@ namespace DalbeNix
 									Plant plant = new Plant(PlantType.Current, Stage);
 
 									Sprite sprite = new Sprite(PlantType.Current.Products[0].Item.Texture, Stage.AnimationManager, ImageOrigin.BottomCenter, true);
-									sprite.Position = Stage.Plants.Items[hj].Rectangle.Center;
+									sprite.Position = Stage.Plants.Items[tileIndex].Rectangle.Center;
 									sprite.ColorFromTo(Color.TransparentWhite, Color.White, 0.3f);
 									sprite.AddColor(Color.White, 0.4f);
 									sprite.AddColor(Color.TransparentWhite, 0.3f);
@@ -279,7 +279,7 @@ namespace DalbeNix
 									// effect.
 									Stage.AnimationManager.AddAnimation(new EndAnimation(sprite, 1));
 
-									Stage.Plants.ExchangeItem(Stage.Plants.Items[hj], plant);
+									Stage.Plants.ExchangeItem(Stage.Plants.Items[tileIndex], plant);
 									plant.Dirt.Colors.Clear();
 									plant.Dirt.ColorTo(Color.SkyBlue, 0.3f);
 									plant.Dirt.AddColor(Color.TransparentWhite, 0.3f);

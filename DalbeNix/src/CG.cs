@@ -421,19 +421,18 @@ namespace DalbeNix
             float cx = 0;
             float cy = 0;
             double t = 0;
-            double PI = Math.PI;
             float x, y;
             int radius = 250;
 
             // Two flower emitters sit opposite each other (offset by π) on a 250-unit circle
             // around the origin; at pos 0.25 they are at (0, 250) and (0, -250).
-            t = (pos.Value) * 2 * PI;
+            t = (pos.Value) * 2 * Math.PI;
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
             flowers.Trigger(x, y);
 
-            t = ((pos.Value) * 2 * PI) + PI;
+            t = ((pos.Value) * 2 * Math.PI) + Math.PI;
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
@@ -446,13 +445,13 @@ namespace DalbeNix
             
             // Using 1 - pos makes the star emitters orbit opposite to the flowers, starting a
             // quarter turn ahead; the second one is half a turn further round.
-            t = ((1 - pos.Value) * 2 * PI) + (PI / 2);
+            t = ((1 - pos.Value) * 2 * Math.PI) + (Math.PI / 2);
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
             stars.Trigger(x, y);
 
-            t = ((1 - pos.Value) * 2 * PI) + ((3 * PI) / 2);
+            t = ((1 - pos.Value) * 2 * Math.PI) + ((3 * Math.PI) / 2);
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
@@ -501,15 +500,15 @@ namespace DalbeNix
                 // 16 copies of the ray are drawn 0.4 radians apart, and the rotation is then put
                 // back by the total added so the slow spin in Update continues from where it was.
                 int num = 15;
-                float rot = 0.4f;
+                float rayStep = 0.4f;
 
                 Ray.DrawOpacity(spriteBatch, TransitionInOut.Value);
                 for (int i = 0; i < num; i++)
                 {
-                    Ray.Rotation += rot;
+                    Ray.Rotation += rayStep;
                     Ray.DrawOpacity(spriteBatch, TransitionInOut.Value);
                 }
-                Ray.Rotation -= num * rot;
+                Ray.Rotation -= num * rayStep;
                 
                 Star.DrawColored(spriteBatch, CyraRen.By(Star.Color, TransitionInOut.Value));
                 Name.Color = CyraRen.By(Color.Gold, TransitionInOut.Value);
@@ -522,15 +521,15 @@ namespace DalbeNix
                 flowers.Draw(spriteBatch);
 
                 int num = 15;
-                float rot = 0.4f;
+                float rayStep = 0.4f;
 
                 Ray.Draw(spriteBatch);
                 for (int i = 0; i < num; i++)
                 {
-                    Ray.Rotation += rot;
+                    Ray.Rotation += rayStep;
                     Ray.Draw(spriteBatch);
                 }
-                Ray.Rotation -= num * rot;
+                Ray.Rotation -= num * rayStep;
 
                 Star.Draw(spriteBatch);
                 

@@ -313,18 +313,18 @@ namespace DalbeNix
         }
         public void Draw(SpriteBatch spriteBatch, FadeEffect FadeEffect)
         {
-            var basci = Sprites.currentrect.Rectangle;
-            Rectangle b;
+            var currentFrame = Sprites.currentrect.Rectangle;
+            Rectangle nextFrame;
             if (Sprites.currentcount < Sprites.CurrentAnimation.Frames.Length - 1)
             {
-                b = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[Sprites.currentcount + 1]].Rectangle;
+                nextFrame = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[Sprites.currentcount + 1]].Rectangle;
             }
             else
             {
-                b = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[0]].Rectangle;
+                nextFrame = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[0]].Rectangle;
             }
-            float xfade = ((float)b.X - (float)basci.X) / Sprites.CurrentSprite.Entry.Texture.Width;
-            float yfade = ((float)b.Y - (float)basci.Y) / Sprites.CurrentSprite.Entry.Texture.Height;
+            float xfade = ((float)nextFrame.X - (float)currentFrame.X) / Sprites.CurrentSprite.Entry.Texture.Width;
+            float yfade = ((float)nextFrame.Y - (float)currentFrame.Y) / Sprites.CurrentSprite.Entry.Texture.Height;
             FadeEffect.SetAll(Sprites.framepoint, xfade, yfade);
             Sprites.Draw(spriteBatch);
             FadeEffect.SetAll(0, 0, 0);

@@ -25,12 +25,12 @@ namespace DalbeNix
         Stage Stage;
 
         /// <summary>
-        /// blue and red hold the same value, as do the two transparent ones, so focus and selection
+        /// focusColor and red hold the same value, as do the two transparent ones, so focus and selection
         /// tint the highlight identically and only alpha differs.
         /// </summary>
-        Color blue = new Color(1f,0.43529412f,0.44705883f,1f);
+        Color focusColor = new Color(1f,0.43529412f,0.44705883f,1f);
         Color red = new Color(1f,0.43529412f,0.44705883f,1f);
-        Color transparentblue = new Color(1f,0.43529412f,0.44705883f,0f);
+        Color transparentFocusColor = new Color(1f,0.43529412f,0.44705883f,0f);
         Color transparentred = new Color(1f,0.43529412f,0.44705883f,0f);
         Color gold = CyraRen.ToColor("EDCE66");
 
@@ -128,7 +128,7 @@ namespace DalbeNix
             // On deselect the highlight returns to the focus colour if still hovered, otherwise
             // fades out.
             if (Focused)
-                highlight.ColorTo(blue, 0.5f);
+                highlight.ColorTo(focusColor, 0.5f);
             else
                 highlight.ColorTo(transparentred, 0.5f);
         }
@@ -137,7 +137,7 @@ namespace DalbeNix
         {
             // Focus changes leave a selected row's highlight alone.
             if (!Selected)
-            highlight.ColorTo(blue, 0.5f);
+            highlight.ColorTo(focusColor, 0.5f);
         }
 
         public override void DeFocus()

@@ -151,7 +151,7 @@ namespace DalbeNix
             }
             Log.Log("BaseGame Init");
 
-            Settings1 Set = new Settings1();
+            Settings1 settings = new Settings1();
 
             // This is the desktop display mode of the adapter, not the back buffer size chosen
             // above. A change of monitor resolution or graphics card therefore also counts as a
@@ -166,14 +166,14 @@ namespace DalbeNix
             // A first run is assumed when the stored display size or device name differs from the
             // current one, or when the options file is missing. The new values are saved at once,
             // so the next start is not treated as a first run.
-            if (Width != Set.Width || Height != Set.Height || Device != Set.Device || !System.IO.File.Exists(Options.Manager.Filepath))
+            if (Width != settings.Width || Height != settings.Height || Device != settings.Device || !System.IO.File.Exists(Options.Manager.Filepath))
             {
                 FirstRun = true;
                 Log.Log("First Run");
-                Set.Width = Width;
-                Set.Height = Height;
-                Set.Device = Device;
-                Set.Save();
+                settings.Width = Width;
+                settings.Height = Height;
+                settings.Device = Device;
+                settings.Save();
                 Log.Log("Settings Saved");
             }
 

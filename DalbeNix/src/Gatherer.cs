@@ -188,15 +188,15 @@ namespace DalbeNix
                             {
                                 // Set to true when another helper already holds this product as
                                 // its Target, so each product is claimed by at most one helper.
-                                bool IsFree = false;
+                                bool isTaken = false;
                                 foreach (Gatherer gatherer in Stage.Gatherers)
                                     if (gatherer.Target == product && gatherer != this)
                                     {
-                                        IsFree = true;
+                                        isTaken = true;
                                         break;
                                     }
 
-                                if (IsFree)
+                                if (isTaken)
                                     continue;
 
                                 Target = product;

@@ -42,9 +42,9 @@ namespace DalbeNix
             }
             else { Sprite = new Sprite((goal.Item as AnimalEntry).Textures[3]); Producer = (goal.Item as AnimalEntry).Producer; }
             Condition = goal;
-            HaveNow = new Text(BaseGame.Font2, formatprice(Condition.Item.Count), ImageOrigin.TopCenter);
+            HaveNow = new Text(BaseGame.Font2, FormatCount(Condition.Item.Count), ImageOrigin.TopCenter);
             Line = new Sprite(TextureCreator.SolidColor(BaseGame.Graphics.GraphicsDevice, new Color((byte)112, (byte)112, (byte)112), 55, 3), ImageOrigin.TopCenter);
-            Needed = new Text(BaseGame.Font2, formatprice(Condition.Count), ImageOrigin.TopCenter);
+            Needed = new Text(BaseGame.Font2, FormatCount(Condition.Count), ImageOrigin.TopCenter);
             Needed.Color = new Color((byte)112, (byte)112, (byte)112);
             if (showonly)
             {
@@ -68,7 +68,7 @@ namespace DalbeNix
         public override void Update()
         {
             Sprite.Update();
-            HaveNow.SetText(formatprice(Condition.Item.Count));
+            HaveNow.SetText(FormatCount(Condition.Item.Count));
             // Green when the goal is met, red otherwise; the color is recomputed every frame.
             if (Condition.Check()) { HaveNow.Color = new Color((byte)126, (byte)216, (byte)154); }
             else{HaveNow.Color= new Color((byte)178, (byte)86, (byte)86); }
@@ -89,13 +89,13 @@ namespace DalbeNix
         /// Values of 10000 and above are shown in thousands and truncated. E.g. 12999 shows "12K",
         /// while 9999 stays "9999".
         /// </summary>
-        public string formatprice(int price)
+        public string FormatCount(int count)
         {
-                if (price < 10000)
+                if (count < 10000)
                 {
-                    return price.ToString();
+                    return count.ToString();
                 }
-				return (price / 1000)+"K";
+				return (count / 1000)+"K";
         }
         public override void Draw(SpriteBatch spriteBatch)
         {

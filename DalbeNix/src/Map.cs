@@ -22,9 +22,9 @@ namespace DalbeNix
         private SpriteButton BackButton;
         private Text Back = new Text(BaseGame.Font, Script.Back, ImageOrigin.Center);
 
-        private float a = 0.1f;
+        private float scrollAcceleration = 0.1f;
 
-        private float scroll = 10f;
+        private float scrollSpeed = 10f;
 
         public Map()
         {
@@ -48,84 +48,84 @@ namespace DalbeNix
             // Stages are split into chapters of ten in order, so chapter n takes Data.Stages
             // indices 10*(n-1) through 10*n-1. Indices past the end of Data.Stages are skipped,
             // which leaves later chapters short or empty.
-            int iterator = 0;
-            int increment = 10;
+            int firstStage = 0;
+            int stagesPerChapter = 10;
             Area area = new Area(1, "Summer", this, 0, Textures.Map.Area1);
-            for (int i = iterator; i < iterator + increment; i++)
+            for (int i = firstStage; i < firstStage + stagesPerChapter; i++)
             {
                 if (i < Data.Stages.Count)
                 {
                     // X steps 98 per stage from 150, and Y alternates between two rows 110 apart.
                     // For example, local index 3 gives x = 444 and the upper row. The chapter
-                    // offsets are multiples of ten, so (i - iterator) % 2 has the same parity as
+                    // offsets are multiples of ten, so (i - firstStage) % 2 has the same parity as
                     // the local index.
-                    area.Stages.Add(new StageButton(this,Data.Stages[i], new Vector2((i - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this,Data.Stages[i], new Vector2((i - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
             area.UpdateLayout();
 
             area = new Area(2, "Autumn", this, 2, Textures.Map.Area2);
-            for (int i = iterator + increment; i < iterator + increment * 2; i++)
+            for (int i = firstStage + stagesPerChapter; i < firstStage + stagesPerChapter * 2; i++)
             {
                 if (i < Data.Stages.Count)
                 {
-                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - increment - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - stagesPerChapter - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
             area.UpdateLayout();
 
             area = new Area(3, "Winter", this, 5, Textures.Map.Area3);
-            for (int i = iterator + increment * 2; i < iterator + increment * 3; i++)
+            for (int i = firstStage + stagesPerChapter * 2; i < firstStage + stagesPerChapter * 3; i++)
             {
                 if (i < Data.Stages.Count)
                 {
-                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - increment * 2 - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - stagesPerChapter * 2 - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
             area.UpdateLayout();
 
             area = new Area(4, "Spring", this, 9, Textures.Map.Area4);
-            for (int i = iterator + increment * 3; i < iterator + increment * 4; i++)
+            for (int i = firstStage + stagesPerChapter * 3; i < firstStage + stagesPerChapter * 4; i++)
             {
                 if (i < Data.Stages.Count)
                 {
-                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - increment * 3 - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - stagesPerChapter * 3 - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
             area.UpdateLayout();
 
             area = new Area(5, "Summer", this, 14, Textures.Map.Area5);
-            for (int i = iterator + increment * 4; i < iterator + increment * 5; i++)
+            for (int i = firstStage + stagesPerChapter * 4; i < firstStage + stagesPerChapter * 5; i++)
             {
                 if (i < Data.Stages.Count)
                 {
-                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - increment * 4 - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - stagesPerChapter * 4 - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
             area.UpdateLayout();
 
             area = new Area(6, "Autumn", this, 20, Textures.Map.Area6);
-            for (int i = iterator + increment * 5; i < iterator + increment * 6; i++)
+            for (int i = firstStage + stagesPerChapter * 5; i < firstStage + stagesPerChapter * 6; i++)
             {
                 if (i < Data.Stages.Count)
                 {
-                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - increment * 5 - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - stagesPerChapter * 5 - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
             area.UpdateLayout();
 
             area = new Area(7, "Winter", this, 27, Textures.Map.Area7);
-            for (int i = iterator + increment * 6; i < iterator + increment * 7; i++)
+            for (int i = firstStage + stagesPerChapter * 6; i < firstStage + stagesPerChapter * 7; i++)
             {
                 if (i < Data.Stages.Count)
                 {
-                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - increment * 6 - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - stagesPerChapter * 6 - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
@@ -134,11 +134,11 @@ namespace DalbeNix
             // The final chapter takes two thresholds. Its last stage unlocks separately at the
             // second one, and the other stages unlock at the first.
             area = new Area(8, "Spring", this, 35,44, Textures.Map.Area8);
-            for (int i = iterator + increment * 7; i < iterator + increment * 8; i++)
+            for (int i = firstStage + stagesPerChapter * 7; i < firstStage + stagesPerChapter * 8; i++)
             {
                 if (i < Data.Stages.Count)
                 {
-                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - increment * 7 - iterator) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - iterator) % 2 * 110), AnimationManager));
+                    area.Stages.Add(new StageButton(this, Data.Stages[i], new Vector2((i - stagesPerChapter * 7 - firstStage) * 98 + 150, Rectangle.Rectangle.Height - 100 - (i - firstStage) % 2 * 110), AnimationManager));
                 }
             }
             list.AddItem(area);
@@ -294,29 +294,29 @@ namespace DalbeNix
             // without scrolling.
             if (BaseGame.MousePosition.X - Rectangle.Left < 50 && BaseGame.MousePosition.Y - Rectangle.Top > 50)
             {
-                // While the cursor stays in an edge zone the speed grows by a each frame, from 10
+                // While the cursor stays in an edge zone the speed grows by scrollAcceleration each frame, from 10
                 // up to a cap of 20. At 0.1 per frame it reaches the cap after about 100 frames.
                 // Leaving both zones resets it to 10.
-                scroll += a;
-                if (scroll > 20)
+                scrollSpeed += scrollAcceleration;
+                if (scrollSpeed > 20)
                 {
-                    scroll = 20;
+                    scrollSpeed = 20;
                 }
                 // The speed is truncated to whole pixels, so 10.9 still moves 10.
-                scroller.ScrollX -= (int)scroll;
+                scroller.ScrollX -= (int)scrollSpeed;
             }
             else if (Rectangle.Right - BaseGame.MousePosition.X < 50)
             {
-                scroll += a;
-                if (scroll > 20)
+                scrollSpeed += scrollAcceleration;
+                if (scrollSpeed > 20)
                 {
-                    scroll = 20;
+                    scrollSpeed = 20;
                 }
-                scroller.ScrollX += (int)scroll;
+                scroller.ScrollX += (int)scrollSpeed;
             }
             else
             {
-                scroll = 10;
+                scrollSpeed = 10;
             }
 
             BackButton.HandleInput();

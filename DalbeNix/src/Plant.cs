@@ -14,12 +14,12 @@ namespace DalbeNix
         public Sprite Sprite;
         Sprite Badge = new Sprite(Textures.Stage.Gatherer);
         public Sprite Dirt;
-       public bool HungryState;
+       public bool ThirstyState;
        int Counter;
        public bool Dead;
        public bool Bloom;
        public bool Gathered;
-       public bool Hungry;
+       public bool Thirsty;
        public Rectangle Inner = new Rectangle(28, 79, 168, 206);
        public PlantEntry Entry;
        public bool full;
@@ -52,15 +52,15 @@ namespace DalbeNix
             {
                 return;
             }
-            if (HungryState)
+            if (ThirstyState)
             {
                 Counter++;
-                // A player click clears Hungry, and strong rain over 0.5 counts as watering too.
-                if (!Hungry || (Stage.Rain.Raining && Stage.Rain.Power.Value > 0.5f))
+                // A player click clears Thirsty, and strong rain over 0.5 counts as watering too.
+                if (!Thirsty || (Stage.Rain.Raining && Stage.Rain.Power.Value > 0.5f))
                 {
-                    Hungry = false;
+                    Thirsty = false;
                     Counter = 0;
-                    HungryState = false;
+                    ThirstyState = false;
                     Sprite.SetCurrentAnimation(3, Entry.GrowTime/2f);
                     Sprite.ColorTo(Color.White, 0.5f);
                     full = true;
@@ -71,8 +71,8 @@ namespace DalbeNix
                 {
                     Sprite.ColorTo(new Color(0.2f,0.2f,0.2f), 0.5f);
                     Dead = true;
-                    HungryState = false;
-                    Hungry = false;
+                    ThirstyState = false;
+                    Thirsty = false;
                     return;
                 }
             }
@@ -86,9 +86,9 @@ namespace DalbeNix
                 {
                     if (Stage.Rain.Raining)
                     {
-                        Hungry = false;
+                        Thirsty = false;
                         Counter = 0;
-                        HungryState = false;
+                        ThirstyState = false;
                         Sprite.SetCurrentAnimation(3, Entry.GrowTime/2f);
                         Sprite.ColorTo(Color.White, 0.5f);
                         full = true;
@@ -96,10 +96,10 @@ namespace DalbeNix
                     else
                     {
                         Counter = 0;
-                        HungryState = true;
+                        ThirstyState = true;
                         Sprite.SetCurrentAnimation(2, 10);
                         Sprite.ColorTo(Color.Red, 10);
-                        Hungry = true;
+                        Thirsty = true;
                     }
                    
                 }
@@ -109,7 +109,7 @@ namespace DalbeNix
                     Sprite.SetCurrentAnimation(4, 60);
                     Sprite.ColorTo(Color.Yellow, 0.5f);
                     Bloom = true;
-                    Hungry = false;
+                    Thirsty = false;
                 }
             }
 
@@ -124,9 +124,9 @@ namespace DalbeNix
                 BaseGame.MouseCaptured = true;
                 if (BaseGame.LeftClick)
                 {
-                    if (Hungry)
+                    if (Thirsty)
                     {
-                        Hungry = false;
+                        Thirsty = false;
                         Sounds.Water.Play();
                     }
                     else if (Bloom)
@@ -224,21 +224,21 @@ namespace DalbeNix
             if (BaseGame.SupportsPixelShader)
             {
 
-                Rectangle a = Sprite.currentrect.Rectangle;
-                Rectangle b;
+                Rectangle currentFrame = Sprite.currentrect.Rectangle;
+                Rectangle nextFrame;
                 // The next frame wraps to the first one after the last, so the shader blends
                 // toward the start of the loop.
                 if (Sprite.currentcount < Sprite.CurrentAnimation.Frames.Length - 1)
-                 b = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[Sprite.currentcount + 1]].Rectangle;
+                 nextFrame = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[Sprite.currentcount + 1]].Rectangle;
                 else
-                 b = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[0]].Rectangle;
+                 nextFrame = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[0]].Rectangle;
 
                 // The UV offsets between the current and next frame are divided by the texture
                 // size to get texture units.
-                float x0 = (float)(b.X-a.X) / Sprite.Entry.Texture.Width;
-                float y0 = (float)(b.Y - a.Y) / Sprite.Entry.Texture.Height;
+                float xfade = (float)(nextFrame.X-currentFrame.X) / Sprite.Entry.Texture.Width;
+                float yfade = (float)(nextFrame.Y - currentFrame.Y) / Sprite.Entry.Texture.Height;
                 float u = Easings.QuadInOut(Sprite.framepoint, 0, 1, 1);
-                Stage.FadeEffect.SetAll(u,x0,y0);
+                Stage.FadeEffect.SetAll(u,xfade,yfade);
                 
                 // The batch is ended and begun again in Immediate mode, so the sprite is drawn
                 // while the fade effect's pass is active and the effect applies only to it; it is
@@ -263,7 +263,7 @@ namespace DalbeNix
                 Sprite.Draw(spriteBatch, Textures.Plants.Bloom, new Vector2(Rectangle.X, Rectangle.Y - 30), Color.White, ImageOrigin.TopLeft);
                 Text.Draw(spriteBatch, BaseGame.Font, Entry.Products.Items[0].Count.ToString(),new Vector2(Rectangle.X, Rectangle.Y - 30), Color.White);
             }
-            if (Hungry)
+            if (Thirsty)
             {
                 Sprite.Draw(spriteBatch, Textures.Plants.Water, new Vector2(Rectangle.X, Rectangle.Y - 30), Color.White, ImageOrigin.TopLeft);
             }

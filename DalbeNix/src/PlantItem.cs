@@ -22,9 +22,9 @@ namespace DalbeNix
         private Stage Stage;
 
         /// <summary>
-        /// blue and red hold identical colour values, so hover and selection fade to the same tint.
+        /// focusColor and red hold identical colour values, so hover and selection fade to the same tint.
         /// </summary>
-        private Color blue = new Color(1.0f, 0.43529411764f, 0.44705882352f, 1.0f);
+        private Color focusColor = new Color(1.0f, 0.43529411764f, 0.44705882352f, 1.0f);
         private Color red = new Color(1.0f, 0.43529411764f, 0.44705882352f, 1.0f);
         private Color gold = CyraRen.ToColor("EDCE66");
 
@@ -154,7 +154,7 @@ namespace DalbeNix
         public override void DeSelect()
         {
             if (Focused == true)
-                this.highlight.ColorTo(blue, 0.5f);
+                this.highlight.ColorTo(focusColor, 0.5f);
             else
                 this.highlight.ColorTo(Color.TransparentWhite, 0.5f);
         }
@@ -164,7 +164,7 @@ namespace DalbeNix
         public override void Focus()
         {
             if (Selected == false)
-                this.highlight.ColorTo(blue, 0.5f);
+                this.highlight.ColorTo(focusColor, 0.5f);
         }
         public override void DeFocus()
         {

@@ -144,43 +144,43 @@ namespace DalbeNix
 
             for (int a = 0; a < instances; a++)
             {
-                SoundEffectInstance post = Effect.CreateInstance();
-                Instances.Add(post);
+                SoundEffectInstance instance = Effect.CreateInstance();
+                Instances.Add(instance);
             }
         }
-        public InstancedSound(SoundEffect effect) : this(effect, 1) { }
+        public InstancedSound(SoundEffect instance) : this(instance, 1) { }
 
         public void Play()
         {
             // Starts the first instance that is not playing and then stops looking; if every
             // instance is busy the request is dropped.
-            foreach (SoundEffectInstance effect in Instances)
+            foreach (SoundEffectInstance instance in Instances)
             {
-                if (effect.State != SoundState.Playing)
+                if (instance.State != SoundState.Playing)
                 {
-                    effect.Play();
+                    instance.Play();
                     break;
                 }
             }
         }
         public void Stop()
         {
-            foreach (SoundEffectInstance effect in Instances)
+            foreach (SoundEffectInstance instance in Instances)
             {
-                if (effect.State != SoundState.Stopped)
+                if (instance.State != SoundState.Stopped)
                 {
-                    effect.Stop();
+                    instance.Stop();
                 }
             }
         }
 
         public void SetVolume(float volume)
         {
-            foreach (SoundEffectInstance effect in Instances)
+            foreach (SoundEffectInstance instance in Instances)
             {
-                if (effect.State != SoundState.Playing)
+                if (instance.State != SoundState.Playing)
                 {
-                    effect.Volume = volume;
+                    instance.Volume = volume;
                 }
             }
         }

@@ -61,7 +61,7 @@ namespace DalbeNix {
     public string TimeWord = "";
 
     private Sprite Menu;
-    private MapSprite Menu3;
+    private MapSprite MoneyMenu;
     private TextButton MenuButton;
     public Sprite Money;
     public Text MoneyNum;
@@ -332,9 +332,9 @@ namespace DalbeNix {
         volume = Sounds.Bird.Volume;
         Menu = new Sprite(Textures.Stage.UI, ImageOrigin.TopCenter);
         Menu.Color = Color.LightCoral;
-        Menu3 = new MapSprite(Textures.Stage.UI, 0, 0, 100, 100, AnimationManager, ImageOrigin.TopRight);
-        Menu3.Setup3x3(40, 40);
-        Menu3.Color = Color.LightBlue;
+        MoneyMenu = new MapSprite(Textures.Stage.UI, 0, 0, 100, 100, AnimationManager, ImageOrigin.TopRight);
+        MoneyMenu.Setup3x3(40, 40);
+        MoneyMenu.Color = Color.LightBlue;
 
         MenuButton = new TextButton(BaseGame.Font, AnimationManager, 1.1f, Script.Menu, ImageOrigin.Center);
         // Zero to ten gives three butterflies, up to 49 gives two, otherwise one.
@@ -627,23 +627,23 @@ namespace DalbeNix {
         }
       }
       if (this.Completed) {
-        bool gold = false;
+        bool newGold = false;
         Entry.Completed = true;
         // A stored time of zero means no earlier clear, so any time replaces it; otherwise only a
         // faster clear is kept.
         if (AnimationManager.Current < Entry.Time || Entry.Time == 0) {
           Entry.Time = (int)AnimationManager.Current;
         }
-        // The local gold flag is set only on the first gold clear, so the Completed screen can
+        // The local newGold flag is set only on the first gold clear, so the Completed screen can
         // tell a new gold from a repeated one; the profile is saved before that screen is pushed.
         if (AnimationManager.Current < Entry.TimeGold + 1) {
           if (Entry.Gold == false) {
-            gold = true;
+            newGold = true;
           }
           Entry.Gold = true;
         }
         BaseGame.Profiles.Save();
-        ScreenManager.AddScreen(new Completed(this, gold), PlayerIndex.One);
+        ScreenManager.AddScreen(new Completed(this, newGold), PlayerIndex.One);
       }
       frame = 0;
       if (Data.Grass.Count >= 95) {
@@ -1050,10 +1050,10 @@ namespace DalbeNix {
       }
       daynight += daynightmove;
 
-      Menu3.Width = 100 + MoneyNum.Width + 50 - 20;
-      Menu3.Position = new Vector2(GoalsMenu.Rectangle.Right - 65, GoalsMenu.Rectangle.Bottom + 10);
-      Menu3.Update();
-      Menu3.Draw(batch);
+      MoneyMenu.Width = 100 + MoneyNum.Width + 50 - 20;
+      MoneyMenu.Position = new Vector2(GoalsMenu.Rectangle.Right - 65, GoalsMenu.Rectangle.Bottom + 10);
+      MoneyMenu.Update();
+      MoneyMenu.Draw(batch);
       Vector2 E = new Vector2(GoalsMenu.Rectangle.Right - 120 - MoneyNum.Width, GoalsMenu.Rectangle.Bottom + 10);
       Money.DrawInPosition(batch, E);
       MoneyNum.Position = new Vector2(GoalsMenu.Rectangle.Right - 120, GoalsMenu.Rectangle.Bottom + 20);

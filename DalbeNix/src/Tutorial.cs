@@ -87,14 +87,14 @@ namespace DalbeNix
                 bool found = false;
                 Plant plant = null;
 
-                // Finds the first plant that is Hungry. Nothing is shown while no plant is hungry,
+                // Finds the first plant that is Thirsty. Nothing is shown while no plant is thirsty,
                 // and the flag stays set so the check runs again next time.
                 foreach (Listed listed in stage.Plants.Items)
                 {
                     if (listed is Plant)
                     {
                         plant = listed as Plant;
-                        if (plant.Hungry)
+                        if (plant.Thirsty)
                         {
                             found = true;
                             break;
