@@ -237,7 +237,7 @@ namespace Tests
             }
             foreach (int w in g.Until(() => Data.Egg.Count == 10, 900)) yield return w;
             yield return 200;
-            Note(seen, Data.Egg.Count == 10 && stage.Products.Count == 2 && Data.Storage.Count == 10, "gathered one, storage full at 10");
+            Note(seen, Data.Egg.Count == 10 && stage.Products.Count == 2 && Data.Storage.Capacity == 10, "gathered one, storage full at 10");
             foreach (int w in g.Click(stage.Products[0].Sprite.Position)) yield return w;
             Note(seen, Data.Egg.Count == 10 && stage.Products.Count == 2, "a click is refused too");
             foreach (int w in g.Click(stage.Factories.Items[1].Rectangle.Rectangle)) yield return w;
@@ -245,7 +245,7 @@ namespace Tests
             foreach (int w in g.Click(stage.Tools.FactoryMenu.list.Items[0].Rectangle.Rectangle)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Stage"), 120)) yield return w;
             yield return 2;
-            Note(seen, stage.Factories.Items[1] is Storage && Data.Money.Count == 900 && Data.Storage.Count == 20, "storage for 100, space 20");
+            Note(seen, stage.Factories.Items[1] is Storage && Data.Money.Count == 900 && Data.Storage.Capacity == 20, "storage for 100, space 20");
             foreach (int w in g.Until(() => Data.Egg.Count == 12, 900)) yield return w;
             yield return 2;
             Note(seen, stage.Products.Count == 0 && ((Storage)stage.Factories.Items[0]).Stored == 10 && ((Storage)stage.Factories.Items[1]).Stored == 2,

@@ -78,26 +78,26 @@ namespace DalbeNix
                 // profile uses yet.
                 for (int i = 1; i < 999999; i++)
                 {
-                    string check = Script.Profile + i;
-                    bool contained = false;
+                    string candidateName = Script.Profile + i;
+                    bool nameTaken = false;
 
-                    foreach (Profile pro in BaseGame.Profiles.Profiles)
+                    foreach (Profile profile in BaseGame.Profiles.Profiles)
                     {
-                        if (pro.Name.Equals(check))
+                        if (profile.Name.Equals(candidateName))
                         {
-                            contained = true;
+                            nameTaken = true;
                             break;
                         }
                     }
-                    if(!contained)
+                    if(!nameTaken)
                     {
                         if (Layouts.Current == Layouts.High)
                         {
-                            Line = new TextLine(new MeasuredFont(BaseGame.Font.SpriteFont), check, new Vector2(-210, 0), 20);
+                            Line = new TextLine(new MeasuredFont(BaseGame.Font.SpriteFont), candidateName, new Vector2(-210, 0), 20);
                         }
                         else if (Layouts.Current == Layouts.Low)
                         {
-                            Line = new TextLine(new MeasuredFont(BaseGame.Font.SpriteFont), check, new Vector2(-157, 0), 20);
+                            Line = new TextLine(new MeasuredFont(BaseGame.Font.SpriteFont), candidateName, new Vector2(-157, 0), 20);
                         }
                         break;
                     }
@@ -131,22 +131,22 @@ namespace DalbeNix
             {
                 // Rechecks the typed name; a duplicate makes the click do nothing, leaving the
                 // pop-up open.
-                bool contained = false;
-                foreach (Profile pro in BaseGame.Profiles.Profiles)
+                bool nameTaken = false;
+                foreach (Profile profile in BaseGame.Profiles.Profiles)
                 {
-                    if (pro.Name.Equals(Line.Line))
+                    if (profile.Name.Equals(Line.Line))
                     {
-                        contained = true;
+                        nameTaken = true;
                         break;
                     }
                 }
 
-                if (!contained)
+                if (!nameTaken)
                 {
-                    FarmProfile add = new FarmProfile(Line.Line);
-                    BaseGame.Profiles.Add(add);
+                    FarmProfile newProfile = new FarmProfile(Line.Line);
+                    BaseGame.Profiles.Add(newProfile);
                     // The new profile also becomes the active one.
-                    BaseGame.Profiles.SetProfile(add);
+                    BaseGame.Profiles.SetProfile(newProfile);
                     
                     if (ExitMore)
                         ExitMultipleScreen(1);

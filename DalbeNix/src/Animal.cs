@@ -21,7 +21,7 @@ namespace DalbeNix
         public TimeState Walking = new TimeState(), Hungry = new TimeState();
         public StateEmpty Eating = new StateEmpty();
         float scaler = 1.08f;
-        int food;
+        int eatenFood;
         bool Speak;
         /// <summary>
         /// Starts off-screen above the pen and walks in at speed 500 to a random point inside the
@@ -68,16 +68,13 @@ namespace DalbeNix
                     if (Walking.TimePassed > Entry.HungerTime * 1.5f) States.ChangeState(Hungry);
                     else if (Walking.TimePassed > Entry.HungerTime)
                     {
-                        // The check reads Data.Products[0] while the eating step reads and
-                        // subtracts Data.Grass, so both counts must stay in step for an animal to
-                        // eat.
-                        if (Data.Products[0].Count >= Entry.Food)
+                        if (Data.Grass.Count >= Entry.Food)
                         {
                             // Stored food above ProductionFood is spent on one batch of products
                             // per check; any leftover carries over to the next.
-                            if (food >= Entry.ProductionFood)
+                            if (eatenFood >= Entry.ProductionFood)
                             {
-                                food -= Entry.ProductionFood;
+                                eatenFood -= Entry.ProductionFood;
                                 Produce();
                             }
                             // Eating begins from Walking here; the Eating branch uses
@@ -87,9 +84,9 @@ namespace DalbeNix
                         else
                             if (!Sprites.Moving)
                             {
-                                if (food >= Entry.ProductionFood)
+                                if (eatenFood >= Entry.ProductionFood)
                                 {
-                                    food -= Entry.ProductionFood;
+                                    eatenFood -= Entry.ProductionFood;
                                     Produce();
                                 }
                                 Move(new Vector2(BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Left, Layouts.Current.Pen.Rectangle.Right), BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Top, Layouts.Current.Pen.Rectangle.Bottom)), Entry.Speed);
@@ -97,9 +94,9 @@ namespace DalbeNix
                     }
                     else if (!Sprites.Moving)
                     {
-                        if (food >= Entry.ProductionFood)
+                        if (eatenFood >= Entry.ProductionFood)
                         {
-                            food -= Entry.ProductionFood;
+                            eatenFood -= Entry.ProductionFood;
                             Produce();
                         }
                         Move(new Vector2(BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Left, Layouts.Current.Pen.Rectangle.Right), BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Top, Layouts.Current.Pen.Rectangle.Bottom)), Entry.Speed);
@@ -123,17 +120,15 @@ namespace DalbeNix
                         Sprites.ColorTo(Color.TransparentWhite, 3f);
                         States.ChangeState(null);
                     }
-                    else if (Data.Products[0].Count >= Entry.Food) States.ChangeState(Eating);
+                    else if (Data.Grass.Count >= Entry.Food) States.ChangeState(Eating);
                     else if (!Sprites.Moving)
                     {
-                        var pos = Sprites.Position;
                         Move(new Vector2(BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Left, Layouts.Current.Pen.Rectangle.Right), BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Top, Layouts.Current.Pen.Rectangle.Bottom)), Entry.Speed / 4);
                         if (!Speak) Speak = true;
                     }
                 }
                 else if (Hungry.Beginning)
                 {
-                    var pos = Sprites.Position;
                     Move(new Vector2(BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Left, Layouts.Current.Pen.Rectangle.Right), BaseGame.Random.Next(Layouts.Current.Pen.Rectangle.Top, Layouts.Current.Pen.Rectangle.Bottom)), Entry.Speed / 4);
                     // The animal greys out over twice its HungerTime and returns to white after it
                     // eats.
@@ -153,7 +148,7 @@ namespace DalbeNix
                         if (Data.Grass.Count >= Entry.Food)
                         {
                             Data.Grass.Count -= Entry.Food;
-                            food += Entry.Food;
+                            eatenFood += Entry.Food;
                             if (Sprites.Color != Color.White) Sprites.ColorTo(Color.White, 1);
                             States.ChangeState(Walking);
                         }
@@ -162,12 +157,12 @@ namespace DalbeNix
                 }
                 else if (Eating.Beginning)
                 {
-                    int cx = (int)Stage.food.Position.X, cy = (int)Stage.food.Position.Y;
+                    int feederX = (int)Stage.food.Position.X, feederY = (int)Stage.food.Position.Y;
                     // A target inside the feeder width minus 40 on each side, just below its
                     // centre. Walking animals use a speed weighted two parts walk and one part
                     // run; hungry ones run.
-                    if (States.PreviousState == Walking) Move(new Vector2(BaseGame.Random.Next(cx - Stage.food.currentrect.Width / 2 + 40, cx + Stage.food.currentrect.Width / 2 - 40), cy + Sprites.currentrect.Height / 5), (Entry.Speed * 2 + Entry.RunSpeed) / 3);
-                    else if (States.PreviousState == Hungry) Move(new Vector2(BaseGame.Random.Next(cx - Stage.food.currentrect.Width / 2 + 40, cx + Stage.food.currentrect.Width / 2 - 40), cy + Sprites.currentrect.Height / 5), Entry.RunSpeed);
+                    if (States.PreviousState == Walking) Move(new Vector2(BaseGame.Random.Next(feederX - Stage.food.currentrect.Width / 2 + 40, feederX + Stage.food.currentrect.Width / 2 - 40), feederY + Sprites.currentrect.Height / 5), (Entry.Speed * 2 + Entry.RunSpeed) / 3);
+                    else if (States.PreviousState == Hungry) Move(new Vector2(BaseGame.Random.Next(feederX - Stage.food.currentrect.Width / 2 + 40, feederX + Stage.food.currentrect.Width / 2 - 40), feederY + Sprites.currentrect.Height / 5), Entry.RunSpeed);
                 }
             }
             else if (Sprites.Color == Color.TransparentWhite) Die();
@@ -193,9 +188,9 @@ namespace DalbeNix
         {
             Stage.Animals.Remove(this);
             Entry.Count--;
-            if (Entry == Data.Animals[0]) Stage.Chickens.Remove(this);
-            else if (Entry == Data.Animals[1]) Stage.Sheep.Remove(this);
-            else if (Entry == Data.Animals[2]) Stage.Cows.Remove(this);
+            if (Entry == Data.Chicken) Stage.Chickens.Remove(this);
+            else if (Entry == Data.Sheep) Stage.Sheep.Remove(this);
+            else if (Entry == Data.Cow) Stage.Cows.Remove(this);
             Sprites.State = AnimationState.Dead;
         }
         /// <summary>

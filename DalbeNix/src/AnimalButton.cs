@@ -146,8 +146,8 @@ namespace DalbeNix
                 Price.SetText(Entry.Conditions.Items[0].Count.ToString(), ImageOrigin.Center);
             }
         }
-        bool PreTop = false;
-        public bool Top = false;
+        bool WasUpgradeShown = false;
+        public bool UpgradeShown = false;
         /// <summary>
         /// Handles upgrade hover and click first, then buying on a left click over the tile while
         /// it is active and the mouse is not captured.
@@ -162,19 +162,19 @@ namespace DalbeNix
                     // inside the tile, with the bottom 5 px left out. It hides only when the mouse
                     // leaves the tile extended 40 px downward, so the button can be reached below
                     // the tile.
-                    if (PreTop)
+                    if (WasUpgradeShown)
                     {
-                        if (!new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, Rectangle.Rectangle.Width, Rectangle.Rectangle.Height + 40).Contains(BaseGame.MousePoint)) { Top = false; }
+                        if (!new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, Rectangle.Rectangle.Width, Rectangle.Rectangle.Height + 40).Contains(BaseGame.MousePoint)) { UpgradeShown = false; }
 
                     }
                     else
                     {
-                        if (new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, Rectangle.Rectangle.Width, Rectangle.Rectangle.Height - 5).Contains(BaseGame.MousePoint)) { Top = true; }
+                        if (new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, Rectangle.Rectangle.Width, Rectangle.Rectangle.Height - 5).Contains(BaseGame.MousePoint)) { UpgradeShown = true; }
                     }
-                    PreTop = Top;
+                    WasUpgradeShown = UpgradeShown;
                     upgradebutton.HandleInput();
-                    // The click only counts while the button is visible (Top).
-                    if (Top && upgradebutton.Click)
+                    // The click only counts while the button is visible (UpgradeShown).
+                    if (UpgradeShown && upgradebutton.Click)
                     {
                         // Conditions are checked before Pay, so a failed check charges nothing and
                         // instead flashes the money and the price red.
@@ -202,7 +202,7 @@ namespace DalbeNix
                         }
                     }
                 }
-                else { Top = false; }
+                else { UpgradeShown = false; }
             }
 
             if (Rectangle.Contains(BaseGame.MousePosition) && !BaseGame.MouseCaptured && Active)
@@ -315,11 +315,11 @@ namespace DalbeNix
                                 Stage.Animals.Add(animal);
                                 Data.Animals[(int)Entry].Count += 1;
                                 Data.Animals[(int)Entry].Conditions.Pay();
-                                // Data.Animals[0..2] are treated as chicken, sheep and cow; other
+                                // Chickens, sheep and cows also go into their own lists; other
                                 // entries only go into Stage.Animals.
-                                if (animal.Entry == Data.Animals[0]) { Stage.Chickens.Add(animal); }
-                                else if (animal.Entry == Data.Animals[1]) { Stage.Sheep.Add(animal); }
-                                else if (animal.Entry == Data.Animals[2]) { Stage.Cows.Add(animal); }
+                                if (animal.Entry == Data.Chicken) { Stage.Chickens.Add(animal); }
+                                else if (animal.Entry == Data.Sheep) { Stage.Sheep.Add(animal); }
+                                else if (animal.Entry == Data.Cow) { Stage.Cows.Add(animal); }
 
                             }
                             else
@@ -360,7 +360,7 @@ namespace DalbeNix
                 Badge.Draw(spriteBatch);
                 Text.Draw(spriteBatch, BaseGame.Font, PlantType.CurrentLevel.ToString(), Badge.Position, Color.White);
                 // The upgrade button is drawn only while the hover state set in HandleInput is on.
-                if (PlantType.Upgradeable && Top)
+                if (PlantType.Upgradeable && UpgradeShown)
                 {
                     upgradebutton.DrawOpacity(spriteBatch, base.Opacity);
                 }

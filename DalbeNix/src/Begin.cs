@@ -26,7 +26,7 @@ namespace DalbeNix
 
         bool Gold;
 
-        FloatManager pos = new FloatManager(0);
+        FloatManager flowerRise = new FloatManager(0);
 
         ContentManager content;
 
@@ -60,9 +60,9 @@ namespace DalbeNix
 			Description.Position = new Vector2(0, 200);
 			Description.Color = new Color(112, 112, 112);
 
-            foreach (var i in stage.Entry.Goals.Items)
+            foreach (var condition in stage.Entry.Goals.Items)
             {
-                Goal goal = new Goal(i, stage, true);
+                Goal goal = new Goal(condition, stage, true);
                 Goals.AddItem(goal);
             }
             Goals.Position = new Vector2(0, 350 + Rectangle.Top);
@@ -93,10 +93,10 @@ namespace DalbeNix
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
                 flowers.LoadContent(content);
 
-                AnimationManager.AddAnimation(pos);
-                // Moves pos from 0 to 1; the duration scales with screen width, so a width of 1000
+                AnimationManager.AddAnimation(flowerRise);
+                // Moves flowerRise from 0 to 1; the duration scales with screen width, so a width of 1000
                 // gives one unit.
-                pos.MoveTo(1, 1 * Width / 1000);
+                flowerRise.MoveTo(1, 1 * Width / 1000);
             }
         }
 
@@ -119,12 +119,12 @@ namespace DalbeNix
 			}
             background.Update();
 
-            if (pos.Moving)
+            if (flowerRise.Moving)
             {
                 // Flowers spawn at two points 200 either side of centre, rising from the bottom
-                // edge by pos.Value times the screen height while pos is still moving.
-                flowers.Trigger(-200, Rectangle.Bottom - pos.Value * Height);
-                flowers.Trigger(200, Rectangle.Bottom - pos.Value * Height);
+                // edge by flowerRise.Value times the screen height while flowerRise is still moving.
+                flowers.Trigger(-200, Rectangle.Bottom - flowerRise.Value * Height);
+                flowers.Trigger(200, Rectangle.Bottom - flowerRise.Value * Height);
             }
             flowers.Update(BaseGame.GameTime);
         }

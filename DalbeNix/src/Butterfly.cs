@@ -13,7 +13,7 @@ namespace DalbeNix
     public class Butterfly
     {
         Stage Stage;
-        public bool Left = false;
+        public bool Leaving = false;
         public float StartTime;
         public MultipleSprite Sprites = new MultipleSprite(9);
         public float Time = 60;        
@@ -25,11 +25,11 @@ namespace DalbeNix
             List<TextureEntry> list;
 
             // Next's upper bound is exclusive, so this picks 1 to 3, one texture set each.
-            int i = BaseGame.Random.Next(1, 4);
+            int variant = BaseGame.Random.Next(1, 4);
 
-            if (i == 1)
+            if (variant == 1)
             { list = Textures.Stage.Butterfly1; }
-            else if (i == 2)
+            else if (variant == 2)
             { list = Textures.Stage.Butterfly2; }
             else
             { list = Textures.Stage.Butterfly3; }
@@ -75,8 +75,8 @@ namespace DalbeNix
             // The first target lies inside the stage rectangle.
             Move(
                 new Vector2(
-                    (float)BaseGame.Random.Next(Stage.Rectangle.Rectangle.Left, Stage.Rectangle.Rectangle.Right),
-                    (float)BaseGame.Random.Next(Stage.Rectangle.Rectangle.Top, Stage.Rectangle.Rectangle.Bottom)), 200);
+                    BaseGame.Random.Next(Stage.Rectangle.Rectangle.Left, Stage.Rectangle.Rectangle.Right),
+                    BaseGame.Random.Next(Stage.Rectangle.Rectangle.Top, Stage.Rectangle.Rectangle.Bottom)), 200);
 
             StartTime = stage.AnimationManager.Current;
 
@@ -90,7 +90,7 @@ namespace DalbeNix
 
             // Once leaving, the butterfly is removed only after the exit flight has finished, so
             // it never vanishes on screen.
-            if (Left && (!Sprites.Moving))
+            if (Leaving && (!Sprites.Moving))
             {
                 Stage.Butterflies.Remove(this);                
             }
@@ -98,17 +98,17 @@ namespace DalbeNix
             {
                 Move(
                     new Vector2(
-                        (float)BaseGame.Random.Next(Stage.Rectangle.Rectangle.Left, Stage.Rectangle.Rectangle.Right),
-                        (float)BaseGame.Random.Next(Stage.Rectangle.Rectangle.Top, Stage.Rectangle.Rectangle.Bottom)), 200);
+                        BaseGame.Random.Next(Stage.Rectangle.Rectangle.Left, Stage.Rectangle.Rectangle.Right),
+                        BaseGame.Random.Next(Stage.Rectangle.Rectangle.Top, Stage.Rectangle.Rectangle.Bottom)), 200);
             }
 
-            if (!Left)
+            if (!Leaving)
             {
-                // Rain or snow cuts the stay short. Left is set only once, so the exit target is
+                // Rain or snow cuts the stay short. Leaving is set only once, so the exit target is
                 // chosen once and then kept.
                 if ((Stage.AnimationManager.Current - StartTime > Time) || Stage.Rain.Raining || Stage.Snow.Raining)
                 {
-                    Left = true;
+                    Leaving = true;
 
                     // The exit mirrors the entry: 100 beyond a random edge, at a random point
                     // along it.

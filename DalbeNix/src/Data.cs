@@ -453,7 +453,7 @@ namespace DalbeNix
 			l=new StartingFactory[1];
 			// Each stage rebuilds its slot array with slot 0 normally holding the warehouse.
 			// Stages 13, 31, 39 and 50 leave it empty.
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.Story=1;
@@ -467,7 +467,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{2,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,-1,-1},{(int)GrassPlant,-1,-1}});
 			l=new StartingFactory[2];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			// The given pairs are product position then amount; products not listed are left as
 			// they are.
@@ -481,7 +481,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{2,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[3];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,20});
 			e.SetClimate(Season.Summer,0f);
@@ -493,8 +493,8 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{1,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)WheatPlant,(int)WheatPlant,-1},{(int)WheatPlant,(int)WheatPlant,-1}});
 			l=new StartingFactory[3];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Mill;
+			l[0]=Storage;
+			l[1]=Mill;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.SetGoals(new object[]{Flour,15,Egg,5});
@@ -505,12 +505,12 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{10,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,(int)WheatPlant,-1},{(int)GrassPlant,(int)WheatPlant,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Mill;
-			l[2]=(StartingFactory)Oven;
+			l[0]=Storage;
+			l[1]=Mill;
+			l[2]=Oven;
 			// The same factory type may fill several slots, giving duplicate buildings.
-			l[3]=(StartingFactory)Mill;
-			l[4]=(StartingFactory)Oven;
+			l[3]=Mill;
+			l[4]=Oven;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,20});
 			e.SetClimate(Season.Summer,0f);
@@ -522,7 +522,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,1,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,4});
 			e.SetClimate(Season.Summer,0f);
@@ -534,7 +534,7 @@ namespace DalbeNix
 			e=new StageEntry(a++,"Stage 10",420f,Storage.Current.Conditions[0].Count+WheatPrice*8,2,5,8);
 			e.SetAllowedUpTo(Chicken,WheatPlant,Pastamaker);
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.SetGoals(new object[]{Money,1500});
@@ -545,11 +545,11 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{4,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Mill;
-			l[2]=(StartingFactory)Mill;
-			l[3]=(StartingFactory)Mill;
-			l[4]=(StartingFactory)Mill;
+			l[0]=Storage;
+			l[1]=Mill;
+			l[2]=Mill;
+			l[3]=Mill;
+			l[4]=Mill;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,4});
 			e.SetClimate(Season.Summer,1f);
@@ -561,7 +561,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{10,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[3];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.SetGoals(new object[]{Corn,8,Egg,33});
@@ -582,7 +582,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			// Some climates take a second float and others take one.
 			e.SetClimate(Season.Autumn,0.5f,0.5f);
@@ -595,7 +595,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,10,0});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,-1,-1,-1},{(int)GrassPlant,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Autumn,0.3f);
 			e.SetGoals(new object[]{Oil,50,Wool,50});
@@ -606,7 +606,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,1,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,8});
 			e.SetClimate(Season.Autumn,0f);
@@ -618,11 +618,11 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,1,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Pastamaker;
-			l[2]=(StartingFactory)Pastamaker;
-			l[3]=(StartingFactory)Pastamaker;
-			l[4]=(StartingFactory)Pastamaker;
+			l[0]=Storage;
+			l[1]=Pastamaker;
+			l[2]=Pastamaker;
+			l[3]=Pastamaker;
+			l[4]=Pastamaker;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,4});
 			e.SetClimate(Season.Autumn,0.3f,0.5f);
@@ -634,7 +634,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{30,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,4});
 			e.SetClimate(Season.Autumn,0f);
@@ -646,7 +646,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,3,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,4});
 			e.SetClimate(Season.Autumn,1f);
@@ -658,10 +658,10 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,10,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1},{-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Spinnery;
-			l[2]=(StartingFactory)Spinnery;
-			l[3]=(StartingFactory)Spinnery;
+			l[0]=Storage;
+			l[1]=Spinnery;
+			l[2]=Spinnery;
+			l[3]=Spinnery;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Autumn,0.5f);
 			// Current.Name is read at this point, so the text uses the name of the current level
@@ -708,7 +708,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{30,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[4];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,1100});
 			e.SetClimate(Season.Autumn,0.3f,0.7f);
@@ -721,7 +721,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,1,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1},{-1,-1}});
 			l=new StartingFactory[6];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Winter,1f);
 			e.SetInfo(Fabric.Texture,"Description","No "+CornPlant.Current.Name);
@@ -747,7 +747,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,6,0});
 			e.StartingPlants.Set(new int[,]{{(int)BambooPlant,(int)BambooPlant,(int)BambooPlant,-1},{(int)BambooPlant,(int)BambooPlant,(int)BambooPlant,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,40});
 			e.SetClimate(Season.Winter,0.3f,0.3f);
@@ -760,7 +760,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{10,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,(int)BambooPlant,(int)BambooPlant,-1,-1},{(int)GrassPlant,(int)BambooPlant,(int)BambooPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,4});
 			e.SetClimate(Season.Winter,0f);
@@ -772,7 +772,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,1});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,100});
 			e.SetClimate(Season.Winter,0.5f);
@@ -812,7 +812,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,15,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,30});
 			e.SetClimate(Season.Winter,0.4f,0.5f);
@@ -824,7 +824,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,1000});
 			e.SetClimate(Season.Winter,1f);
@@ -836,7 +836,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,1});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,8});
 			e.SetClimate(Season.Winter,0.7f);
@@ -848,7 +848,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)SugarBeetPlant,-1,-1,-1},{(int)SugarBeetPlant,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Spinnery.L3;
 			l[2]=Weaving.L3;
 			l[3]=Sewing.L3;
@@ -864,7 +864,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,1});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,(int)GrassPlant,(int)GrassPlant},{(int)GrassPlant,(int)GrassPlant,(int)GrassPlant}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0f);
 			e.SetGoals(new object[]{Flour,10,Oil,10,Flute,10,Sugar,10});
@@ -875,7 +875,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,3,0});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,(int)GrassPlant,(int)GrassPlant,-1},{(int)GrassPlant,(int)GrassPlant,(int)GrassPlant,-1}});
 			l=new StartingFactory[4];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0.2f);
 			e.SetGoals(new object[]{Bread,20,Tortilla,20,Egg,20});
@@ -886,7 +886,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Oilmaker.L3;
 			l[2]=Oilmaker.L3;
 			l[3]=Oilmaker.L3;
@@ -926,7 +926,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)SugarBeetPlant,(int)SugarBeetPlant,-1,-1},{(int)SugarBeetPlant,(int)SugarBeetPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0f);
 			e.SetGoals(new object[]{Lamp,10,Pasta,10});
@@ -962,8 +962,8 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)SugarBeetPlant,(int)SugarBeetPlant,-1,-1},{(int)SugarBeetPlant,(int)SugarBeetPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Sugarmaker;
+			l[0]=Storage;
+			l[1]=Sugarmaker;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0f);
 			e.SetGoals(new object[]{Tortilla,10,Butter,10,Sugar,10});
@@ -986,9 +986,9 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,1});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Corncobmaker;
-			l[2]=(StartingFactory)Buttermaker;
+			l[0]=Storage;
+			l[1]=Corncobmaker;
+			l[2]=Buttermaker;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.SetGoals(new object[]{Corncob,10,Money,90000});
@@ -999,7 +999,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[2];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.SetGoals(new object[]{Corncob,10,Oil,10});
@@ -1010,7 +1010,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,2});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,32});
 			e.PlantLevels.SetSome(new int[]{(int)GrassPlant,3});
@@ -1023,9 +1023,9 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{10,0,1});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Sugarmaker.L3;
-			l[2]=(StartingFactory)Icecreammaker;
+			l[2]=Icecreammaker;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.SetGoals(new object[]{Icecream,30,Cow,5});
@@ -1046,7 +1046,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,(int)StrawberryPlant,-1,-1},{-1,-1,(int)StrawberryPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Summer,0f);
 			e.SetGoals(new object[]{Wool,250});
@@ -1057,7 +1057,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[7];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.PlantLevels.SetAll(3);
 			e.SetClimate(Season.Summer,0f);
@@ -1069,8 +1069,8 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,30,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1},{-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Popcornmaker;
+			l[0]=Storage;
+			l[1]=Popcornmaker;
 			e.StartingFactories.Set(l);
 			e.PlantLevels.SetSome(new int[]{(int)GrassPlant,3});
 			e.SetClimate(Season.Summer,0f);
@@ -1082,7 +1082,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,3});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[7];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Spinnery.L3;
 			l[2]=Weaving.L3;
 			l[3]=Sewing.L3;
@@ -1096,7 +1096,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)SugarBeetPlant,(int)SugarBeetPlant,(int)SugarBeetPlant},{(int)SugarBeetPlant,(int)SugarBeetPlant,(int)SugarBeetPlant}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Sugarmaker.L3;
 			l[2]=Sugarmaker.L3;
 			l[3]=Sugarmaker.L3;
@@ -1113,7 +1113,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,7,0});
 			e.StartingPlants.Set(new int[,]{{(int)StrawberryPlant,-1,-1,-1},{(int)StrawberryPlant,-1,-1,-1}});
 			l=new StartingFactory[4];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,50});
 			e.SetClimate(Season.Autumn,1f);
@@ -1125,7 +1125,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,4});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,50});
 			e.SetClimate(Season.Autumn,0.2f);
@@ -1137,7 +1137,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)StrawberryPlant,(int)StrawberryPlant,-1,-1},{(int)StrawberryPlant,(int)StrawberryPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Sugarmaker.L3;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Autumn,0f);
@@ -1161,9 +1161,9 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)SugarBeetPlant,(int)SugarBeetPlant,-1,-1},{(int)SugarBeetPlant,(int)SugarBeetPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Jammaker;
-			l[2]=(StartingFactory)Sugarmaker;
+			l[0]=Storage;
+			l[1]=Jammaker;
+			l[2]=Sugarmaker;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Autumn,0.6f);
 			e.SetGoals(new object[]{Jam,10,Sugar,5,Strawberry,5});
@@ -1174,7 +1174,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)BambooPlant,(int)BambooPlant,(int)BambooPlant,-1},{(int)BambooPlant,(int)BambooPlant,(int)BambooPlant,-1}});
 			l=new StartingFactory[6];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Flutemaker.L3;
 			l[2]=Flutemaker.L3;
 			l[3]=Flutemaker.L3;
@@ -1190,7 +1190,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{25,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,120});
 			e.PlantLevels.SetSome(new int[]{(int)GrassPlant,3});
@@ -1203,7 +1203,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[7];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Autumn,0f);
 			e.SetGoals(new object[]{Money,200000});
@@ -1214,10 +1214,10 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,3});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,(int)WheatPlant,(int)WheatPlant,(int)StrawberryPlant,(int)StrawberryPlant},{(int)GrassPlant,(int)WheatPlant,(int)WheatPlant,(int)StrawberryPlant,(int)StrawberryPlant}});
 			l=new StartingFactory[6];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Mill;
-			l[2]=(StartingFactory)Buttermaker;
-			l[3]=(StartingFactory)Jammaker;
+			l[0]=Storage;
+			l[1]=Mill;
+			l[2]=Buttermaker;
+			l[3]=Jammaker;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,24});
 			e.SetClimate(Season.Autumn,1f);
@@ -1229,7 +1229,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,2});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Icecreammaker.L2;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,30});
@@ -1243,8 +1243,8 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Tartmaker;
+			l[0]=Storage;
+			l[1]=Tartmaker;
 			l[2]=Buttermaker.L3;
 			l[3]=Popcornmaker.L3;
 			e.StartingFactories.Set(l);
@@ -1257,7 +1257,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,20,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,800});
 			e.SetClimate(Season.Winter,0.4f,0.6f);
@@ -1269,11 +1269,11 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{10,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)GrassPlant,(int)SugarBeetPlant,(int)SugarBeetPlant},{(int)GrassPlant,(int)StrawberryPlant,(int)StrawberryPlant}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Jammaker;
-			l[2]=(StartingFactory)Jammaker;
-			l[3]=(StartingFactory)Jammaker;
-			l[4]=(StartingFactory)Jammaker;
+			l[0]=Storage;
+			l[1]=Jammaker;
+			l[2]=Jammaker;
+			l[3]=Jammaker;
+			l[4]=Jammaker;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Winter,0.2f);
 			e.SetGoals(new object[]{Syrup,10,Egg,90});
@@ -1284,7 +1284,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)WheatPlant,(int)WheatPlant,(int)WheatPlant,(int)WheatPlant,(int)WheatPlant},{(int)WheatPlant,(int)WheatPlant,(int)WheatPlant,(int)WheatPlant,(int)WheatPlant}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.PlantLevels.SetAll(3);
 			e.SetClimate(Season.Winter,0f);
@@ -1296,7 +1296,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{(int)StrawberryPlant,(int)StrawberryPlant,-1,-1},{(int)StrawberryPlant,(int)StrawberryPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Syrupmaker.L3;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Winter,0.2f);
@@ -1308,11 +1308,11 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,4,0});
 			e.StartingPlants.Set(new int[,]{{(int)BambooPlant,(int)BambooPlant,-1,-1},{(int)BambooPlant,(int)BambooPlant,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Spinnery;
-			l[2]=(StartingFactory)Weaving;
-			l[3]=(StartingFactory)Lampmaker;
-			l[4]=(StartingFactory)Lampmaker;
+			l[0]=Storage;
+			l[1]=Spinnery;
+			l[2]=Weaving;
+			l[3]=Lampmaker;
+			l[4]=Lampmaker;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,32});
 			e.SetClimate(Season.Winter,0.3f);
@@ -1324,7 +1324,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Winter,1f);
 			e.SetGoals(new object[]{Milkshake,5});
@@ -1335,7 +1335,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1},{-1,-1,-1,-1}});
 			l=new StartingFactory[5];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Mill.L3;
 			l[2]=Pastamaker.L3;
 			l[3]=Oilmaker.L3;
@@ -1351,11 +1351,11 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{3,0,3});
 			e.StartingPlants.Set(new int[,]{{(int)SugarBeetPlant,(int)SugarBeetPlant,(int)SugarBeetPlant,(int)GrassPlant,(int)GrassPlant},{(int)StrawberryPlant,(int)StrawberryPlant,(int)StrawberryPlant,(int)GrassPlant,(int)GrassPlant}});
 			l=new StartingFactory[7];
-			l[0]=(StartingFactory)Storage;
-			l[1]=(StartingFactory)Sugarmaker;
-			l[2]=(StartingFactory)Icecreammaker;
-			l[3]=(StartingFactory)Syrupmaker;
-			l[4]=(StartingFactory)Milkshakemaker;
+			l[0]=Storage;
+			l[1]=Sugarmaker;
+			l[2]=Icecreammaker;
+			l[3]=Syrupmaker;
+			l[4]=Milkshakemaker;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,30});
 			e.SetClimate(Season.Winter,0.3f);
@@ -1367,7 +1367,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0f);
 			e.Story=8;
@@ -1379,7 +1379,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.StartingProducts.SetSome(new int[]{(int)Grass,30});
 			e.SetClimate(Season.Spring,0.5f);
@@ -1391,7 +1391,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,10,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			l[1]=Spinnery.L3;
 			l[2]=Weaving.L3;
 			l[3]=Sewing.L3;
@@ -1409,7 +1409,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0.3f);
 			e.SetGoals(new object[]{Money,3000000});
@@ -1433,7 +1433,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0f);
 			e.SetGoals(new object[]{Cake,50});
@@ -1444,7 +1444,7 @@ namespace DalbeNix
 			e.StartingAnimals.Set(new int[]{0,0,0});
 			e.StartingPlants.Set(new int[,]{{-1,-1,-1,-1,-1},{-1,-1,-1,-1,-1}});
 			l=new StartingFactory[8];
-			l[0]=(StartingFactory)Storage;
+			l[0]=Storage;
 			e.StartingFactories.Set(l);
 			e.SetClimate(Season.Spring,0f);
 			// Marks the last stage of the campaign. No other stage sets this flag.
@@ -1574,17 +1574,17 @@ namespace DalbeNix
 		/// </summary>
 		public static FactoryType AddFactory(string name,List<SymeMex.TextureEntry> textures,int productneeded,int productproduced,int profit,float time,bool FirstQuality)
 		{
-			FactoryType f1=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
+			FactoryType factory=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
 			// SetProducts must run after each level exists, because it writes into Levels[i].
 			// Levels[1] and Levels[2] only exist after the matching AddLevel call.
-			SetProducts(1,f1.Levels[0],productneeded,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(2,f1.Levels[1],productneeded,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(3,f1.Levels[2],productneeded,1,productproduced,1,FirstQuality);
+			SetProducts(1,factory.Levels[0],productneeded,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(2,factory.Levels[1],productneeded,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(3,factory.Levels[2],productneeded,1,productproduced,1,FirstQuality);
 			// The factory's position in Factories becomes its Index, so the declaration order of
 			// the factory fields fixes these indexes.
-			Factories.Add(f1);
+			Factories.Add(factory);
 			Factories[Factories.Count-1].Index=Factories.Count-1;
 			return Factories[Factories.Count-1];
 		}
@@ -1604,13 +1604,13 @@ namespace DalbeNix
 		/// </summary>
 		public static FactoryType AddFactory(string name,List<SymeMex.TextureEntry> textures,int productneeded,int productneeded2,int productproduced,int profit,float time,bool FirstQuality)
 		{
-			FactoryType f1=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
-			SetProducts(1,f1.Levels[0],productneeded,1,productneeded2,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(2,f1.Levels[1],productneeded,1,productneeded2,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(3,f1.Levels[2],productneeded,1,productneeded2,1,productproduced,1,FirstQuality);
-			Factories.Add(f1);
+			FactoryType factory=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
+			SetProducts(1,factory.Levels[0],productneeded,1,productneeded2,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(2,factory.Levels[1],productneeded,1,productneeded2,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(3,factory.Levels[2],productneeded,1,productneeded2,1,productproduced,1,FirstQuality);
+			Factories.Add(factory);
 			Factories[Factories.Count-1].Index=Factories.Count-1;
 			return Factories[Factories.Count-1];
 		}
@@ -1625,13 +1625,13 @@ namespace DalbeNix
 		/// </summary>
 		public static FactoryType AddFactory(string name,List<SymeMex.TextureEntry> textures,int productneeded,int productneeded2,int productneeded3,int productproduced,int profit,float time,bool FirstQuality)
 		{
-			FactoryType f1=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
-			SetProducts(1,f1.Levels[0],productneeded,1,productneeded2,1,productneeded3,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(2,f1.Levels[1],productneeded,1,productneeded2,1,productneeded3,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(3,f1.Levels[2],productneeded,1,productneeded2,1,productneeded3,1,productproduced,1,FirstQuality);
-			Factories.Add(f1);
+			FactoryType factory=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
+			SetProducts(1,factory.Levels[0],productneeded,1,productneeded2,1,productneeded3,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(2,factory.Levels[1],productneeded,1,productneeded2,1,productneeded3,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(3,factory.Levels[2],productneeded,1,productneeded2,1,productneeded3,1,productproduced,1,FirstQuality);
+			Factories.Add(factory);
 			Factories[Factories.Count-1].Index=Factories.Count-1;
 			return Factories[Factories.Count-1];
 		}
@@ -1646,13 +1646,13 @@ namespace DalbeNix
 		/// </summary>
 		public static FactoryType AddFactory(string name,List<SymeMex.TextureEntry> textures,int productneeded,int productneeded2,int productneeded3,int productneeded4,int productneeded5,int productneeded6,int productproduced,int profit,float time,bool FirstQuality)
 		{
-			FactoryType f1=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
-			SetProducts(1,f1.Levels[0],productneeded,1,productneeded2,1,productneeded3,1,productneeded4,1,productneeded5,1,productneeded6,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(2,f1.Levels[1],productneeded,1,productneeded2,1,productneeded3,1,productneeded4,1,productneeded5,1,productneeded6,1,productproduced,1,FirstQuality);
-			f1.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
-			SetProducts(3,f1.Levels[2],productneeded,1,productneeded2,1,productneeded3,1,productneeded4,1,productneeded5,1,productneeded6,1,productproduced,1,FirstQuality);
-			Factories.Add(f1);
+			FactoryType factory=new FactoryType(1,name,textures,profit*FactoryPriceRatio,60*time,(int)(60*time*QualityTimeRatio));
+			SetProducts(1,factory.Levels[0],productneeded,1,productneeded2,1,productneeded3,1,productneeded4,1,productneeded5,1,productneeded6,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(2,name,textures,profit*FactoryPriceRatio2,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(2,factory.Levels[1],productneeded,1,productneeded2,1,productneeded3,1,productneeded4,1,productneeded5,1,productneeded6,1,productproduced,1,FirstQuality);
+			factory.AddLevel(new FactoryEntry(3,name,textures,profit*FactoryPriceRatio3,60*time,(int)(60*time*QualityTimeRatio)));
+			SetProducts(3,factory.Levels[2],productneeded,1,productneeded2,1,productneeded3,1,productneeded4,1,productneeded5,1,productneeded6,1,productproduced,1,FirstQuality);
+			Factories.Add(factory);
 			Factories[Factories.Count-1].Index=Factories.Count-1;
 			return Factories[Factories.Count-1];
 		}

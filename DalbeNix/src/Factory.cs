@@ -101,7 +101,7 @@ namespace DalbeNix
         SpriteButton deletebutton;
         public MultipleSprite Sprites = new MultipleSprite(2);
         Sprite Badge = new Sprite(Textures.Stage.Level);
-        int worknumber;
+        int batchCount;
         Color gold = CyraRen.ToColor("EDCE66");
         public Factory(FactoryType entry, Stage stage, int level) : base(entry, level)
         {
@@ -112,7 +112,7 @@ namespace DalbeNix
             deletebutton = new SpriteButton(Textures.Factories.DeleteButton1, Textures.Factories.DeleteButton2, Stage.AnimationManager, "X");
             deletebutton.Padding = new Margin(7, 15);
 
-            Sprites = new MultipleSprite(2, (AnimationManager)Stage.AnimationManager);
+            Sprites = new MultipleSprite(2, Stage.AnimationManager);
             Sprites.Position = new Vector2(Rectangle.Center.X, Rectangle.Bottom);
             Load(Current);
             upgradebutton.Update();
@@ -154,7 +154,7 @@ namespace DalbeNix
                     Working = false;
                     Sprites.CurrentSprite = Sprites.Sprites[0];
                     Produce();
-                    worknumber = 0;
+                    batchCount = 0;
                 }
             }
         }
@@ -203,7 +203,7 @@ namespace DalbeNix
         {
             if (Working == false)
             {
-                worknumber = 0;
+                batchCount = 0;
                 for (int i = 0; i < CurrentLevel; i++)
                 {
                     if (Current.ProductsNeeded.Check() == true)
@@ -230,7 +230,7 @@ namespace DalbeNix
                             }
                         }
                         Current.ProductsNeeded.Pay();
-                        worknumber++;
+                        batchCount++;
                         Sounds.Work.Play();
                     }
                     else
@@ -283,7 +283,7 @@ namespace DalbeNix
         }
         public void Produce()
         {
-            for (int i = 0; i < worknumber; i++)
+            for (int i = 0; i < batchCount; i++)
             {
                 foreach (var item in Current.Products.Items)
                 {
@@ -296,7 +296,7 @@ namespace DalbeNix
                     }
                 }
             }
-            worknumber = 0;
+            batchCount = 0;
             Sprites.SetSprite(0);
         }
         public override void Draw(SpriteBatch spriteBatch)
@@ -365,7 +365,7 @@ namespace DalbeNix
             Entry = entry;
 
 
-            Sprites = new MultipleSprite(2, (AnimationManager)stage.AnimationManager);
+            Sprites = new MultipleSprite(2, stage.AnimationManager);
             Sprites.Position = new Vector2(Rectangle.Center.X, Rectangle.Bottom);
             Load(Current);
 

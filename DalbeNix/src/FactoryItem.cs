@@ -67,7 +67,7 @@ namespace DalbeNix
             sprite = new Sprite(entry.Current.Texture, ImageOrigin.Center);
             Name = new Text(BaseGame.Font, entry.Current.Name, ImageOrigin.Left);
             Price = new Text(BaseGame.Font, anim, entry.Current.Conditions[0].Count.ToString(), ImageOrigin.Bottom);
-            Price.Color = CyraRen.ToColor("EDCE66");
+            Price.Color = gold;
             highlight = new Sprite(Textures.Stage.Highlight, anim);
             highlight.Color = Color.TransparentWhite;
             AddItem(new TextPositionRuleListed(Name, 0.333333343f, 0.2f, ImageOrigin.Top, 1f, true));

@@ -37,8 +37,7 @@ namespace DalbeNix
             // Keeps the path so Apply can reopen the same file.
             this.Path = path;
 
-            string fullFileName = path;
-            TextReader txtReader = new StreamReader(fullFileName);
+            TextReader txtReader = new StreamReader(path);
             try
             {
                 Name = txtReader.ReadLine();

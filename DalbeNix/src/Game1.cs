@@ -54,17 +54,17 @@ namespace DalbeNix
 
             if (Options.FullScreenActive)
             {
-                graphics.PreferredBackBufferWidth = (int)Options.FullWidth;
+                graphics.PreferredBackBufferWidth = Options.FullWidth;
                 Log.Log("Set Full Width to " + Options.FullWidth.Value);
-                graphics.PreferredBackBufferHeight = (int)Options.FullHeight;
+                graphics.PreferredBackBufferHeight = Options.FullHeight;
                 Log.Log("Set Full Height to " + Options.FullHeight.Value);
                 Log.Log("Set FullScreen Mode");
             }
             else
             {
-                graphics.PreferredBackBufferWidth = (int)Options.WindowedWidth;
+                graphics.PreferredBackBufferWidth = Options.WindowedWidth;
                 Log.Log("Set Windowed Width to " + Options.WindowedWidth.Value);
-                graphics.PreferredBackBufferHeight = (int)Options.WindowedHeight;
+                graphics.PreferredBackBufferHeight = Options.WindowedHeight;
                 Log.Log("Set Windowed Height to " + Options.WindowedHeight.Value);
                 Log.Log("Set Windowed Mode");
             }

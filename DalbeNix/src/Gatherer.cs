@@ -120,42 +120,42 @@ namespace DalbeNix
                                     // Collects only while the barns have room, the same test
                                     // Wandering uses before claiming; otherwise every Storage
                                     // flashes red and the product stays in Stage.Products.
-                                    if (Data.Storage.Count > Data.ProductsTotal)
+                                    if (Data.Storage.Capacity > Data.ProductsTotal)
                                     {
                                         Product p = Target;
                                         p.Sprite.Color = Color.White;
                                         Stage.Products.Remove(p);
 
-                                        Sprite s = new Sprite(p.Entry.Texture, Stage.AnimationManager, ImageOrigin.Center, true);
-                                        s.Position = p.Sprite.Position;
+                                        Sprite flyingSprite = new Sprite(p.Entry.Texture, Stage.AnimationManager, ImageOrigin.Center, true);
+                                        flyingSprite.Position = p.Sprite.Position;
 
                                         // The flying copy heads to the first Storage with free
                                         // space; if none has room it still fades where it lay.
-                                        foreach (Listed l in Stage.Factories.Items)
+                                        foreach (Listed listed in Stage.Factories.Items)
                                         {
-                                            if (l is Storage)
+                                            if (listed is Storage)
                                             {
-                                                Storage storage = l as Storage;
+                                                Storage storage = listed as Storage;
                                                 if (storage.Current.Space - storage.Stored > 0)
                                                 {
-                                                    s.AnimateTo(storage.Rectangle.Center, Color.White, 0.4f, 1);
+                                                    flyingSprite.AnimateTo(storage.Rectangle.Center, Color.White, 0.4f, 1);
                                                     break;
                                                 }
                                             }
                                         }
-                                        s.AddColor(Color.TransparentWhite, 1);
-                                        Stage.AnimationManager.AddAnimation(new EndAnimation(s, 2));
+                                        flyingSprite.AddColor(Color.TransparentWhite, 1);
+                                        Stage.AnimationManager.AddAnimation(new EndAnimation(flyingSprite, 2));
 
                                         // Counted when the item is taken, not when the flying copy
                                         // reaches the barn.
                                         p.Entry.Count++;
                                     }
                                     else
-                                        foreach (Listed l in Stage.Factories.Items)
+                                        foreach (Listed listed in Stage.Factories.Items)
                                         {
-                                            if (l is Storage)
+                                            if (listed is Storage)
                                             {
-                                                Storage storage = l as Storage;
+                                                Storage storage = listed as Storage;
                                                 // Colors are cleared first so repeated failed
                                                 // gathers restart the flash instead of queueing more
                                                 // red and white steps.
@@ -182,7 +182,7 @@ namespace DalbeNix
             {
                 if (Wandering.Active)
                 {
-                    if (Stage.Products.Count > 0 && Data.Storage.Count > Data.ProductsTotal)
+                    if (Stage.Products.Count > 0 && Data.Storage.Capacity > Data.ProductsTotal)
                     {
                             foreach (Product product in Stage.Products)
                             {

@@ -43,9 +43,9 @@ namespace DalbeNix
             else { Sprite = new Sprite((goal.Item as AnimalEntry).Textures[3]); Producer = (goal.Item as AnimalEntry).Producer; }
             Condition = goal;
             HaveNow = new Text(BaseGame.Font2, FormatCount(Condition.Item.Count), ImageOrigin.TopCenter);
-            Line = new Sprite(TextureCreator.SolidColor(BaseGame.Graphics.GraphicsDevice, new Color((byte)112, (byte)112, (byte)112), 55, 3), ImageOrigin.TopCenter);
+            Line = new Sprite(TextureCreator.SolidColor(BaseGame.Graphics.GraphicsDevice, new Color(112, 112, 112), 55, 3), ImageOrigin.TopCenter);
             Needed = new Text(BaseGame.Font2, FormatCount(Condition.Count), ImageOrigin.TopCenter);
-            Needed.Color = new Color((byte)112, (byte)112, (byte)112);
+            Needed.Color = new Color(112, 112, 112);
             if (showonly)
             {
                 base.AddItem(new TextPositionRuleListed(Needed, 0, 0.5f, ImageOrigin.TopCenter, 0.9f));
@@ -70,8 +70,8 @@ namespace DalbeNix
             Sprite.Update();
             HaveNow.SetText(FormatCount(Condition.Item.Count));
             // Green when the goal is met, red otherwise; the color is recomputed every frame.
-            if (Condition.Check()) { HaveNow.Color = new Color((byte)126, (byte)216, (byte)154); }
-            else{HaveNow.Color= new Color((byte)178, (byte)86, (byte)86); }
+            if (Condition.Check()) { HaveNow.Color = new Color(126, 216, 154); }
+            else{HaveNow.Color= new Color(178, 86, 86); }
         }
         public override void HandleInput()
         {

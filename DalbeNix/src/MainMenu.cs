@@ -56,8 +56,6 @@ namespace DalbeNix
 						new GradientStop(0.5f, Color.White)
 					}, 1024, 1024, GradientOrientation.Horizontal)));
 
-				ContentManager cm = new ContentManager(BaseGame.Game.Services);
-
 				background = new Sprite(Textures.MainMenu.Sky);
 				Sun = new Sprite(Textures.MainMenu.Sun);
 				// Sun and Ray share one centre so the rays turn around the sun; offsets are
@@ -203,27 +201,27 @@ namespace DalbeNix
 			if (BaseGame.Profiles.Profiles.Count == 0 && !TransitionInOut.Moving)
 				ScreenManager.AddScreen(new AddProfile(false), PlayerIndex.One);
 			// Noise sampled along the frame counter gives a smooth sway shared by all flowers.
-			float cc = SimplexNoise.noise(AnimationManager.CountFrames * 0.01f, 1, 1);
-			if (cc < 0)
-			    cc = 0.347f + cc;
+			float sway = SimplexNoise.noise(AnimationManager.CountFrames * 0.01f, 1, 1);
+			if (sway < 0)
+			    sway = 0.347f + sway;
 			else
-			    cc = 0.347f + cc;
-			// Shifting by 0.347 and dividing by 0.694 maps a noise value of -0.347 to 0 and 0.347
+			    sway = 0.347f + sway;
+			// Shifting by 0.347 and dividing by 0.694 maps frame noise value of -0.347 to 0 and 0.347
 			// to 1; 0 becomes 0.5, which with 8 frames gives index 4.
-			cc /= 0.694f;
+			sway /= 0.694f;
 			// The index is clamped to Flowers1's frame range; the other flower sprites receive the
 			// same index, so they need at least as many frames.
-			int a = (int)((Flowers1.Sprite.CurrentAnimation.Frames.Length * cc));
-			if (a < 0)
-				a = 0;
-			else if (a > Flowers1.Sprite.CurrentAnimation.Frames.Length - 1)
-				a = Flowers1.Sprite.CurrentAnimation.Frames.Length - 1;
+			int frame = (int)((Flowers1.Sprite.CurrentAnimation.Frames.Length * sway));
+			if (frame < 0)
+				frame = 0;
+			else if (frame > Flowers1.Sprite.CurrentAnimation.Frames.Length - 1)
+				frame = Flowers1.Sprite.CurrentAnimation.Frames.Length - 1;
 
-			Flowers1.Sprite.StepTo(a);
-			Flowers2.Sprite.StepTo(a);
-			Flowers3.Sprite.StepTo(a);
-			Flowers4.Sprite.StepTo(a);
-			Flowers5.Sprite.StepTo(a);
+			Flowers1.Sprite.StepTo(frame);
+			Flowers2.Sprite.StepTo(frame);
+			Flowers3.Sprite.StepTo(frame);
+			Flowers4.Sprite.StepTo(frame);
+			Flowers5.Sprite.StepTo(frame);
 
 			Flowers1.Update();
 			Flowers2.Update();

@@ -130,14 +130,14 @@ namespace DalbeNix
         /// Order matters: the list must resize and recompute its rectangles before Update places it
         /// inside the panel.
         /// </summary>
-        public void Layout(MenuLayout l)
+        public void Layout(MenuLayout layout)
         {
-            Sprites.Setup3x3(l.Border.X, l.Border.Y);
-            list.Size = l.Size;
-            list.Distance = l.Distance;
+            Sprites.Setup3x3(layout.Border.X, layout.Border.Y);
+            list.Size = layout.Size;
+            list.Distance = layout.Distance;
             list.UpdateRectangles();
-            SetLimits(l.Padding,l.HitMargin);
-            Sprites.Position = l.Position;
+            SetLimits(layout.Padding,layout.HitMargin);
+            Sprites.Position = layout.Position;
             Update();
         }
 
@@ -263,12 +263,12 @@ namespace DalbeNix
                 float fCenterX = Sprites.Rectangle.Center.X - Padding.Right / 2f + Padding.Left / 2f;
                 float fCenterY = Sprites.Rectangle.Center.Y - Padding.Bottom / 2 + Padding.Top / 2;
                 // Items take the panel's alpha and scale, so they fade and grow together with it.
-                list.SetAll(new Vector2(fCenterX,fCenterY),(float)Sprites.Color.A/255f, Sprites.Scale);
+                list.SetAll(new Vector2(fCenterX,fCenterY),Sprites.Color.A/255f, Sprites.Scale);
                 list.Update();
-                Rectangle r = Sprites.Rectangle.Rectangle;
+                Rectangle panel = Sprites.Rectangle.Rectangle;
                 // The hit rectangle is the panel shrunk by HitMargin on each side, excluding
                 // decorative border.
-                Rectangle = new Rectangle(r.X + HitMargin.Left, r.Y + HitMargin.Top, r.Width - HitMargin.Left - HitMargin.Right, r.Height - HitMargin.Top - HitMargin.Bottom);
+                Rectangle = new Rectangle(panel.X + HitMargin.Left, panel.Y + HitMargin.Top, panel.Width - HitMargin.Left - HitMargin.Right, panel.Height - HitMargin.Top - HitMargin.Bottom);
             }
         }
 

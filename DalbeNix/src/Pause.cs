@@ -26,9 +26,9 @@ namespace DalbeNix
        /// Each slider starts from the saved option value; the y offsets of -5, 55 and 115 space the
        /// three bars 60 units apart.
        /// </summary>
-       Slider Music = new Slider(0,-5,300, 50, Textures.Pause.BarBack, Textures.Pause.Bar, 20, (string)Script.Music, Color.Red,Options.Music);
-       Slider Nature = new Slider(0, 55, 300, 50, Textures.Pause.BarBack, Textures.Pause.Bar, 20, (string)Script.Nature, Color.Green,Options.Nature);
-       Slider Effects = new Slider(0, 115, 300, 50, Textures.Pause.BarBack, Textures.Pause.Bar, 20, (string)Script.Effects, Color.Yellow,Options.Effects);
+       Slider Music = new Slider(0,-5,300, 50, Textures.Pause.BarBack, Textures.Pause.Bar, 20, Script.Music, Color.Red,Options.Music);
+       Slider Nature = new Slider(0, 55, 300, 50, Textures.Pause.BarBack, Textures.Pause.Bar, 20, Script.Nature, Color.Green,Options.Nature);
+       Slider Effects = new Slider(0, 115, 300, 50, Textures.Pause.BarBack, Textures.Pause.Bar, 20, Script.Effects, Color.Yellow,Options.Effects);
 
 
        
@@ -98,7 +98,7 @@ namespace DalbeNix
             {
                 background = new Sprite(Textures.Pause.Back, AnimationManager);
                 background.Position = new Vector2(0, 0);
-                ButtonContinue = new SymeMex.TextButton(BaseGame.Font4, AnimationManager, 1.1f, (string)Script.Continue);
+                ButtonContinue = new SymeMex.TextButton(BaseGame.Font4, AnimationManager, 1.1f, Script.Continue);
                 ButtonContinue.Padding = new SymeMex.Margin(8, 10, 8, 17);
                 ButtonContinue.SetPosition(new Vector2(0, -125));
                 ButtonContinue.Coloring = true;
@@ -106,7 +106,7 @@ namespace DalbeNix
                 ButtonContinue.ColorFrom = new Color(161, 199, 222);
                 ButtonContinue.ColorTo = new Color(212, 167, 140);
 
-                ButtonRestart = new SymeMex.TextButton(BaseGame.Font4, AnimationManager, 1.1f, (string)Script.Restart);
+                ButtonRestart = new SymeMex.TextButton(BaseGame.Font4, AnimationManager, 1.1f, Script.Restart);
                 ButtonRestart.Padding = new SymeMex.Margin(8, 10, 8, 17);
                 ButtonRestart.SetPosition(new Vector2(0, -75));
                 ButtonRestart.Coloring = true;
@@ -114,7 +114,7 @@ namespace DalbeNix
                 ButtonRestart.ColorFrom = new Color(108, 164, 198);
                 ButtonRestart.ColorTo = new Color(212, 167, 140);
 
-                ButtonExit = new SymeMex.TextButton(BaseGame.Font4, AnimationManager, 1.1f, (string)Script.ExitOptions);
+                ButtonExit = new SymeMex.TextButton(BaseGame.Font4, AnimationManager, 1.1f, Script.ExitOptions);
                 ButtonExit.Padding = new SymeMex.Margin(8, 10, 8, 17);
                 ButtonExit.SetPosition(new Vector2(0, -25));
                 ButtonExit.Coloring = true;
@@ -285,8 +285,8 @@ namespace DalbeNix
             if (restart && !restarted)
             {
                 
-                Stage a = new Stage(Stage.Entry);
-                GoTo(a, new Begin(a), true, 1);
+                Stage newStage = new Stage(Stage.Entry);
+                GoTo(newStage, new Begin(newStage), true, 1);
                 restarted=true;
                 
 

@@ -134,24 +134,24 @@ namespace DalbeNix
                         // Products named Grass are left out of the stored total and need no free
                         // space.
                         int sum = 0;
-                        foreach (ProductEntry s in Data.Products)
+                        foreach (ProductEntry product in Data.Products)
                         {
-                            if (s.Name != "Grass")
-                                sum += s.Count;
+                            if (product.Name != "Grass")
+                                sum += product.Count;
                         }
                         // There must be free room for the first product's count; other products in
                         // the entry are not counted.
-                        if (Data.Storage.Count - sum >= Entry.Products.Items[0].Count||Entry.Name=="Grass")
+                        if (Data.Storage.Capacity - sum >= Entry.Products.Items[0].Count||Entry.Name=="Grass")
                         {
                             foreach (ItemCount<ProductEntry> item in Entry.Products.Items)
                             {
                                 for (int count = 0; count < item.Count; count++)
                                 {
-                                    Sprite spr = new Sprite(item.Item.Texture, Stage.AnimationManager, ImageOrigin.Bottom, true);
-                                    spr.RandomizePosition(BaseGame.MousePosition, 50);
+                                    Sprite flyingSprite = new Sprite(item.Item.Texture, Stage.AnimationManager, ImageOrigin.Bottom, true);
+                                    flyingSprite.RandomizePosition(BaseGame.MousePosition, 50);
                                     if (Entry.Name == "Grass")
                                     {
-                                        spr.AnimateTo(new Vector2(Stage.food.Position.X, Stage.food.Position.Y-50), Color.White, 0.4f, 1);
+                                        flyingSprite.AnimateTo(new Vector2(Stage.food.Position.X, Stage.food.Position.Y-50), Color.White, 0.4f, 1);
                                     }
                                     else
                                     {
@@ -162,19 +162,19 @@ namespace DalbeNix
                                         {
                                             if (factory is Storage)//check storage
                                             {
-                                                Storage strg = factory as Storage;
+                                                Storage storage = factory as Storage;
 
-                                                if (strg.Current.Space - strg.Stored > 0)
+                                                if (storage.Current.Space - storage.Stored > 0)
                                                 {
-                                                    spr.AnimateTo(strg.Rectangle.Center, Color.White, 0.4f, 1);
+                                                    flyingSprite.AnimateTo(storage.Rectangle.Center, Color.White, 0.4f, 1);
                                                     break;
                                                 }
                                             }
                                         }
                                     }
-                                    spr.AddColor(Color.TransparentWhite, 0.7f);
+                                    flyingSprite.AddColor(Color.TransparentWhite, 0.7f);
 
-                                    Stage.AnimationManager.AddAnimation(new EndAnimation(spr, 1.7f));
+                                    Stage.AnimationManager.AddAnimation(new EndAnimation(flyingSprite, 1.7f));
 
                                 }
                             }
@@ -193,10 +193,10 @@ namespace DalbeNix
                             {
                                 if (factory is Storage)
                                 {
-                                    Storage strg = factory as Storage;
-                                    strg.Sprites.Colors.Clear();
-                                    strg.Sprites.ColorTo(Color.Red, 0.3f);
-                                    strg.Sprites.AddColor(Color.White, 0.3f);
+                                    Storage storage = factory as Storage;
+                                    storage.Sprites.Colors.Clear();
+                                    storage.Sprites.ColorTo(Color.Red, 0.3f);
+                                    storage.Sprites.AddColor(Color.White, 0.3f);
                                 }
                             }
                         }

@@ -228,49 +228,49 @@ namespace DalbeNix
         /// </summary>
         public void Next(float time)
         {
-            TutorialScript s = Scripts.Dequeue();
+            TutorialScript step = Scripts.Dequeue();
 
-            int i = 0;
-            int j = 0;
+            int directionX = 0;
+            int directionY = 0;
             // The box is placed diagonally away from the target, toward the middle of the view. A
             // negative coordinate pushes it in the positive direction and a non-negative one
             // pushes it negative, which assumes the camera transform puts the origin at the screen
             // centre.
-            if (s.Position.X < 0)
+            if (step.Position.X < 0)
             {
-                if (s.Position.Y < 0)
+                if (step.Position.Y < 0)
                 {
-                    i = 1;
-                    j = 1;
+                    directionX = 1;
+                    directionY = 1;
                 }
                 else
                 {
-                    i = 1;
-                    j = -1;
+                    directionX = 1;
+                    directionY = -1;
                 }
             }
             else
             {
-                if (s.Position.Y < 0)
+                if (step.Position.Y < 0)
                 {
-                    i = -1;
-                    j = 1;
+                    directionX = -1;
+                    directionY = 1;
                 }
                 else
                 {
-                    i = -1;
-                    j = -1;
+                    directionX = -1;
+                    directionY = -1;
                 }
             }
 
             // The text must be set before positioning, since the offset is derived from the new
             // Text.Width and Text.Height.
-            Text.SetText(s.Text);
+            Text.SetText(step.Text);
             // The offset is half the text size plus an 80-pixel gap. For example, a 300x100 text
             // for the target (-200, 50) is centred at (-200 + 230, 50 - 130) = (30, -80).
-            Text.Position = new Vector2(s.Position.X + i * (Text.Width / 2 + 80), s.Position.Y + j * (Text.Height / 2 + 80));
+            Text.Position = new Vector2(step.Position.X + directionX * (Text.Width / 2 + 80), step.Position.Y + directionY * (Text.Height / 2 + 80));
 
-            Background.Position = new Vector2(s.Position.X + i * (Text.Width / 2 + 80), s.Position.Y + j * (Text.Height / 2 + 80));
+            Background.Position = new Vector2(step.Position.X + directionX * (Text.Width / 2 + 80), step.Position.Y + directionY * (Text.Height / 2 + 80));
             // 80 pixels of padding in total, which is 40 on each side and matches the 40-pixel 3x3
             // border set in Activate.
             Background.Width = Text.Width + 80;
@@ -280,8 +280,8 @@ namespace DalbeNix
 
             // Passing time 0 snaps the highlight straight to the target, while a positive time
             // animates it from the previous target.
-            TutorialBack.MoveTo(s.Position, time);
-            TutorialShow.MoveTo(s.Position, time);
+            TutorialBack.MoveTo(step.Position, time);
+            TutorialShow.MoveTo(step.Position, time);
         }
 
         public override void Activate(bool instancePreserved)

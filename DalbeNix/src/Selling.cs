@@ -580,15 +580,15 @@ namespace DalbeNix
             if (!Empty)
             {
                 if (Animal || Hedgehog)
-                    Sprite.DrawInRectangleProportional(spriteBatch, new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, (int)Rectangle.Rectangle.Height, (int)Rectangle.Rectangle.Height));
+                    Sprite.DrawInRectangleProportional(spriteBatch, new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, Rectangle.Rectangle.Height, Rectangle.Rectangle.Height));
                 else if (Egg)
                 {
                     // Eggs are drawn at a fixed 80 or 65 px, centred in the row's left square. For
                     // example, a 100 px row gives an offset of (100 - 80) / 2 = 10.
                     if (Rectangle.Rectangle.Height > 75)
-                        Sprite.DrawInRectangle(spriteBatch, new Rectangle(Rectangle.Rectangle.X + ((int)Rectangle.Rectangle.Height - 80) / 2, Rectangle.Rectangle.Y + ((int)Rectangle.Rectangle.Height - 80) / 2, 80, 80));
+                        Sprite.DrawInRectangle(spriteBatch, new Rectangle(Rectangle.Rectangle.X + (Rectangle.Rectangle.Height - 80) / 2, Rectangle.Rectangle.Y + (Rectangle.Rectangle.Height - 80) / 2, 80, 80));
                     else if (Rectangle.Rectangle.Height > 50)
-                        Sprite.DrawInRectangle(spriteBatch, new Rectangle(Rectangle.Rectangle.X + ((int)Rectangle.Rectangle.Height - 65) / 2, Rectangle.Rectangle.Y + ((int)Rectangle.Rectangle.Height - 65) / 2, 65, 65));
+                        Sprite.DrawInRectangle(spriteBatch, new Rectangle(Rectangle.Rectangle.X + (Rectangle.Rectangle.Height - 65) / 2, Rectangle.Rectangle.Y + (Rectangle.Rectangle.Height - 65) / 2, 65, 65));
                     else
                         Sprite.DrawInRectangle(spriteBatch, new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, 50, 50));
                 }
@@ -737,7 +737,7 @@ namespace DalbeNix
             if (!Empty)
             {
                 if (Animal || Hedgehog)
-                    Sprite.DrawInRectangleProportional(spriteBatch, new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, (int)Rectangle.Rectangle.Height, (int)Rectangle.Rectangle.Height));
+                    Sprite.DrawInRectangleProportional(spriteBatch, new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, Rectangle.Rectangle.Height, Rectangle.Rectangle.Height));
                 else Sprite.DrawInRectangle(spriteBatch, new Rectangle(Rectangle.Rectangle.X, Rectangle.Rectangle.Y, Rectangle.Rectangle.Height, Rectangle.Rectangle.Height));
                 Text.Draw(spriteBatch, BaseGame.Font2, Name + " x " + Sold + " = " + (Price * Sold), new Vector2(Rectangle.X + Rectangle.Height, Rectangle.Bottom), new Color(0.1f, 0.1f, 0.1f, 0.8f), 0.6f,ImageOrigin.BottomLeft);
                 ButtonCancel.Draw(spriteBatch);

@@ -173,7 +173,7 @@ namespace DalbeNix {
           if (factory != null) {
             // Index 99 marks a storage building instead of a factory; a null entry leaves an empty
             // tile and other negatives add nothing.
-            if (factory.Index == 99) {
+            if (factory.Index == Data.Storage.Index) {
               Factories.AddItem(new Storage(Data.Storage, this, factory.Level));
             } else if (factory.Index >= 0) {
               Factories.AddItem(new Factory(Data.Factories[factory.Index], this, factory.Level));
@@ -220,11 +220,11 @@ namespace DalbeNix {
               Animal animal = new Animal(Data.Animals[i], this);
               Animals.Add(animal);
               Data.Animals[i].Count++;
-              if (animal.Entry == Data.Animals[0]) {
+              if (animal.Entry == Data.Chicken) {
                 Chickens.Add(animal);
-              } else if (animal.Entry == Data.Animals[1]) {
+              } else if (animal.Entry == Data.Sheep) {
                 Sheep.Add(animal);
-              } else if (animal.Entry == Data.Animals[2]) {
+              } else if (animal.Entry == Data.Cow) {
                 Cows.Add(animal);
               }
             }
@@ -293,17 +293,17 @@ namespace DalbeNix {
         food.StepTo(frame);
 
         #region Animal buttons
-        buttonchick = new AnimalButton(this, Data.Animals[0], AnimationManager, 102, 96, ImageOrigin.Center);
+        buttonchick = new AnimalButton(this, Data.Chicken, AnimationManager, 102, 96, ImageOrigin.Center);
         if (Entry.Animals[0] == 1) {
           buttonchick.Active = true;
           AnimalMenu.list.AddItem(buttonchick);
         }
-        buttonsheep = new AnimalButton(this, Data.Animals[1], AnimationManager, 102, 96, ImageOrigin.Center);
+        buttonsheep = new AnimalButton(this, Data.Sheep, AnimationManager, 102, 96, ImageOrigin.Center);
         if (Entry.Animals[1] == 1) {
           buttonsheep.Active = true;
           AnimalMenu.list.AddItem(buttonsheep);
         }
-        buttoncow = new AnimalButton(this, Data.Animals[2], AnimationManager, 102, 96, ImageOrigin.Center);
+        buttoncow = new AnimalButton(this, Data.Cow, AnimationManager, 102, 96, ImageOrigin.Center);
         if (Entry.Animals[2] == 1) {
           buttoncow.Active = true;
           AnimalMenu.list.AddItem(buttoncow);
@@ -338,12 +338,12 @@ namespace DalbeNix {
 
         MenuButton = new TextButton(BaseGame.Font, AnimationManager, 1.1f, Script.Menu, ImageOrigin.Center);
         // Zero to ten gives three butterflies, up to 49 gives two, otherwise one.
-        int number = BaseGame.Random.Next(0, 100);
-        if (number <= 10) {
+        int roll = BaseGame.Random.Next(0, 100);
+        if (roll <= 10) {
           Butterflies.Add(new Butterfly(this));
           Butterflies.Add(new Butterfly(this));
           Butterflies.Add(new Butterfly(this));
-        } else if (number < 50) {
+        } else if (roll < 50) {
           Butterflies.Add(new Butterfly(this));
           Butterflies.Add(new Butterfly(this));
         } else {
@@ -440,84 +440,81 @@ namespace DalbeNix {
       // Seeding with the level number gives each level the same flower set and placement on every
       // layout.
       Random r = new Random(Entry.Level);
-      List<InstancedSprite> S = new List<InstancedSprite>();
-      int g = r.Next(3);
-      if (g == 0) {
-        int x = r.Next(3);
-        if (x == 0) {
-          S.Add(Flowers1);
-        } else if (x == 1) {
-          S.Add(Flowers2);
+      List<InstancedSprite> flowerSets = new List<InstancedSprite>();
+      int setChoice = r.Next(3);
+      if (setChoice == 0) {
+        int firstSet = r.Next(3);
+        if (firstSet == 0) {
+          flowerSets.Add(Flowers1);
+        } else if (firstSet == 1) {
+          flowerSets.Add(Flowers2);
         } else {
-          S.Add(Flowers3);
+          flowerSets.Add(Flowers3);
         }
-      } else if (g == 1) {
-        int x = r.Next(3);
-        if (x == 0) {
-          S.Add(Flowers1);
-        } else if (x == 1) {
-          S.Add(Flowers2);
+      } else if (setChoice == 1) {
+        int firstSet = r.Next(3);
+        if (firstSet == 0) {
+          flowerSets.Add(Flowers1);
+        } else if (firstSet == 1) {
+          flowerSets.Add(Flowers2);
         } else {
-          S.Add(Flowers3);
+          flowerSets.Add(Flowers3);
         }
-        int y = r.Next(2);
-        if (x == 0) {
-          if (y == 0) {
-            S.Add(Flowers2);
+        int secondSet = r.Next(2);
+        if (firstSet == 0) {
+          if (secondSet == 0) {
+            flowerSets.Add(Flowers2);
           } else {
-            S.Add(Flowers3);
+            flowerSets.Add(Flowers3);
           }
-        } else if (x == 1) {
-          if (y == 0) {
-            S.Add(Flowers1);
+        } else if (firstSet == 1) {
+          if (secondSet == 0) {
+            flowerSets.Add(Flowers1);
           } else {
-            S.Add(Flowers3);
+            flowerSets.Add(Flowers3);
           }
         } else {
-          if (y == 0) {
-            S.Add(Flowers1);
+          if (secondSet == 0) {
+            flowerSets.Add(Flowers1);
           } else {
-            S.Add(Flowers2);
+            flowerSets.Add(Flowers2);
           }
         }
-      } else if (g == 2) {
-        S.Add(Flowers1);
-        S.Add(Flowers2);
-        S.Add(Flowers3);
+      } else if (setChoice == 2) {
+        flowerSets.Add(Flowers1);
+        flowerSets.Add(Flowers2);
+        flowerSets.Add(Flowers3);
       }
       if (Entry.Season == Season.Spring) {
-        foreach (var I in Layouts.Current.MoreFlowers) {
-          double D = r.NextDouble();
-          float E = (float)D;
-          // Each flower spot picks one of the chosen sets; J is clamped since rounding of the
-          // float can reach S.Count.
-          int J = (int)(E * S.Count);
-          if (J >= S.Count) {
-            J = S.Count - 1;
+        foreach (var spot in Layouts.Current.MoreFlowers) {
+          float roll = (float)r.NextDouble();
+          // Each flower spot picks one of the chosen sets; setIndex is clamped since rounding of the
+          // float can reach flowerSets.Count.
+          int setIndex = (int)(roll * flowerSets.Count);
+          if (setIndex >= flowerSets.Count) {
+            setIndex = flowerSets.Count - 1;
           }
-          S[J].Instances.Add(I);
+          flowerSets[setIndex].Instances.Add(spot);
         }
       }
       else if (Entry.Season == Season.Autumn || Entry.Season == Season.Winter) {
-        foreach (var I in Layouts.Current.LessFlowers) {
-          double D = r.NextDouble();
-          float E = (float)D;
-          int J = (int)(E * S.Count);
-          if (J >= S.Count) {
-            J = S.Count - 1;
+        foreach (var spot in Layouts.Current.LessFlowers) {
+          float roll = (float)r.NextDouble();
+          int setIndex = (int)(roll * flowerSets.Count);
+          if (setIndex >= flowerSets.Count) {
+            setIndex = flowerSets.Count - 1;
           }
-          S[J].Instances.Add(I);
+          flowerSets[setIndex].Instances.Add(spot);
         }
       }
       else {
-        foreach (var I in Layouts.Current.Flowers) {
-          double D = r.NextDouble();
-          float E = (float)D;
-          int J = (int)(E * S.Count);
-          if (J >= S.Count) {
-            J = S.Count - 1;
+        foreach (var spot in Layouts.Current.Flowers) {
+          float roll = (float)r.NextDouble();
+          int setIndex = (int)(roll * flowerSets.Count);
+          if (setIndex >= flowerSets.Count) {
+            setIndex = flowerSets.Count - 1;
           }
-          S[J].Instances.Add(I);
+          flowerSets[setIndex].Instances.Add(spot);
         }
       }
       // Snow is not resized here, so winter returns before the rain resize.
@@ -546,16 +543,16 @@ namespace DalbeNix {
       // Noise drives the sway of flowers and bushes and the wind volume; 0.347 shifts the noise
       // and dividing by 0.694 scales it, so noise in -0.347..0.347 maps to 0..1. Values outside
       // that range are clamped by the frame checks below.
-      float f = SimplexNoise.noise((float)AnimationManager.CountFrames * 0.01f, 1, 1);
-      if (f < 0) {
-        f = 0.347f + f;
+      float sway = SimplexNoise.noise(AnimationManager.CountFrames * 0.01f, 1, 1);
+      if (sway < 0) {
+        sway = 0.347f + sway;
       } else {
-        f = 0.347f + f;
+        sway = 0.347f + sway;
       }
-      f = f / 0.694f;
-      // Example: with 10 frames and f = 0.55 the frame is 5; f below 0 or at 1 and above is
+      sway = sway / 0.694f;
+      // Example: with 10 frames and sway = 0.55 the frame is 5; sway below 0 or at 1 and above is
       // clamped to frame 0 or 9.
-      int frame = (int)(Flowers1.Sprite.CurrentAnimation.Frames.Length * f);
+      int frame = (int)(Flowers1.Sprite.CurrentAnimation.Frames.Length * sway);
       if (frame < 0) {
         frame = 0;
       } else if (frame > Flowers1.Sprite.CurrentAnimation.Frames.Length - 1) {
@@ -564,14 +561,14 @@ namespace DalbeNix {
       Flowers1.Sprite.StepTo(frame);
       Flowers2.Sprite.StepTo(frame);
       Flowers3.Sprite.StepTo(frame);
-      frame = (int)(Bushes.Sprite.CurrentAnimation.Frames.Length * f);
+      frame = (int)(Bushes.Sprite.CurrentAnimation.Frames.Length * sway);
       if (frame < 0) {
         frame = 0;
       } else if (frame > Bushes.Sprite.CurrentAnimation.Frames.Length - 1) {
         frame = Bushes.Sprite.CurrentAnimation.Frames.Length - 1;
       }
       Bushes.Sprite.StepTo(frame);
-      Sounds.Wind.Volume = f * Options.Nature;
+      Sounds.Wind.Volume = sway * Options.Nature;
 
       if (volume >= 1) {
         volumespeed = -0.01f;
@@ -662,13 +659,13 @@ namespace DalbeNix {
 
       // Stored products are spread across storage buildings in list order, each filled to its
       // Space before the next. Example: 25 products with spaces 10 and 20 give Stored 10 and 15.
-      // Data.Storage.Count becomes the summed capacity.
+      // Data.Storage.Capacity becomes the sum of their spaces.
       int product1 = Data.ProductsTotal;
-      Data.Storage.Count = 0;
+      Data.Storage.Capacity = 0;
       foreach (Listed listed in Factories.Items) {
         if (listed is Storage) {
           Storage storage = listed as Storage;
-          Data.Storage.Count += storage.Current.Space;
+          Data.Storage.Capacity += storage.Current.Space;
           if (product1 > storage.Current.Space) {
             storage.Stored = storage.Current.Space;
             product1 -= storage.Current.Space;
@@ -685,26 +682,26 @@ namespace DalbeNix {
         // ties between sprites on the same row under BackToFront sorting.
         animal.Sprites.Depth = 1 - (animal.Sprites.Position.Y + Rectangle.Height / 2f) / Rectangle.Height + i * 0.0000001f;
       }
-      int number;
+      int excess;
       // When the shared animal count drops below the number of live sprites, the oldest sprites of
       // that kind are removed from both lists until they match.
-      if (Chickens.Count > Data.Animals[0].Count) {
-        number = Chickens.Count - Data.Animals[0].Count;
-        for (int i = 0; i < number; i++) {
+      if (Chickens.Count > Data.Chicken.Count) {
+        excess = Chickens.Count - Data.Chicken.Count;
+        for (int i = 0; i < excess; i++) {
           Animals.Remove(Chickens[0]);
           Chickens.RemoveAt(0);
         }
       }
-      if (Sheep.Count > Data.Animals[1].Count) {
-        number = Sheep.Count - Data.Animals[1].Count;
-        for (int i = 0; i < number; i++) {
+      if (Sheep.Count > Data.Sheep.Count) {
+        excess = Sheep.Count - Data.Sheep.Count;
+        for (int i = 0; i < excess; i++) {
           Animals.Remove(Sheep[0]);
           Sheep.RemoveAt(0);
         }
       }
-      if (Cows.Count > Data.Animals[2].Count) {
-        number = Cows.Count - Data.Animals[2].Count;
-        for (int i = 0; i < number; i++) {
+      if (Cows.Count > Data.Cow.Count) {
+        excess = Cows.Count - Data.Cow.Count;
+        for (int i = 0; i < excess; i++) {
           Animals.Remove(Cows[0]);
           Cows.RemoveAt(0);
         }
@@ -746,15 +743,15 @@ namespace DalbeNix {
       }
       // Roughly one frame in 2000 tries to spawn more butterflies, capped so the total stays
       // small.
-      int number2 = BaseGame.Random.Next(0, 2000);
-      if (number2 == 1111 && Butterflies.Count < 4) {
+      int roll = BaseGame.Random.Next(0, 2000);
+      if (roll == 1111 && Butterflies.Count < 4) {
         if (!Rain.Raining && !Snow.Raining) {
-          number2 = BaseGame.Random.Next(0, 100);
-          if (number2 <= 10 && Butterflies.Count < 2) {
+          roll = BaseGame.Random.Next(0, 100);
+          if (roll <= 10 && Butterflies.Count < 2) {
             Butterflies.Add(new Butterfly(this));
             Butterflies.Add(new Butterfly(this));
             Butterflies.Add(new Butterfly(this));
-          } else if (number2 < 40 && Butterflies.Count < 3) {
+          } else if (roll < 40 && Butterflies.Count < 3) {
             Butterflies.Add(new Butterfly(this));
             Butterflies.Add(new Butterfly(this));
           } else {
@@ -953,7 +950,7 @@ namespace DalbeNix {
             // A product is collected only while storage capacity is above the stored total; the
             // flying copy heads to the first storage with free space, otherwise every storage
             // flashes red.
-            if (Data.Storage.Count > Data.ProductsTotal) {
+            if (Data.Storage.Capacity > Data.ProductsTotal) {
               product.Sprite.Color = Color.White;
               Products.RemoveAt(i);
               i--;
@@ -1054,8 +1051,8 @@ namespace DalbeNix {
       MoneyMenu.Position = new Vector2(GoalsMenu.Rectangle.Right - 65, GoalsMenu.Rectangle.Bottom + 10);
       MoneyMenu.Update();
       MoneyMenu.Draw(batch);
-      Vector2 E = new Vector2(GoalsMenu.Rectangle.Right - 120 - MoneyNum.Width, GoalsMenu.Rectangle.Bottom + 10);
-      Money.DrawInPosition(batch, E);
+      Vector2 moneyPosition = new Vector2(GoalsMenu.Rectangle.Right - 120 - MoneyNum.Width, GoalsMenu.Rectangle.Bottom + 10);
+      Money.DrawInPosition(batch, moneyPosition);
       MoneyNum.Position = new Vector2(GoalsMenu.Rectangle.Right - 120, GoalsMenu.Rectangle.Bottom + 20);
       MoneyNum.Draw(batch);
       Menu.Position = new Vector2(GoalsMenu.Rectangle.Right - 65, GoalsMenu.Rectangle.Bottom + 60);
@@ -1063,7 +1060,7 @@ namespace DalbeNix {
       MenuButton.Position = new Vector2(GoalsMenu.Rectangle.Right - 65, GoalsMenu.Rectangle.Bottom);
       MenuButton.Draw(batch);
       foreach (AnimalButton button in AnimalMenu.list.Items) {
-        if (button.Top) {
+        if (button.UpgradeShown) {
           Menu.DrawColoredInPosition(batch, new Vector2(button.Rectangle.Center.X, button.Rectangle.Center.Y + 115), Color.LightCyan);
         }
       }

@@ -17,7 +17,7 @@ namespace DalbeNix
         /// The space of all storage buildings on the stage together; the stage sets it each frame
         /// and refuses products once the stored total reaches it.
         /// </summary>
-        public int Count;
+        public int Capacity;
         /// <summary>
         /// The stored products, shown in the storage tooltip.
         /// </summary>
