@@ -252,7 +252,7 @@ namespace Tests
                 "gathered the rest, stored 10 + 2");
             Goal goal = stage.Goals[0];
             Note(seen, goal.HaveNow.GetText() == "12" && goal.Needed.GetText() == "15" && !goal.Condition.Check(), "goal shows 12 of 15");
-            Note(seen, stage.Snow.Raining && !stage.Rain.Raining, "snow");
+            Note(seen, stage.Snow.Snowing && !stage.Rain.Raining, "snow");
         }
 
         /// <summary>

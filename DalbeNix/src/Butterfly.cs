@@ -106,7 +106,7 @@ namespace DalbeNix
             {
                 // Rain or snow cuts the stay short. Leaving is set only once, so the exit target is
                 // chosen once and then kept.
-                if ((Stage.AnimationManager.Current - StartTime > Time) || Stage.Rain.Raining || Stage.Snow.Raining)
+                if ((Stage.AnimationManager.Current - StartTime > Time) || Stage.Rain.Raining || Stage.Snow.Snowing)
                 {
                     Leaving = true;
 

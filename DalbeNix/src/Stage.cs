@@ -745,7 +745,7 @@ namespace DalbeNix {
       // small.
       int roll = BaseGame.Random.Next(0, 2000);
       if (roll == 1111 && Butterflies.Count < 4) {
-        if (!Rain.Raining && !Snow.Raining) {
+        if (!Rain.Raining && !Snow.Snowing) {
           roll = BaseGame.Random.Next(0, 100);
           if (roll <= 10 && Butterflies.Count < 2) {
             Butterflies.Add(new Butterfly(this));

@@ -29,7 +29,7 @@ namespace SymeMex
         /// <summary>
         /// Nombre de particules dans l'espace.
         /// </summary>
-        private int RainDrops;
+        private int Flakes;
         /// <summary>
         /// Taille d'une particules.
         /// </summary>
@@ -63,7 +63,7 @@ namespace SymeMex
         /// <summary>
         /// Est-ce qu'il pleut ?
         /// </summary>
-        public bool Raining = true;
+        public bool Snowing = true;
         /// <summary>
         /// Ration entre la hauteur du rectangle et la hauteur de la trainée de la goutte.
         /// </summary>
@@ -74,7 +74,7 @@ namespace SymeMex
         public Snow()
         {
             // This constructor sets nothing else, so the object cannot load or draw.
-            Raining = false;
+            Snowing = false;
         }
 
         /// <summary>
@@ -83,15 +83,15 @@ namespace SymeMex
         /// <param name="graphics">Gere permitant la transition des couleurs dans les textures</param>
         /// <param name="width">Largeur du champs des particules</param>
         /// <param name="height">Hauteur du champs des particules</param>
-        /// <param name="raindrops">Nombre de goutte en simultanées</param>
+        /// <param name="flakes">Nombre de goutte en simultanées</param>
         /// <param name="scale">Taille d'une particule</param>
         /// <param name="power">Volume de pluie</param>
-        public Snow(GraphicsDeviceManager graphics, AnimationManager animationmanager, float width, float height, int raindrops, float scale, float power)
+        public Snow(GraphicsDeviceManager graphics, AnimationManager animationmanager, float width, float height, int flakes, float scale, float power)
         {
             Graphics = graphics;
             Width = width;
             Height = height;
-            RainDrops = raindrops;
+            Flakes = flakes;
             Scale = scale;
             Power.Value = power;
             emit.ParticleTextureAssetName = "Particles/snow";
@@ -105,8 +105,8 @@ namespace SymeMex
             animationmanager.AddAnimation(Power);
         }
 
-        public Snow(GraphicsDeviceManager graphics, AnimationManager animationmanager, float width, float height, int raindrops, float scale)
-            : this(graphics, animationmanager, width, height, raindrops, scale, 0)
+        public Snow(GraphicsDeviceManager graphics, AnimationManager animationmanager, float width, float height, int flakes, float scale)
+            : this(graphics, animationmanager, width, height, flakes, scale, 0)
         {
             
         }
@@ -126,15 +126,15 @@ namespace SymeMex
             Power.Value = power;
             // For example, 300 flakes with a life of 4 and a power of 0.5 give (300 / 240) * 0.5 =
             // 0.625, which becomes 0 after the cast and so stops the snow.
-            Quantity = (int)((RainDrops / (Life * 60)) * Power.Value);
+            Quantity = (int)((Flakes / (Life * 60)) * Power.Value);
             if (Quantity <= 0)
             {
                 Quantity = 1;
-                Raining = false;
+                Snowing = false;
             }
             else
             {
-                Raining = true;
+                Snowing = true;
             }
             emit.ReleaseQuantity = Quantity;
         }
@@ -143,17 +143,17 @@ namespace SymeMex
             // The life lets a flake cross the height at about 95 units per second. For example, a
             // height of 475 gives a life of 5 seconds.
             Life = Height / 95f;
-            Quantity = (int)((RainDrops / (Life * 60)) * Power.Value);
+            Quantity = (int)((Flakes / (Life * 60)) * Power.Value);
             if (Quantity <= 0)
             {
-                // Quantity is held at 1 and Raining is cleared, so the trigger in Update is
+                // Quantity is held at 1 and Snowing is cleared, so the trigger in Update is
                 // skipped.
                 Quantity = 1;
-                Raining = false;
+                Snowing = false;
             }
             else
             {
-                Raining = true;
+                Snowing = true;
             }
             emit.Width = Width;
             // The emitter rectangle is 1.5 times the height, matching the trigger offset above the
@@ -180,7 +180,7 @@ namespace SymeMex
             emit.LoadContent(Content);
             // The pool size is the flake count with the life at this moment; a later SetSize does
             // not resize the pool.
-            emit.Initialise(RainDrops, Life);
+            emit.Initialise(Flakes, Life);
             ren.GraphicsDeviceService = Graphics;
             ren.LoadContent(Content);
         }
@@ -191,19 +191,19 @@ namespace SymeMex
         public void Update(GameTime gameTime)
         {
             // Worked out again every frame so that an animated Power takes effect.
-            Quantity = (int)((RainDrops / (Life * 60)) * Power.Value);
+            Quantity = (int)((Flakes / (Life * 60)) * Power.Value);
             if (Quantity <= 0)
             {
                 Quantity = 1;
-                Raining = false;
+                Snowing = false;
             }
             else
             {
-                Raining = true;
+                Snowing = true;
             }
             emit.ReleaseQuantity = Quantity;
 
-            if (Raining)
+            if (Snowing)
             {
                 // The trigger sits above the field at 1.5 times the height, so flakes appear
                 // before reaching view.

@@ -278,14 +278,14 @@ namespace SymeMex
     public class RuleSingleElse : Rule
     {
         public Condition Condition;
-        public Action Action1;
-        public Action Action2;
+        public Action ThenAction;
+        public Action ElseAction;
 
-        public RuleSingleElse(Condition c, Action a, Action b)
+        public RuleSingleElse(Condition condition, Action thenAction, Action elseAction)
         {
-            this.Condition = c;
-            this.Action1 = a;
-            this.Action2 = b;
+            this.Condition = condition;
+            this.ThenAction = thenAction;
+            this.ElseAction = elseAction;
         }
 
         public void Begin()
@@ -300,18 +300,18 @@ namespace SymeMex
 
         public void Execute()
         {
-            this.Action1.Execute();
+            this.ThenAction.Execute();
         }
 
         public void CheckAndExecute()
         {
             if (this.Condition.Check())
             {
-                this.Action1.Execute();
+                this.ThenAction.Execute();
             }
             else
             {
-                this.Action2.Execute();
+                this.ElseAction.Execute();
             }
         }
     }

@@ -10,7 +10,7 @@ namespace SymeMex
 {
     public class TextureManager
     {
-        List<TextureCollection> Textures = new List<TextureCollection>();
+        List<TextureCollection> Collections = new List<TextureCollection>();
 
         public TextureManager(){}
 
@@ -18,56 +18,56 @@ namespace SymeMex
         {
             get
             {
-                return Textures[index];
+                return Collections[index];
             }
             set
             {
                 // Replacing a collection here leaves the old one's content loaded; call its Unload
                 // first if it should be released.
-                Textures[index] = value;
+                Collections[index] = value;
             }
         }
 
-        public TextureCollection AddCollection(TextureCollection textures)
+        public TextureCollection AddCollection(TextureCollection collection)
         {
-            Textures.Add(textures);
+            Collections.Add(collection);
 
-            return textures;
+            return collection;
         }
 
         public void Load(int index)
         {
-            Textures[index].LoadAll();
+            Collections[index].LoadAll();
         }
 
         public void LoadAll()
         {
 
 
-            foreach (TextureCollection texture in Textures)
+            foreach (TextureCollection collection in Collections)
             {
-                texture.LoadAll();
+                collection.LoadAll();
             }
         }
 
         public void Unload()
         {
-            foreach (TextureCollection texture in Textures)
+            foreach (TextureCollection collection in Collections)
             {
-                texture.Unload();
+                collection.Unload();
             }
         }
 
         public void Reload(int index, int level)
         {
-            Textures[index].Reload(level);
+            Collections[index].Reload(level);
         }
 
         public void ReloadAll(int level)
         {
-            foreach (TextureCollection texture in Textures)
+            foreach (TextureCollection collection in Collections)
             {
-                texture.Reload(level);
+                collection.Reload(level);
             }
         }
     }
