@@ -181,7 +181,7 @@ namespace Tests
             foreach (int w in g.Click(stage.Factories.Items[1].Rectangle.Rectangle)) yield return w;
             yield return 30;
             List<FactoryItem> items = stage.Tools.FactoryMenu.list.Items;
-            Note(seen, g.TopIs("ToolSelect") && items.Count == 3 && items[0].Storage && items[1].Entry == Data.Mill && items[2].Entry == Data.Oven
+            Note(seen, g.TopIs("ToolSelect") && items.Count == 3 && items[0].IsStorage && items[1].Entry == Data.Mill && items[2].Entry == Data.Oven
                 && Inside(stage, stage.Tools.FactoryMenu.Rectangle), "tools menu: storage, flour, bread");
             foreach (int w in g.Click(items[1].Rectangle.Rectangle)) yield return w;
             foreach (int w in g.Until(() => g.TopIs("Stage"), 120)) yield return w;

@@ -13,7 +13,7 @@ namespace DalbeNix
 		{
 			Product = product;
 			Add = add;
-			StartingFrame = first;
+			StartTime = first;
 		}
 
 		public AnimationProductAdd(ProductEntry product, int add) : this(product, add, 0) { }
@@ -21,7 +21,7 @@ namespace DalbeNix
 		private ProductEntry Product;
 		private int Add;
 
-		public float StartingFrame { get; set; }
+		public float StartTime { get; set; }
 		public AnimationState State { get; set; }
 
 		/// <summary>

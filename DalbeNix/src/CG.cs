@@ -321,7 +321,7 @@ namespace DalbeNix
         Sprite Star;
         Sprite Ray;
 
-        LinearFloatManager pos = new LinearFloatManager(0);
+        LinearFloatManager orbit = new LinearFloatManager(0);
         FloatManager rad = new FloatManager(0);
         FloatManager rot = new FloatManager(0);
 
@@ -356,10 +356,10 @@ namespace DalbeNix
                 flowers.LoadContent(Content);
                 stars.LoadContent(Content);
                 
-                AnimationManager.AddAnimation(pos);
-                // pos runs 0 to 1 over 3 seconds and is restarted from 0 whenever it stops, so it
+                AnimationManager.AddAnimation(orbit);
+                // orbit runs 0 to 1 over 3 seconds and is restarted from 0 whenever it stops, so it
                 // drives one full orbit of the particle emitters every 3 seconds.
-                pos.MoveTo(1, 3f);
+                orbit.MoveTo(1, 3f);
 
                 AnimationManager.AddAnimation(rad);
                 // rad goes up to 1 and back to 0 in 0.2 seconds, making the star ring's radius
@@ -401,9 +401,9 @@ namespace DalbeNix
                 rot.MoveTo(1, 1f);
                 rot.AddMove(-1, 1f);
             }
-            if (!pos.Moving)
+            if (!orbit.Moving)
             {
-                pos.MoveFromTo(0, 1, 3f);
+                orbit.MoveFromTo(0, 1, 3f);
             }
             if (!rad.Moving)
             {
@@ -425,14 +425,14 @@ namespace DalbeNix
             int radius = 250;
 
             // Two flower emitters sit opposite each other (offset by π) on a 250-unit circle
-            // around the origin; at pos 0.25 they are at (0, 250) and (0, -250).
-            t = (pos.Value) * 2 * Math.PI;
+            // around the origin; at orbit 0.25 they are at (0, 250) and (0, -250).
+            t = (orbit.Value) * 2 * Math.PI;
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
             flowers.Trigger(x, y);
 
-            t = ((pos.Value) * 2 * Math.PI) + Math.PI;
+            t = ((orbit.Value) * 2 * Math.PI) + Math.PI;
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
@@ -443,15 +443,15 @@ namespace DalbeNix
             // rad in 0..1 gives a radius from 350 to 400, outside the flower ring.
             radius = (int)(rad.Value * 50) + 350;
             
-            // Using 1 - pos makes the star emitters orbit opposite to the flowers, starting a
+            // Using 1 - orbit makes the star emitters orbit opposite to the flowers, starting a
             // quarter turn ahead; the second one is half a turn further round.
-            t = ((1 - pos.Value) * 2 * Math.PI) + (Math.PI / 2);
+            t = ((1 - orbit.Value) * 2 * Math.PI) + (Math.PI / 2);
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
             stars.Trigger(x, y);
 
-            t = ((1 - pos.Value) * 2 * Math.PI) + ((3 * Math.PI) / 2);
+            t = ((1 - orbit.Value) * 2 * Math.PI) + ((3 * Math.PI) / 2);
             x = (float)(cx + radius * Math.Cos(t));
             y = (float)(cy + radius * Math.Sin(t));
 
@@ -558,7 +558,7 @@ namespace DalbeNix
         public Flowers flowers;
         bool NewStar;
 
-        FloatManager pos = new FloatManager(0);
+        FloatManager flowerSweep = new FloatManager(0);
 
         ContentManager Content;
 
@@ -626,10 +626,10 @@ namespace DalbeNix
 
                 flowers.LoadContent(Content);
 
-                AnimationManager.AddAnimation(pos);
+                AnimationManager.AddAnimation(flowerSweep);
                 // The flower sweep's duration grows with the width: 1 second per 1000 units, so it
                 // crosses at the same speed on any screen.
-                pos.MoveTo(1, 1f * Width / 1000f);
+                flowerSweep.MoveTo(1, 1f * Width / 1000f);
             }
         }
 
@@ -664,12 +664,12 @@ namespace DalbeNix
             background.Width = Width;
             background.Update();
 
-            if (pos.Moving)
+            if (flowerSweep.Moving)
             {
                 // While the sweep runs, flowers are emitted at x positions moving left to right
                 // across the screen, just above and below the centre.
-                flowers.Trigger(pos.Value * Width + Rectangle.Left, -150);
-                flowers.Trigger(pos.Value * Width + Rectangle.Left, 150);
+                flowers.Trigger(flowerSweep.Value * Width + Rectangle.Left, -150);
+                flowers.Trigger(flowerSweep.Value * Width + Rectangle.Left, 150);
             }
             flowers.Update(BaseGame.GameTime);
 

@@ -313,19 +313,19 @@ namespace DalbeNix
         }
         public void Draw(SpriteBatch spriteBatch, FadeEffect FadeEffect)
         {
-            var currentFrame = Sprites.currentrect.Rectangle;
-            Rectangle nextFrame;
-            if (Sprites.currentcount < Sprites.CurrentAnimation.Frames.Length - 1)
+            var currentRect = Sprites.currentrect.Rectangle;
+            Rectangle nextRect;
+            if (Sprites.currentframe < Sprites.CurrentAnimation.Frames.Length - 1)
             {
-                nextFrame = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[Sprites.currentcount + 1]].Rectangle;
+                nextRect = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[Sprites.currentframe + 1]].Rectangle;
             }
             else
             {
-                nextFrame = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[0]].Rectangle;
+                nextRect = Sprites.Entry.PosesRectangles[Sprites.CurrentAnimation.Frames[0]].Rectangle;
             }
-            float xfade = ((float)nextFrame.X - (float)currentFrame.X) / Sprites.CurrentSprite.Entry.Texture.Width;
-            float yfade = ((float)nextFrame.Y - (float)currentFrame.Y) / Sprites.CurrentSprite.Entry.Texture.Height;
-            FadeEffect.SetAll(Sprites.framepoint, xfade, yfade);
+            float xfade = ((float)nextRect.X - (float)currentRect.X) / Sprites.CurrentSprite.Entry.Texture.Width;
+            float yfade = ((float)nextRect.Y - (float)currentRect.Y) / Sprites.CurrentSprite.Entry.Texture.Height;
+            FadeEffect.SetAll(Sprites.frameblend, xfade, yfade);
             Sprites.Draw(spriteBatch);
             FadeEffect.SetAll(0, 0, 0);
 

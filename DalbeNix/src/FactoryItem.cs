@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace DalbeNix
 {
     /// <summary>
-    /// A shop row for either a production building or a storage building; Storage picks the branch,
+    /// A shop row for either a production building or a storage building; IsStorage picks the branch,
     /// and in storage rows Entry and productsprite stay null.
     /// </summary>
     public class FactoryItem : LayoutBoxListed, Tooltiped
@@ -17,8 +17,8 @@ namespace DalbeNix
         public Text Name;
         public Text Price;
 
-        public bool Storage;
-        public StorageType StorageEntry;
+        public bool IsStorage;
+        public StorageType StorageType;
 
         public Sprite highlight;
 
@@ -60,10 +60,10 @@ namespace DalbeNix
         public FactoryItem(StorageType entry, Stage stage, AnimationManager anim) : base()
         {
             this.Stage = stage;
-            Storage = true;
+            IsStorage = true;
             InView = true;
             Active = true;
-            StorageEntry = entry;
+            StorageType = entry;
             sprite = new Sprite(entry.Current.Texture, ImageOrigin.Center);
             Name = new Text(BaseGame.Font, entry.Current.Name, ImageOrigin.Left);
             Price = new Text(BaseGame.Font, anim, entry.Current.Conditions[0].Count.ToString(), ImageOrigin.Bottom);
@@ -82,7 +82,7 @@ namespace DalbeNix
 
         public override void HandleInput()
         {
-            if (!Storage)
+            if (!IsStorage)
             {
                 // A second tooltip is not requested while one is already showing.
                 if (Rectangle.Contains(BaseGame.MousePosition) && !Stage.Tooltip.Active)
@@ -108,7 +108,7 @@ namespace DalbeNix
             sprite.Position = new Vector2(Rectangle.X + 50, Rectangle.Bottom);
             sprite.Color = CyraRen.By(Color.White, Opacity);
             sprite.Draw(spriteBatch);
-            if (!Storage)
+            if (!IsStorage)
             {
                 productsprite.DrawOpacity(spriteBatch,Opacity);
             }
@@ -149,7 +149,7 @@ namespace DalbeNix
 
         public void DrawTooltip(SpriteBatch spritebatch, Rectangle rect, float opacity)
         {
-            if (!Storage)
+            if (!IsStorage)
             {
                 // Moves the shared producer object, so its position is left changed after the
                 // tooltip draws.

@@ -81,16 +81,16 @@ namespace DalbeNix
             }
             else
             {
-                Microsoft.Xna.Framework.Graphics.ShaderProfile prof = graphics.GraphicsDevice.GraphicsDeviceCapabilities.MaxPixelShaderProfile;
-                Log.Log("Max Pixel Shader Profile is " + prof);
+                Microsoft.Xna.Framework.Graphics.ShaderProfile shaderProfile = graphics.GraphicsDevice.GraphicsDeviceCapabilities.MaxPixelShaderProfile;
+                Log.Log("Max Pixel Shader Profile is " + shaderProfile);
                 // Pixel shader 1.x or an unknown profile turns the effect off. Profile 2.0 and
                 // above leaves the flag at whatever BaseGame already holds, because this branch
                 // only ever lowers it.
-                if (prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_1 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_2 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_3 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_4 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.Unknown)
+                if (shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_1 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_2 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_3 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_4 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.Unknown)
                 {
                     SymeMex.BaseGame.SupportsPixelShader = false;
                     Log.Log("Pixel Shader Effect Not Supported");
@@ -291,13 +291,13 @@ namespace DalbeNix
             }
             else
             {
-                Microsoft.Xna.Framework.Graphics.ShaderProfile prof = graphics.GraphicsDevice.GraphicsDeviceCapabilities.MaxPixelShaderProfile;
-                Log.Log("Max Pixel Shader Profile is " + prof);
-                if (prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_1 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_2 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_3 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_4 ||
-                    prof == Microsoft.Xna.Framework.Graphics.ShaderProfile.Unknown)
+                Microsoft.Xna.Framework.Graphics.ShaderProfile shaderProfile = graphics.GraphicsDevice.GraphicsDeviceCapabilities.MaxPixelShaderProfile;
+                Log.Log("Max Pixel Shader Profile is " + shaderProfile);
+                if (shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_1 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_2 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_3 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_1_4 ||
+                    shaderProfile == Microsoft.Xna.Framework.Graphics.ShaderProfile.Unknown)
                 {
                     SymeMex.BaseGame.SupportsPixelShader = false;
                     Log.Log("Pixel Shader Effect Not Supported");

@@ -164,20 +164,20 @@ namespace DalbeNix
             }
 
 
-            // Data.Stars must be counted before this loop, because ar.Update() sets Unlocked from
+            // Data.Stars must be counted before this loop, because chapter.Update() sets Unlocked from
             // it. Locked chapters never add to count.
             int count = 0;
             bool done = false;
-            foreach (Area ar in list.Items)
+            foreach (Area chapter in list.Items)
             {
                 // Update is called here so Unlocked is current before the frame loop runs, since
                 // the scroll position is picked at construction.
-                ar.Update();
-                if (ar.Unlocked)
+                chapter.Update();
+                if (chapter.Unlocked)
                 {
-                    foreach (StageButton sb in ar.Stages)
+                    foreach (StageButton stageButton in chapter.Stages)
                     {
-                        if (!sb.Stage.Completed)
+                        if (!stageButton.Stage.Completed)
                         {
                             done = true;
                             break;
@@ -243,42 +243,42 @@ namespace DalbeNix
             // only when the last stage of the previous unlocked chapter is completed. Locked
             // chapters are skipped and do not break the chain.
             StageEntry previous = null;
-            foreach (Area ar in list.Items)
+            foreach (Area chapter in list.Items)
             {
-                if (ar.Unlocked)
+                if (chapter.Unlocked)
                 {
-                    foreach (StageButton sb in ar.Stages)
+                    foreach (StageButton stageButton in chapter.Stages)
                     {
                         // The very first stage is always open, and completed stages stay open. Any
                         // other stage opens only once the one before it is completed.
-                        if (previous == null || sb.Stage.Completed)
+                        if (previous == null || stageButton.Stage.Completed)
                         {
-                            if (!sb.Button.Active)
+                            if (!stageButton.Button.Active)
                             {
-                                sb.Button.Activate();
+                                stageButton.Button.Activate();
                             }
                         }
                         else
                         {
                             if (previous.Completed)
                             {
-                                if (!sb.Button.Active)
+                                if (!stageButton.Button.Active)
                                 {
-                                    sb.Button.Activate();
+                                    stageButton.Button.Activate();
                                 }
                             }
                             else
                             {
-                                if (sb.Button.Active)
+                                if (stageButton.Button.Active)
                                 {
-                                    sb.Button.DeActivate();
+                                    stageButton.Button.DeActivate();
                                 }
                             }
                         }
 
                         // This is set after the checks so the next button sees this stage as its
                         // predecessor.
-                        previous = sb.Stage;
+                        previous = stageButton.Stage;
                     }
                 }
             }
@@ -481,17 +481,17 @@ namespace DalbeNix
 
     /// <summary>
     /// This is one chapter page. Its unlocked state comes from the global star total compared with
-    /// StarsRequired, and also with StarsRequired2 when Final is set.
+    /// StarsRequired, and also with FinalStarsRequired when Final is set.
     /// </summary>
     public class Area : LayoutBoxListed
     {
         Sprite background;
 
         public bool Unlocked;
-        public bool Unlocked2;
+        public bool FinalUnlocked;
 
         public int StarsRequired;
-        public int StarsRequired2;
+        public int FinalStarsRequired;
 
         Map Map;
 
@@ -521,11 +521,11 @@ namespace DalbeNix
         /// This constructor is used for the final chapter. It sets Final, which gives the last
         /// stage its own threshold and position.
         /// </summary>
-        public Area(int chapter, string season, Map map, int stars, int stars2, TextureEntry texture)
+        public Area(int chapter, string season, Map map, int stars, int finalStars, TextureEntry texture)
         {
             Map = map;
             StarsRequired = stars;
-            StarsRequired2 = stars2;
+            FinalStarsRequired = finalStars;
 
             Active = true;
             InView = true;
@@ -555,11 +555,11 @@ namespace DalbeNix
                     // The label gets the same rule as its button so the two move together.
                     AddItem(new TextPositionRuleListed(stage.Button.Content, (150 + i * 98) / 1200f, (-100 - (i % 2) * 120) / 1024f, ImageOrigin.BottomLeft));
                 }
-                StageButton stage2 = Stages[Stages.Count - 1];
+                StageButton finalStage = Stages[Stages.Count - 1];
                 // The last stage is placed alone in the right part of the page, which matches the
                 // 400-wide section that Draw shades from X + 800.
-                AddItem(new PositionRuleListed(stage2.Button, 800 / 1200f, -220 / 1024f, ImageOrigin.BottomLeft));
-                AddItem(new TextPositionRuleListed(stage2.Button.Content, 800 / 1200f, -220 / 1024f, ImageOrigin.BottomLeft));
+                AddItem(new PositionRuleListed(finalStage.Button, 800 / 1200f, -220 / 1024f, ImageOrigin.BottomLeft));
+                AddItem(new TextPositionRuleListed(finalStage.Button.Content, 800 / 1200f, -220 / 1024f, ImageOrigin.BottomLeft));
             }
             else
             {
@@ -575,22 +575,22 @@ namespace DalbeNix
 
         public override void Update()
         {
-            foreach (StageButton sb in Stages)
+            foreach (StageButton stageButton in Stages)
             {
-                sb.Update();
+                stageButton.Update();
             }
 
             // Both flags are recomputed on every call, so losing stars would lock a chapter again.
             // The second threshold is checked on its own, without reference to the first.
             if (Final)
             {
-                if (Data.Stars >= StarsRequired2)
+                if (Data.Stars >= FinalStarsRequired)
                 {
-                    Unlocked2 = true;
+                    FinalUnlocked = true;
                 }
                 else
                 {
-                    Unlocked2 = false;
+                    FinalUnlocked = false;
                 }
             }
 
@@ -612,31 +612,31 @@ namespace DalbeNix
             {
                 if (Unlocked)
                 {
-                    // The last stage is left out of this loop and handled under Unlocked2. This
+                    // The last stage is left out of this loop and handled under FinalUnlocked. This
                     // way the second threshold alone decides whether it can be entered.
                     for (int i = 0; i < Stages.Count - 1; i++)
                     {
-                        StageButton sb = Stages[i];
-                        sb.HandleInput();
-                        if (sb.Button.Click)
+                        StageButton stageButton = Stages[i];
+                        stageButton.HandleInput();
+                        if (stageButton.Button.Click)
                         {
                             // MouseStill is reset when a stage is launched.
                             BaseGame.MouseStill = 0;
-                            Stage stage = new Stage(sb.Stage);
+                            Stage stage = new Stage(stageButton.Stage);
                             // A positive Story value adds a story splash before the stage. Devices
                             // without 2048 texture support load the splash from the Low folder
                             // instead.
-                            if (sb.Stage.Story > 0)
+                            if (stageButton.Stage.Story > 0)
                             {
                                 if (BaseGame.Supports2048Textures)
                                 {
                                     // This queues three screens: the stage, its Begin screen, and
                                     // the splash.
-                                    BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Story/s" + sb.Stage.Story), true));
+                                    BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Story/s" + stageButton.Stage.Story), true));
                                 }
                                 else
                                 {
-                                    BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Low/Story/s" + sb.Stage.Story), true));
+                                    BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Low/Story/s" + stageButton.Stage.Story), true));
                                 }
                             }
                             else
@@ -647,24 +647,24 @@ namespace DalbeNix
                     }
                 }
 
-                if (Unlocked2)
+                if (FinalUnlocked)
                 {
-                    StageButton stage2 = Stages[Stages.Count - 1];
-                    stage2.HandleInput();
-                    if (stage2.Button.Click)
+                    StageButton finalStage = Stages[Stages.Count - 1];
+                    finalStage.HandleInput();
+                    if (finalStage.Button.Click)
                     {
                         BaseGame.MouseStill = 0;
-                        Stage stage = new Stage(stage2.Stage);
+                        Stage stage = new Stage(finalStage.Stage);
 
-                        if (stage2.Stage.Story > 0)
+                        if (finalStage.Stage.Story > 0)
                         {
                             if (BaseGame.Supports2048Textures)
                             {
-                                BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Story/s" + stage2.Stage.Story), true));
+                                BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Story/s" + finalStage.Stage.Story), true));
                             }
                             else
                             {
-                                BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Low/Story/s" + stage2.Stage.Story), true));
+                                BaseGame.ScreenManager.GoTo(stage, new Begin(stage), new SplashScreen(new TextureEntry("Low/Story/s" + finalStage.Stage.Story), true));
                             }
                         }
                         else
@@ -737,12 +737,12 @@ namespace DalbeNix
                     Sprite.Draw(spriteBatch, Textures.Map.Star, new Vector2(rect.Center.X, rect.Center.Y), Color.White, ImageOrigin.Right, 0.7f);
                     Text.Draw(spriteBatch, BaseGame.Font4, StarsRequired.ToString(), new Vector2(rect.Center.X, rect.Center.Y), Color.Gold, 1, ImageOrigin.Left);
                 }
-                if (!Unlocked2)
+                if (!FinalUnlocked)
                 {
                     Rectangle rect = new Rectangle(Rectangle.Rectangle.X + 800, Rectangle.Rectangle.Y, 400, Rectangle.Rectangle.Height);
                     Sprite.Draw(spriteBatch, new TextureEntry(BaseGame.Blank), rect, new Color(0f, 0f, 0f, 0.5f));
                     Sprite.Draw(spriteBatch, Textures.Map.Star, new Vector2(rect.Center.X, rect.Center.Y), Color.White, ImageOrigin.Right, 0.7f);
-                    Text.Draw(spriteBatch, BaseGame.Font4, StarsRequired2.ToString(), new Vector2(rect.Center.X, rect.Center.Y), Color.Gold, 1, ImageOrigin.Left);
+                    Text.Draw(spriteBatch, BaseGame.Font4, FinalStarsRequired.ToString(), new Vector2(rect.Center.X, rect.Center.Y), Color.Gold, 1, ImageOrigin.Left);
                 }
             }
             else if (!Unlocked)

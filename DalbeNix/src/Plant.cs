@@ -224,20 +224,20 @@ namespace DalbeNix
             if (BaseGame.SupportsPixelShader)
             {
 
-                Rectangle currentFrame = Sprite.currentrect.Rectangle;
-                Rectangle nextFrame;
+                Rectangle currentRect = Sprite.currentrect.Rectangle;
+                Rectangle nextRect;
                 // The next frame wraps to the first one after the last, so the shader blends
                 // toward the start of the loop.
-                if (Sprite.currentcount < Sprite.CurrentAnimation.Frames.Length - 1)
-                 nextFrame = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[Sprite.currentcount + 1]].Rectangle;
+                if (Sprite.currentframe < Sprite.CurrentAnimation.Frames.Length - 1)
+                 nextRect = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[Sprite.currentframe + 1]].Rectangle;
                 else
-                 nextFrame = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[0]].Rectangle;
+                 nextRect = Sprite.Entry.PosesRectangles[Sprite.CurrentAnimation.Frames[0]].Rectangle;
 
                 // The UV offsets between the current and next frame are divided by the texture
                 // size to get texture units.
-                float xfade = (float)(nextFrame.X-currentFrame.X) / Sprite.Entry.Texture.Width;
-                float yfade = (float)(nextFrame.Y - currentFrame.Y) / Sprite.Entry.Texture.Height;
-                float u = Easings.QuadInOut(Sprite.framepoint, 0, 1, 1);
+                float xfade = (float)(nextRect.X-currentRect.X) / Sprite.Entry.Texture.Width;
+                float yfade = (float)(nextRect.Y - currentRect.Y) / Sprite.Entry.Texture.Height;
+                float u = Easings.QuadInOut(Sprite.frameblend, 0, 1, 1);
                 Stage.FadeEffect.SetAll(u,xfade,yfade);
                 
                 // The batch is ended and begun again in Immediate mode, so the sprite is drawn

@@ -660,18 +660,18 @@ namespace DalbeNix {
       // Stored products are spread across storage buildings in list order, each filled to its
       // Space before the next. Example: 25 products with spaces 10 and 20 give Stored 10 and 15.
       // Data.Storage.Capacity becomes the sum of their spaces.
-      int product1 = Data.ProductsTotal;
+      int unstored = Data.ProductsTotal;
       Data.Storage.Capacity = 0;
       foreach (Listed listed in Factories.Items) {
         if (listed is Storage) {
           Storage storage = listed as Storage;
           Data.Storage.Capacity += storage.Current.Space;
-          if (product1 > storage.Current.Space) {
+          if (unstored > storage.Current.Space) {
             storage.Stored = storage.Current.Space;
-            product1 -= storage.Current.Space;
+            unstored -= storage.Current.Space;
           } else {
-            storage.Stored = product1;
-            product1 = 0;
+            storage.Stored = unstored;
+            unstored = 0;
           }
         }
       }
@@ -880,8 +880,8 @@ namespace DalbeNix {
       if (FactoryMenu.Active && BaseGame.LeftClick) {
         if (FactoryMenu.Rectangle.Contains(BaseGame.MousePoint)) {
           if (FactoryMenu.list.Selected != null) {
-            if (FactoryMenu.list.Selected.Storage) {
-              StorageType entry = FactoryMenu.list.Selected.StorageEntry;
+            if (FactoryMenu.list.Selected.IsStorage) {
+              StorageType entry = FactoryMenu.list.Selected.StorageType;
               // The building is made first so its current level's conditions can be checked before
               // payment.
               Storage storage = new Storage(entry, this);

@@ -113,9 +113,9 @@ namespace DalbeNix
                     {
                         if (FactoryMenu.list.Selected != null)
                         {
-                            if (FactoryMenu.list.Selected.Storage)
+                            if (FactoryMenu.list.Selected.IsStorage)
                             {
-                                StorageType type = FactoryMenu.list.Selected.StorageEntry;
+                                StorageType type = FactoryMenu.list.Selected.StorageType;
 
                                 Storage storage = new Storage(type, Stage);
 

@@ -5,7 +5,7 @@ namespace SymeMex
     /// </summary>
     public interface Animation
     {
-        float StartingFrame { get; set; }
+        float StartTime { get; set; }
         AnimationState State { get; set; }
 
         void Begin(float Current);

@@ -23,13 +23,13 @@ namespace SymeMex
         #region Non-Drawable Animations
         public void AddAnimation(Animation animation)
         {
-            // StartingFrame is an offset on input and becomes an absolute time here. Adding the
+            // StartTime is an offset on input and becomes an absolute time here. Adding the
             // same instance twice shifts it twice.
-            animation.StartingFrame = Current + animation.StartingFrame;
+            animation.StartTime = Current + animation.StartTime;
             Animations.Add(animation);
             // Anything already due begins at once, so a zero or negative offset needs no wait for
             // Update.
-            if (Current >= animation.StartingFrame)
+            if (Current >= animation.StartTime)
                 animation.Begin(Current);
         }
 
@@ -57,8 +57,8 @@ namespace SymeMex
                 Animation anim = animation.Animations[a];
                 // Each inner animation's offset is turned into an absolute time, the same as in
                 // AddAnimation.
-                anim.StartingFrame = Current + anim.StartingFrame;
-                if (Current >= anim.StartingFrame)
+                anim.StartTime = Current + anim.StartTime;
+                if (Current >= anim.StartTime)
                     anim.Begin(Current);
             }
             DrawableAnimations.Add(animation);
@@ -98,7 +98,7 @@ namespace SymeMex
                 }
                 else if (animation.State == AnimationState.NotStarted)
                 {
-                    if (Current >= animation.StartingFrame)
+                    if (Current >= animation.StartTime)
                         animation.Begin(Current);
                 }
                 else if (animation.State == AnimationState.Ended)
@@ -121,7 +121,7 @@ namespace SymeMex
                     }
                     else if (animation.State == AnimationState.NotStarted)
                     {
-                        if (Current >= animation.StartingFrame)
+                        if (Current >= animation.StartTime)
                             animation.Begin(Current);
                     }
                     else if (animation.State == AnimationState.Ended)

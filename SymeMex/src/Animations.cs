@@ -50,13 +50,13 @@ namespace SymeMex
     {
         public Animation Animation;
 
-        public float StartingFrame { get; set; }
+        public float StartTime { get; set; }
         public AnimationState State { get; set; }
 
         public EndAnimation(Animation animation, float first)
         {
             Animation = animation;
-            StartingFrame = first;
+            StartTime = first;
         }
 
         public void Begin(float Current)
@@ -79,13 +79,13 @@ namespace SymeMex
     {
         Activated Item;
 
-        public float StartingFrame { get; set; }
+        public float StartTime { get; set; }
         public AnimationState State { get; set; }
 
         public DeactivateAnimation(Activated item, float start)
         {
             Item = item;
-            StartingFrame = start;
+            StartTime = start;
         }
 
         public DeactivateAnimation(Activated item) : this(item, -1)
@@ -113,14 +113,14 @@ namespace SymeMex
         MultipleSprite Item;
         int Index;
 
-        public float StartingFrame { get; set; }
+        public float StartTime { get; set; }
         public AnimationState State { get; set; }
 
         public ChangeSpriteAnimation(MultipleSprite item, int index, float start)
         {
             Item = item;
             Index = index;
-            StartingFrame = start;
+            StartTime = start;
         }
 
         public ChangeSpriteAnimation(MultipleSprite item, int index) : this(item, index, -1)

@@ -17,7 +17,7 @@ namespace SymeMex
     public class FloatManager : Animation
     {
         public float Value { get; set; }
-        public float StartingFrame { get; set; }
+        public float StartTime { get; set; }
         public AnimationState State { get; set; }
         /// <summary>
         /// Pending moves run in first-in, first-out order after the current one ends; MoveTo and
@@ -32,7 +32,7 @@ namespace SymeMex
         {
             Value = value;
             ValueChange = new Change<float>(Value, Value, 0);
-            StartingFrame = 0;
+            StartTime = 0;
             State = AnimationState.NotStarted;
         }
 

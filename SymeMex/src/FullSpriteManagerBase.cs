@@ -28,7 +28,7 @@ namespace SymeMex
                 public float Rotation { get; set; } 
                 public float Scale { get; set; }
                 public Color Color { get; set; }
-                public float StartingFrame { get; set; }
+                public float StartTime { get; set; }
                 public AnimationState State { get; set; } // Is the animation NotStarted, Playing or Animating
                 #endregion
 
@@ -51,7 +51,7 @@ namespace SymeMex
 
                 #region Current Animation
 
-                public int currentcount = 0;
+                public int currentframe = 0;
                 public Rect currentrect;
                 SpriteAnimation currentanimation;
                 public SpriteAnimation CurrentAnimation
@@ -138,7 +138,7 @@ namespace SymeMex
 
 
 
-                public float framepoint;
+                public float frameblend;
 
                 public FullSpriteManagerBase()
                 {
@@ -150,7 +150,7 @@ namespace SymeMex
                     PositionChange = new Change<Vector2>(Position, Position, 0);
                     ScaleChange = new Change<float>(Scale, Scale, 0);
                     ColorChange = new Change<Color>(Color, Color, 0);
-                    StartingFrame = 0f;
+                    StartTime = 0f;
                     State = AnimationState.NotStarted;
 
                 }
@@ -322,7 +322,7 @@ namespace SymeMex
 
                     // Reset each tick so fade drawing sees no blend unless the pose branch below
                     // sets it.
-                    framepoint = 0;
+                    frameblend = 0;
 
                     if (IsMultiplePoses)
                     {
@@ -337,15 +337,15 @@ namespace SymeMex
                         else
                         {
                             // Linear frame index from elapsed time; with 5 frames halfway through,
-                            // frame is 2.0, so pose index 2 shows and framepoint is 0.
+                            // frame is 2.0, so pose index 2 shows and frameblend is 0.
                             float progress = (Current - SpriteChange.First) / CurrentAnimationLength;
                             float frame = Easings.Linear(progress, 0f, CurrentAnimation.Frames.Length - 1, 1f);
-                            currentcount = (int)(frame);
-                            CurrentPose = CurrentAnimation.Frames[currentcount];
+                            currentframe = (int)(frame);
+                            CurrentPose = CurrentAnimation.Frames[currentframe];
                             currentrect = Entry.PosesRectangles[CurrentPose];
                             // Fraction of the way to the next frame, used by the faded draw
                             // methods to blend two poses.
-                            framepoint = frame - currentcount;
+                            frameblend = frame - currentframe;
                         }
                     }
                     if (Scaling)

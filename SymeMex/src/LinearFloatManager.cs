@@ -15,7 +15,7 @@ namespace SymeMex
         public Change<float> ValueChange;
         public bool Moving;
 
-        public float StartingFrame { get; set; }
+        public float StartTime { get; set; }
         public AnimationState State { get; set; }
 
         public float Value { get; set; }
@@ -25,7 +25,7 @@ namespace SymeMex
             Value = value;
 
             ValueChange = new Change<float>(Value, Value, 0);
-            StartingFrame = 0;
+            StartTime = 0;
             State = AnimationState.NotStarted;
         }
 

@@ -190,7 +190,7 @@ namespace SymeMex
         {
             // The layout now stands at the entry's scale.
             CurrentScale = Sprite.Entry.CurrentScale;
-            float oldscale = 1f / Sprite.Entry.CurrentScale;
+            float inverseScale = 1f / Sprite.Entry.CurrentScale;
 
             MapRectangle rect;
             for (int i = Rectangles.GetLowerBound(0), lastLine = Rectangles.GetUpperBound(0); i <= lastLine; ++i)
@@ -198,10 +198,10 @@ namespace SymeMex
                 for (int j = Rectangles.GetLowerBound(1), lastColumn = Rectangles.GetUpperBound(1); j <= lastColumn; ++j)
                 {
                     rect = Rectangles[i, j];
-                    rect.SourceRectangle = new Rectangle((int)((float)rect.OriginalRectangle.X * oldscale),
-                        (int)((float)rect.OriginalRectangle.Y * oldscale),
-                        (int)((float)rect.OriginalRectangle.Width * oldscale),
-                        (int)((float)rect.OriginalRectangle.Height * oldscale));
+                    rect.SourceRectangle = new Rectangle((int)((float)rect.OriginalRectangle.X * inverseScale),
+                        (int)((float)rect.OriginalRectangle.Y * inverseScale),
+                        (int)((float)rect.OriginalRectangle.Width * inverseScale),
+                        (int)((float)rect.OriginalRectangle.Height * inverseScale));
                 }
             }
         }

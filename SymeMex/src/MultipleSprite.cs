@@ -102,20 +102,20 @@ namespace SymeMex
 
         public void DrawFaded(SpriteBatch sb)
         {
-            // Current pose drawn at 1.5 minus framepoint, above full strength for most of the
-            // step, while the next pose fades in with framepoint; Scale here is not multiplied by
+            // Current pose drawn at 1.5 minus frameblend, above full strength for most of the
+            // step, while the next pose fades in with frameblend; Scale here is not multiplied by
             // Entry.CurrentScale.
-            sb.Draw(CurrentSprite.Entry.Texture, Position, currentrect.Rectangle, new Color(1.5f-framepoint,1.5f-framepoint,1.5f-framepoint,1.5f-framepoint), Rotation, CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
+            sb.Draw(CurrentSprite.Entry.Texture, Position, currentrect.Rectangle, new Color(1.5f-frameblend,1.5f-frameblend,1.5f-frameblend,1.5f-frameblend), Rotation, CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
             // The last frame has no next frame to blend toward.
-            if (currentcount < CurrentAnimation.Frames.Length - 1)
-                sb.Draw(CurrentSprite.Entry.Texture, Position, Entry.PosesRectangles[CurrentAnimation.Frames[currentcount+1]].Rectangle, new Color(framepoint,framepoint,framepoint,framepoint), Rotation, CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
+            if (currentframe < CurrentAnimation.Frames.Length - 1)
+                sb.Draw(CurrentSprite.Entry.Texture, Position, Entry.PosesRectangles[CurrentAnimation.Frames[currentframe+1]].Rectangle, new Color(frameblend,frameblend,frameblend,frameblend), Rotation, CurrentSprite.Origin, Scale, CurrentSprite.currenteffects, Depth);
         }
 
         public void DrawFadedInRectangle(SpriteBatch sb, Rectangle rect)
         {
-            sb.Draw(CurrentSprite.Entry.Texture, rect, currentrect.Rectangle, new Color(1.5f - framepoint, 1.5f - framepoint, 1.5f - framepoint, 1.5f - framepoint), Rotation, Vector2.Zero, CurrentSprite.currenteffects, Depth);
-            if (currentcount < CurrentAnimation.Frames.Length - 1)
-                sb.Draw(CurrentSprite.Entry.Texture, rect, Entry.PosesRectangles[CurrentAnimation.Frames[currentcount + 1]].Rectangle, new Color(framepoint,framepoint,framepoint,framepoint), Rotation, Vector2.Zero, CurrentSprite.currenteffects, Depth);
+            sb.Draw(CurrentSprite.Entry.Texture, rect, currentrect.Rectangle, new Color(1.5f - frameblend, 1.5f - frameblend, 1.5f - frameblend, 1.5f - frameblend), Rotation, Vector2.Zero, CurrentSprite.currenteffects, Depth);
+            if (currentframe < CurrentAnimation.Frames.Length - 1)
+                sb.Draw(CurrentSprite.Entry.Texture, rect, Entry.PosesRectangles[CurrentAnimation.Frames[currentframe + 1]].Rectangle, new Color(frameblend,frameblend,frameblend,frameblend), Rotation, Vector2.Zero, CurrentSprite.currenteffects, Depth);
         }
 
         public void DrawInRectangle(SpriteBatch sb, Rectangle rect)

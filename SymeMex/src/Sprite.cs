@@ -1,7 +1,7 @@
 /*
  * Draws one animated sprite with SpriteBatch and answers geometry questions about it: bounding
  * boxes, screen rectangles and point hit tests. The frame on screen is chosen by three inherited
- * fields kept in step with each other: currentcount indexes CurrentAnimation.Frames, that entry
+ * fields kept in step with each other: currentframe indexes CurrentAnimation.Frames, that entry
  * becomes CurrentPose, and CurrentPose picks currentrect from Entry.PosesRectangles. Setup, Step
  * and StepTo always write all three together, so any new frame change must do the same. Every draw
  * and hit method reads currentrect, Origin, Scale and Rotation at call time. Static mouse fields
@@ -61,7 +61,7 @@ namespace SymeMex
                 this.SetMultiplePoses(entry.PoseWidth, entry.PoseHeight, entry.PoseCount);
                 if (entry.CurrentPose >= 0)
                 {
-                    currentcount = entry.CurrentPose;
+                    currentframe = entry.CurrentPose;
                     CurrentPose = this.CurrentAnimation.Frames[entry.CurrentPose];
                     currentrect = Entry.PosesRectangles[CurrentPose];
                     this.IsMultiplePoses = false;
@@ -136,7 +136,7 @@ namespace SymeMex
         public Sprite(TextureEntry entry, int posestop, ImageOrigin origin)
             : this(entry, origin)
         {
-            currentcount = posestop;
+            currentframe = posestop;
             CurrentPose = this.CurrentAnimation.Frames[posestop];
             currentrect = Entry.PosesRectangles[CurrentPose];
             this.IsMultiplePoses = false;
@@ -161,12 +161,12 @@ namespace SymeMex
         }
 
         /// <summary>
-        /// True once currentcount sits on the last frame index, which is where Step stops
+        /// True once currentframe sits on the last frame index, which is where Step stops
         /// advancing.
         /// </summary>
         public bool AnimationEnded()
         {
-            return currentcount == CurrentAnimation.Frames.Length - 1;
+            return currentframe == CurrentAnimation.Frames.Length - 1;
         }
 
         /// <summary>
@@ -313,7 +313,7 @@ namespace SymeMex
         {
             SetCurrentAnimation(0);
             CurrentPose = 0;
-            currentcount = 0;
+            currentframe = 0;
             currentrect = Entry.PosesRectangles[CurrentPose];
             this.IsMultiplePoses = true;
             Update();
@@ -422,16 +422,16 @@ namespace SymeMex
         public void Step(int step)
         {
             // Advances up to step frames but stops on the last frame, never wrapping. Zero or
-            // negative values leave the frame unchanged. Example: with 5 frames and currentcount
+            // negative values leave the frame unchanged. Example: with 5 frames and currentframe
             // 3, Step(4) ends on index 4.
             for (int i = 0; i < step; i++)
             {
-                if (currentcount == (this.CurrentAnimation.Frames.Length - 1))
+                if (currentframe == (this.CurrentAnimation.Frames.Length - 1))
                 {
                     return;
                 }
-                currentcount++;
-                this.CurrentPose = this.CurrentAnimation.Frames[currentcount];
+                currentframe++;
+                this.CurrentPose = this.CurrentAnimation.Frames[currentframe];
                 currentrect = Entry.PosesRectangles[CurrentPose];
             }
         }
@@ -442,8 +442,8 @@ namespace SymeMex
         /// </summary>
         public void StepTo(int count)
         {
-            currentcount = count;
-            this.CurrentPose = this.CurrentAnimation.Frames[currentcount];
+            currentframe = count;
+            this.CurrentPose = this.CurrentAnimation.Frames[currentframe];
             currentrect = Entry.PosesRectangles[CurrentPose];
         }
 
@@ -602,17 +602,17 @@ namespace SymeMex
         }
 
         /// <summary>
-        /// Cross-fades the current frame into the next one using framepoint. The current frame is
-        /// tinted 1.5 minus framepoint and the next one framepoint. XNA clamps float colour parts
-        /// to 0..1, so at framepoint 0.8 the two weights are 0.7 and 0.8, and at 0.5 or below the
+        /// Cross-fades the current frame into the next one using frameblend. The current frame is
+        /// tinted 1.5 minus frameblend and the next one frameblend. XNA clamps float colour parts
+        /// to 0..1, so at frameblend 0.8 the two weights are 0.7 and 0.8, and at 0.5 or below the
         /// current frame is fully opaque. On the last frame only the current frame is drawn.
         /// </summary>
         public void DrawFadedInRectangle(SpriteBatch sb, Rectangle rect)
         {
-            sb.Draw(Entry.Texture, rect, currentrect.Rectangle, new Color(1.5f - framepoint, 1.5f - framepoint, 1.5f - framepoint, 1.5f - framepoint), this.Rotation, Vector2.Zero, this.currenteffects, this.Depth);
-            if (currentcount < CurrentAnimation.Frames.Length - 1)
+            sb.Draw(Entry.Texture, rect, currentrect.Rectangle, new Color(1.5f - frameblend, 1.5f - frameblend, 1.5f - frameblend, 1.5f - frameblend), this.Rotation, Vector2.Zero, this.currenteffects, this.Depth);
+            if (currentframe < CurrentAnimation.Frames.Length - 1)
             {
-                sb.Draw(Entry.Texture, rect, Entry.PosesRectangles[CurrentAnimation.Frames[currentcount + 1]].Rectangle, new Color(framepoint, framepoint, framepoint, framepoint), this.Rotation, Vector2.Zero, this.currenteffects, this.Depth);
+                sb.Draw(Entry.Texture, rect, Entry.PosesRectangles[CurrentAnimation.Frames[currentframe + 1]].Rectangle, new Color(frameblend, frameblend, frameblend, frameblend), this.Rotation, Vector2.Zero, this.currenteffects, this.Depth);
             }
         }
 
@@ -622,10 +622,10 @@ namespace SymeMex
         /// </summary>
         public void DrawFaded(SpriteBatch sb)
         {
-            sb.Draw(Entry.Texture, this.Position, currentrect.Rectangle, new Color(1.5f - framepoint, 1.5f - framepoint, 1.5f - framepoint, 1.5f - framepoint), this.Rotation, this.Origin, this.Scale, currenteffects, this.Depth);
-            if (currentcount < CurrentAnimation.Frames.Length - 1)
+            sb.Draw(Entry.Texture, this.Position, currentrect.Rectangle, new Color(1.5f - frameblend, 1.5f - frameblend, 1.5f - frameblend, 1.5f - frameblend), this.Rotation, this.Origin, this.Scale, currenteffects, this.Depth);
+            if (currentframe < CurrentAnimation.Frames.Length - 1)
             {
-                sb.Draw(Entry.Texture, this.Position, Entry.PosesRectangles[CurrentAnimation.Frames[currentcount + 1]].Rectangle, new Color(framepoint, framepoint, framepoint, framepoint), this.Rotation, this.Origin, this.Scale, this.currenteffects, this.Depth);
+                sb.Draw(Entry.Texture, this.Position, Entry.PosesRectangles[CurrentAnimation.Frames[currentframe + 1]].Rectangle, new Color(frameblend, frameblend, frameblend, frameblend), this.Rotation, this.Origin, this.Scale, this.currenteffects, this.Depth);
             }
         }
 

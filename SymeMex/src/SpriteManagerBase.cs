@@ -32,7 +32,7 @@ namespace SymeMex
                 public float Rotation { get; set; }
                 public float Scale { get; set; }
                 public Color Color { get; set; }
-                public float StartingFrame { get; set; }
+                public float StartTime { get; set; }
                 public AnimationState State { get; set; } // Is the animation NotStarted, Playing or Animating
                 #endregion
 
@@ -61,7 +61,7 @@ namespace SymeMex
                     PositionChange = new Change<Vector2>(Position, Position, 0);
                     ScaleChange = new Change<float>(Scale, Scale, 0);
                     ColorChange = new Change<Color>(Color, Color, 0);
-                    StartingFrame = 0f;
+                    StartTime = 0f;
                     State = AnimationState.NotStarted;
                 }
                 #endregion

@@ -145,15 +145,15 @@ namespace SymeMex
                     }
                 }
 
-                int ActualColor = (int)(position * (GradientColors.Length - 1));
-                if (ActualColor > GradientColors.Length - 1)
-                    ActualColor = GradientColors.Length - 1;
+                int stopIndex = (int)(position * (GradientColors.Length - 1));
+                if (stopIndex > GradientColors.Length - 1)
+                    stopIndex = GradientColors.Length - 1;
 
-                Color ColorInitial = GradientColors[ActualColor].Color;
-                if (ActualColor == GradientColors.Length - 1) ActualColor--;
-                Color ColorFinal = GradientColors[ActualColor + 1].Color;
+                Color ColorInitial = GradientColors[stopIndex].Color;
+                if (stopIndex == GradientColors.Length - 1) stopIndex--;
+                Color ColorFinal = GradientColors[stopIndex + 1].Color;
                 float p = (float)(1.0f / ((float)(GradientColors.Length - 1)));
-                float p_initial = (float)ActualColor * p;
+                float p_initial = (float)stopIndex * p;
 
                 for (int j = 0; j < GradientColors.Length; j++)
                 {
@@ -161,13 +161,13 @@ namespace SymeMex
 
                     if (gs.Position > position)
                     {
-                        ActualColor = (int)(j - 1);
-                        if (ActualColor < 0) ActualColor = 0;
-                        if (ActualColor > GradientColors.Length - 1) ActualColor = GradientColors.Length - 1;
-                        ColorInitial = GradientColors[ActualColor].Color;
-                        if (ActualColor == GradientColors.Length - 1) ActualColor--;
-                        ColorFinal = GradientColors[ActualColor + 1].Color;
-                        p_initial = GradientColors[ActualColor].Position;
+                        stopIndex = (int)(j - 1);
+                        if (stopIndex < 0) stopIndex = 0;
+                        if (stopIndex > GradientColors.Length - 1) stopIndex = GradientColors.Length - 1;
+                        ColorInitial = GradientColors[stopIndex].Color;
+                        if (stopIndex == GradientColors.Length - 1) stopIndex--;
+                        ColorFinal = GradientColors[stopIndex + 1].Color;
+                        p_initial = GradientColors[stopIndex].Position;
                         p = GradientColors[j].Position - p_initial;
                         break;
                     }
