@@ -116,8 +116,8 @@ namespace SymeMex
 
             // Scaled size truncated to whole pixels. Borders wider than half this size make the
             // middle widths negative.
-            int spritewidth = (int)((float)Sprite.Entry.Width * Sprite.Entry.CurrentScale);
-            int spriteheight = (int)((float)Sprite.Entry.Height * Sprite.Entry.CurrentScale);
+            int spritewidth = (int)Sprite.Entry.RatedWidth;
+            int spriteheight = (int)Sprite.Entry.RatedHeight;
 
             int borderx = xborder;
             int bordery = yborder;
@@ -148,8 +148,8 @@ namespace SymeMex
 
             Rectangles = new MapRectangle[Lines, Columns];
 
-            int spritewidth = (int)((float)Sprite.Entry.Width * Sprite.Entry.CurrentScale);
-            int spriteheight = (int)((float)Sprite.Entry.Height * Sprite.Entry.CurrentScale);
+            int spritewidth = (int)Sprite.Entry.RatedWidth;
+            int spriteheight = (int)Sprite.Entry.RatedHeight;
 
             Rectangles[0, 0] = new MapRectangle(0, 0, spritewidth, topborder, MapRectangleType.StretchX);
             Rectangles[1, 0] = new MapRectangle(0, topborder, spritewidth, spriteheight - topborder - bottomborder, MapRectangleType.Normal);
@@ -169,8 +169,8 @@ namespace SymeMex
 
             Rectangles = new MapRectangle[Lines, Columns];
 
-            int spritewidth = (int)((float)Sprite.Entry.Width * Sprite.Entry.CurrentScale);
-            int spriteheight = (int)((float)Sprite.Entry.Height * Sprite.Entry.CurrentScale);
+            int spritewidth = (int)Sprite.Entry.RatedWidth;
+            int spriteheight = (int)Sprite.Entry.RatedHeight;
 
             Rectangles[0, 0] = new MapRectangle(0, 0, leftborder, spriteheight, MapRectangleType.StretchY);
             Rectangles[0, 1] = new MapRectangle(leftborder, 0, spritewidth - leftborder - rightborder, spriteheight, MapRectangleType.Normal);
@@ -198,10 +198,10 @@ namespace SymeMex
                 for (int j = Rectangles.GetLowerBound(1), lastColumn = Rectangles.GetUpperBound(1); j <= lastColumn; ++j)
                 {
                     rect = Rectangles[i, j];
-                    rect.SourceRectangle = new Rectangle((int)((float)rect.OriginalRectangle.X * inverseScale),
-                        (int)((float)rect.OriginalRectangle.Y * inverseScale),
-                        (int)((float)rect.OriginalRectangle.Width * inverseScale),
-                        (int)((float)rect.OriginalRectangle.Height * inverseScale));
+                    rect.SourceRectangle = new Rectangle((int)(rect.OriginalRectangle.X * inverseScale),
+                        (int)(rect.OriginalRectangle.Y * inverseScale),
+                        (int)(rect.OriginalRectangle.Width * inverseScale),
+                        (int)(rect.OriginalRectangle.Height * inverseScale));
                 }
             }
         }
@@ -261,8 +261,8 @@ namespace SymeMex
             float halfdestinationwidth = destinationwidth / 2;
             float halfdestinationheight = destinationheight / 2;
 
-            float defaultspritewidth = (int)((float)Sprite.Entry.Width * Sprite.Entry.CurrentScale);
-            float defaultspriteheight = (int)((float)Sprite.Entry.Height * Sprite.Entry.CurrentScale);
+            float defaultspritewidth = (int)Sprite.Entry.RatedWidth;
+            float defaultspriteheight = (int)Sprite.Entry.RatedHeight;
             int newx = (int)(Position.X - halfdestinationwidth);
             int newy = (int)Position.Y;
 

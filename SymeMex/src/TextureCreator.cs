@@ -106,42 +106,42 @@ namespace SymeMex
                         {
                             int x = limit;
                             int y = limit;
-                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
+                            float distance = (float)Math.Sqrt(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y)));
                             float distance_max = width / 2;
-                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                            position = distance / limit * (limit / distance_max) + (distance_max - limit) / distance_max;
                         }
                         if (pixelX > width - limit && pixelY > height - limit)
                         {
                             int x = width - limit;
                             int y = height - limit;
-                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
+                            float distance = (float)Math.Sqrt(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y)));
                             float distance_max = width / 2;
-                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                            position = distance / limit * (limit / distance_max) + (distance_max - limit) / distance_max;
                         }
                         if (pixelX > width - limit && pixelY < limit)
                         {
                             int x = width - limit;
                             int y = limit;
-                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
+                            float distance = (float)Math.Sqrt(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y)));
                             float distance_max = width / 2;
-                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                            position = distance / limit * (limit / distance_max) + (distance_max - limit) / distance_max;
                         }
                         if (pixelX < limit && pixelY > height - limit)
                         {
                             int x = limit;
                             int y = height - limit;
-                            float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
+                            float distance = (float)Math.Sqrt(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y)));
                             float distance_max = width / 2;
-                            position = (float)distance / (float)limit * ((float)limit / (float)distance_max) + ((float)distance_max - (float)limit) / (float)distance_max;
+                            position = distance / limit * (limit / distance_max) + (distance_max - limit) / distance_max;
                         }
                     }
                     if (innerlimit > 0 && pixelX > (width / 2) - innerlimit && pixelY > (height / 2) - innerlimit && pixelX < (width / 2) + innerlimit && pixelY < (height / 2) + innerlimit)
                     {
                         int x = width / 2;
                         int y = height / 2;
-                        float distance = (float)Math.Sqrt((double)(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y))));
+                        float distance = (float)Math.Sqrt(((pixelX - x) * (pixelX - x)) + ((pixelY - y) * (pixelY - y)));
                         float distance_max = width  / 2;
-                        position = (float)distance / (float)innerlimit * ((float)innerlimit / (float)distance_max);
+                        position = distance / innerlimit * (innerlimit / distance_max);
                     }
                 }
 
@@ -152,8 +152,8 @@ namespace SymeMex
                 Color ColorInitial = GradientColors[stopIndex].Color;
                 if (stopIndex == GradientColors.Length - 1) stopIndex--;
                 Color ColorFinal = GradientColors[stopIndex + 1].Color;
-                float p = (float)(1.0f / ((float)(GradientColors.Length - 1)));
-                float p_initial = (float)stopIndex * p;
+                float p = 1.0f / (GradientColors.Length - 1);
+                float p_initial = stopIndex * p;
 
                 for (int j = 0; j < GradientColors.Length; j++)
                 {
@@ -161,7 +161,7 @@ namespace SymeMex
 
                     if (gs.Position > position)
                     {
-                        stopIndex = (int)(j - 1);
+                        stopIndex = j - 1;
                         if (stopIndex < 0) stopIndex = 0;
                         if (stopIndex > GradientColors.Length - 1) stopIndex = GradientColors.Length - 1;
                         ColorInitial = GradientColors[stopIndex].Color;
