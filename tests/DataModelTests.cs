@@ -1,10 +1,28 @@
+using System.Collections.Generic;
 using System.Linq;
 using DalbeNix;
 using SymeMex;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
+
+[assembly: TestCollectionOrderer("Tests.DataModelLastOrderer", "Tests")]
 
 namespace Tests
 {
+    /// <summary>
+    /// Runs the test classes in name order, DataModelTests last (xunit's own order is random). Data
+    /// is built once a process, from the Textures entries of the Textures.Init before it; those of
+    /// DataModelTests are never loaded, so a game started after it would draw unloaded entries.
+    /// </summary>
+    public class DataModelLastOrderer : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName.EndsWith(".DataModelTests")).ThenBy(c => c.DisplayName);
+        }
+    }
+
     /// <summary>
     /// The catalogue in Data and the rules of its entries. Data is static and shared, so every
     /// test that changes counts or levels is in this one class (xunit runs a class's tests one at
