@@ -31,7 +31,7 @@ namespace Tests
     public class DataModelTests
     {
         /// <summary>
-        /// Data holds the Textures entries, so as in Program.cs the catalogue of textures comes
+        /// Data holds the Textures entries, so as in Game1.cs the catalogue of textures comes
         /// first, and it needs a Game for its content managers (no window is shown, nothing is
         /// loaded).
         /// </summary>

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The Textures catalogue loaded from the shipped placeholder content, as Program.cs loads it.
+    /// The Textures catalogue loaded from the shipped placeholder content, as Game1.cs loads it.
     /// </summary>
     public class TexturesTests
     {
